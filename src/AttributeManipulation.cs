@@ -1,0 +1,6 @@
+using FalloutSanAndreas;
+using GTA.Math;
+
+namespace Zalnovel
+{
+}

@@ -1,0 +1,75 @@
+using System;
+using GTA;
+using GTA.Native;
+
+namespace Zalnovel
+{
+    /// <summary>
+    /// Rectangle used for mouse hit tests on a menu button, given by its top-left corner One.
+    /// </summary>
+    public class ClickZone
+    {
+        public System.Drawing.Point One;
+        public System.Drawing.Point Two
+        {
+            get
+            {
+                if(_horizontal)
+                {
+                    // Horizontal zones are a fixed 200 by 16.
+                    return new System.Drawing.Point(One.X + 200, One.Y + 16);
+                }
+                else
+                {
+                    // Width scales with the caption: 10 characters gives 60.
+                    return new System.Drawing.Point(One.X + (button.Text.Caption.Length * 6), One.Y + 16);
+                    // this fixes odd overlapping issues in the gui by adjusting the size of the clickable
+                    // area around the button's text based upon the length of the text. 
+                }
+            }
+        }
+        private bool _horizontal = true;
+        private FosaGuiButton button;
+
+        public ClickZone(System.Drawing.Point One, FosaGuiButton button)
+        {
+            this.One = One;
+        }
+
+        public ClickZone(System.Drawing.Point One, bool horizontal, FosaGuiButton button)
+        {
+            this.button = button;
+            this.One = One;
+            if (horizontal)
+            {
+                _horizontal = true;
+            }
+            else
+            {
+                // do not use!
+                _horizontal = false;
+            }
+        }
+
+        public bool InBounds()
+        {
+            // Converts the cursor to menu coordinates at two thirds, dividing first: X 901 gives
+            // 300 * 2 = 600.
+            System.Drawing.Point Cursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X/3*2, System.Windows.Forms.Cursor.Position.Y/3*2);
+            // All edges are inclusive.
+            if (System.Math.Min(One.X, Cursor.X) == One.X && System.Math.Min(One.Y, Cursor.Y) == One.Y)
+            {
+                if (System.Math.Max(Cursor.X, Two.X) == Two.X)
+                {
+                    if (System.Math.Max(Cursor.Y, Two.Y) == Two.Y)
+                    {
+                        // we're in bounds
+                        return true;
+                    }
+                }
+
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using GTA;
+using GTA.Native;
+
+namespace Zalnovel
+{
+}

@@ -1,0 +1,7 @@
+using GTA;
+using GTA.Math;
+using GTA.Native;
+
+namespace Zalnovel
+{
+}

@@ -1,0 +1,8 @@
+using FalloutSanAndreas;
+using GTA;
+using GTA.Native;
+using GTA.Math;
+
+namespace Zalnovel
+{
+}

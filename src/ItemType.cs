@@ -1,0 +1,13 @@
+using GTA;
+
+namespace Zalnovel
+{
+    public enum ItemType
+    {
+        Consumable,
+        Weapon,
+        Armor,
+        Junk,
+        Quest
+    }
+}

@@ -1,0 +1,13 @@
+using GTA;
+
+namespace Zalnovel
+{
+    /// <summary>
+    /// Only two postures are defined.
+    /// </summary>
+    public enum JerkIt
+    {
+        Standing,
+        Sitting
+    }
+}

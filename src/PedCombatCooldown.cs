@@ -1,0 +1,61 @@
+using GTA;
+using GTA.Math;
+
+namespace Zalnovel
+{
+    /// <summary>
+    /// Keeps track of one ped's sight of the player. After losing sight for more than 6 consecutive
+    /// updates, the ped walks to the last seen position and curses.
+    /// </summary>
+    public class PedCombatCooldown : QuickUpdater
+    {
+        GTA.Ped _ped;
+
+        Vector3 _lastKnownPlayerLoc;
+
+        int ticker = 0;
+
+        bool detected; 
+        bool seeking;
+
+        public PedCombatCooldown(GTA.Ped ped)
+        {
+            _ped = ped;
+        }
+
+        protected override void Update(int tick)
+        {
+            if (_ped.IsAlive)
+            {
+                bool looker = Stealth.DetectedPlayer(_ped);
+                if (looker)
+                {
+
+                    ticker = 0;
+                    detected = true;
+                    seeking = true;
+                    _lastKnownPlayerLoc = Game.Player.Character.Position;
+                }
+                else
+                {
+                    if(seeking)
+                    {
+                        // Counts only after the ped has seen the player at least once.
+                        ticker++;
+                    }
+
+                    detected = false;
+                }
+
+                if (ticker > 6 && !detected)
+                {
+                    seeking = false;
+                    ticker = 0;
+                    _ped.Task.ClearAll();
+                    _ped.Task.GoTo(_lastKnownPlayerLoc);
+                    Audio.Speak(_ped, (VoiceReaction.GENERIC_CURSE_HIGH));
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using GTA.Math;
+using GTA;
+using System.Drawing;
+using GTA.Native;
+
+namespace Zalnovel
+{
+    public class VatsHUD : OverheadHUDBase
+    {
+        public void Set(Vector3 loc, int room)
+        {
+            _loc = loc;
+            this.Room = room;
+        }
+
+        public int Room = 0;
+
+
+        public bool Selected = false;
+
+        public int Odds = 50;
+        public Color Color = Color.FromArgb(255, 255, 100, 100);
+
+
+        public VatsHUD()
+        {
+        }
+
+
+
+        protected override void Update(int tick)
+        {
+            if(_active)
+            {
+                PointRender();
+            }
+        }
+
+
+        void PointRender()
+        {
+            // The offset (.5, .5, .5) is passed along with the location to the screen projection.
+            // The result is a fraction of the screen, so it is multiplied by UI.WIDTH and
+            // UI.HEIGHT.
+            Vector2 v = WorldToScreen2D(_loc, new Vector3(.5f, .5f, .5f));
+            string add = Label;
+            int ad = add.Length;
+            UIText t2 = new UIText(Label + ": " + Odds + "%", new Point((int)(UI.WIDTH * v.X + 90), (int)(UI.HEIGHT * v.Y) + 30), .6f, Color.FromArgb(255, 100, 255, 100), GTA.Font.ChaletLondon, true);
+            if (Selected)
+            {
+                t2.Color = Color.White;
+            }
+            // The backing box grows with the label length: a 10-character label gives 200 px of
+            // width and starts 95 px left of the text.
+            UIRectangle b = new UIRectangle(new Point(t2.Position.X - 25 - (ad * 7), t2.Position.Y + 0), new Size(100 + (ad * 10), 45), Color.FromArgb(50, 0, 0, 0));
+            t2.Draw();
+
+
+            // The text is drawn before the rectangle, so the translucent box is drawn on top of
+            // the text.
+            b.Draw();
+        }
+    }
+}
