@@ -148,7 +148,7 @@ namespace Zalnovel
         /// A conversation uses the frontend speech parameters so that the line is heard regardless
         /// of where the ped is.
         /// </summary>
-        public static void Speak(Ped ped, VoiceReaction reaction, bool convo)
+        public static void Speak(Ped ped, VoiceReaction reaction, bool convo = false)
         {
             if (convo)
             {

@@ -12,6 +12,7 @@ namespace Zalnovel
         QuestChoice,
         MiscChoice,
         FosaHelpChoice,
-        RadioChoice
+        RadioChoice,
+        ExitButton
     }
 }

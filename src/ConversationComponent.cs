@@ -124,7 +124,7 @@ namespace Zalnovel
         {
             switch (context)
             {
-                case FirstMeetContext.Normal:
+                case FirstMeetContext.NormalFriendlyIntroduction:
                     INTRO_Normal();
                     break;
                 case FirstMeetContext.CaughtStealing:

@@ -70,7 +70,7 @@ namespace Zalnovel
 
         public Core()
         {
-            if (Game.IsControlPressed(0, Control.Reload))
+            if (Game.IsControlPressed(0, GTA.Control.Reload))
             {
                 DebugMode = true;
                 Game.Player.Character.IsInvincible = true;

@@ -53,7 +53,7 @@ namespace Zalnovel
         /// </summary>
         private static List<StatsPageItem> StatsPageContent(FosaClickArgs e)
         {
-            if (e.category == PipboyCategory.Main)
+            if (e.originCategory == PipboyCategory.Status)
             {
                 List<StatsPageItem> list = new List<StatsPageItem>();
                 FosaClickArgs FosaArgs = new FosaClickArgs();
@@ -68,7 +68,7 @@ namespace Zalnovel
                 list.Add(new StatsPageItem("", "Under Construction", Helpers.GetPathToFosaPNG(FosaImageType.StatsPage, "statusMain.png"), FosaArgs));
                 return list;
             }
-            if (e.category == PipboyCategory.Stats)
+            if (e.originCategory == PipboyCategory.Special)
             {
                 List<StatsPageItem> list = new List<StatsPageItem>();
                 // All seven attribute entries share this one args object, so changing it changes
@@ -153,7 +153,7 @@ namespace Zalnovel
 
                 return list;
             }
-            if (e.category == PipboyCategory.Skills)
+            if (e.originCategory == PipboyCategory.Skills)
             {
                 List<StatsPageItem> list = new List<StatsPageItem>();
                 // No description size is set here, so skill descriptions use the splitter default.
@@ -244,7 +244,7 @@ namespace Zalnovel
 
                 return list;
             }
-            if (e.category == PipboyCategory.Perks)
+            if (e.originCategory == PipboyCategory.Perks)
             {
                 // Perk names are space-padded to roughly equal length, and their descriptions are
                 // empty.
@@ -297,7 +297,7 @@ namespace Zalnovel
                         ""),
                 };
             }
-            if (e.category == PipboyCategory.Recipes)
+            if (e.originCategory == PipboyCategory.General)
             {
 
                 // Each name holds the label and its number in one string, space-padded so the
@@ -351,7 +351,7 @@ namespace Zalnovel
                         "")
                 };
             }
-            if (e.category == PipboyCategory.Reputation)
+            if (e.originCategory == PipboyCategory.Reputation)
             {
                 FosaClickArgs FosaArgs = new FosaClickArgs();
                 // At 0.8 the splitter wraps at 37 characters with a 16 pixel line step. The
@@ -471,12 +471,12 @@ namespace Zalnovel
         /// </summary>
         private static List<StatsPageItem> DataPageContent(FosaClickArgs e)
         {
-            if (e.category == PipboyCategory.Map)
+            if (e.originCategory == PipboyCategory.Quests)
             {
                 // Returns the player's live quest list itself, not a copy.
                 return Core.PlayerData.CurrentQuests;
             }
-            if (e.category == PipboyCategory.Quests)
+            if (e.originCategory == PipboyCategory.Lore)
             {
                 // There are two args objects. The first makes long stories scrollable. The second
                 // keeps short entries fixed and lifts their text by 110 pixels.
@@ -494,7 +494,7 @@ namespace Zalnovel
                     new StatsPageItem("The history of Trevor's mustache", "Trevor was born and raised in Canada, near the Canada/United States border or as he calls it - the \"Canadian border region of America\". In a conversation with Franklin while hanging out, he claims he \"grew up in five states, two countries, fourteen different homes, eight fathers, three care homes, two correctional facilities, one beautiful, damaged flower of a mother\" and has \"served time, my country, your country and myself.\" Even as a child, he had a history of rage issues and violent impulses that ruined his attempts to fit into society (notably, it is implied that he, in a fit of rage, sodomized his hockey coach with a hockey stick and he implies in a conversation with Cletus that at some point he strangled a clarinet player with his own instrument). Trevor also mentions how he killed various animals and \"drifters\" even during the early years of his life.Trevor's childhood itself was an unhappy one. His father was physically abusive towards him, while his mother was emotionally abusive, overbearing, treated him with condescension and saw him as a \"useless boy\" who cared little about his mother. When he was a child, Trevor's father abandoned him in a shopping mall, which Trevor later burned down in retaliation.Trevor also had a brother named Ryan, whom Trevor was not fond of.Ryan died in an \"accident\" prior to 2013.", Helpers.GetPathToFosaPNG(FosaImageType.PipboyArtwork, "trevor.jpg"), FosaArgs)
                 };
             }
-            if (e.category == PipboyCategory.Radio)
+            if (e.originCategory == PipboyCategory.Radio)
             {
                 // The list is built newest station first. The optional self-radio entry is at the
                 // top and Radio Off at the bottom.
@@ -512,11 +512,11 @@ namespace Zalnovel
                 list.Add(new StatsPageItem("FlyLo F.M.", RadioManager.GetRadioDescription(11), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "11.png"), new FosaClickArgs(11)));
                 list.Add(new StatsPageItem("Worldwide F.M.", RadioManager.GetRadioDescription(10), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "10.png"), new FosaClickArgs(10)));
                 list.Add(new StatsPageItem("The Blue Ark", RadioManager.GetRadioDescription(9), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "9.png"), new FosaClickArgs(9)));
-                list.Add(new StatsPageItem("West Coast Talk Radio", RadioManager.GetRadioDescription(4), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "4.png"), new FosaClickArgs(8)));
-                list.Add(new StatsPageItem("West Coast Classics", RadioManager.GetRadioDescription(8), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "8.png"), new FosaClickArgs(7)));
-                list.Add(new StatsPageItem("East Los F.M.", RadioManager.GetRadioDescription(7), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "7.png"), new FosaClickArgs(6)));
-                list.Add(new StatsPageItem("Soulwax F.M.", RadioManager.GetRadioDescription(6), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "6.png"), new FosaClickArgs(5)));
-                list.Add(new StatsPageItem("Rebel Radio", RadioManager.GetRadioDescription(5), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "5.png"), new FosaClickArgs(4)));
+                list.Add(new StatsPageItem("West Coast Talk Radio", RadioManager.GetRadioDescription(4), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "4.png"), new FosaClickArgs(4)));
+                list.Add(new StatsPageItem("West Coast Classics", RadioManager.GetRadioDescription(8), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "8.png"), new FosaClickArgs(8)));
+                list.Add(new StatsPageItem("East Los F.M.", RadioManager.GetRadioDescription(7), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "7.png"), new FosaClickArgs(7)));
+                list.Add(new StatsPageItem("Soulwax F.M.", RadioManager.GetRadioDescription(6), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "6.png"), new FosaClickArgs(6)));
+                list.Add(new StatsPageItem("Rebel Radio", RadioManager.GetRadioDescription(5), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "5.png"), new FosaClickArgs(5)));
                 list.Add(new StatsPageItem("Channel X", RadioManager.GetRadioDescription(3), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "3.png"), new FosaClickArgs(3)));
                 list.Add(new StatsPageItem("Radio Los Santos", RadioManager.GetRadioDescription(2), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "2.png"), new FosaClickArgs(2)));
                 list.Add(new StatsPageItem("Non-Stop Pop", RadioManager.GetRadioDescription(1), Helpers.GetPathToFosaPNG(FosaImageType.RadioLogo, "1.png"), new FosaClickArgs(1)));
@@ -526,7 +526,7 @@ namespace Zalnovel
 
                 return list;
             }
-            if (e.category == PipboyCategory.Help)
+            if (e.originCategory == PipboyCategory.Help)
             {
                 List<StatsPageItem> list = new List<StatsPageItem>();
 

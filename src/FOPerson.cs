@@ -180,7 +180,7 @@ namespace Zalnovel
                 }
 
                 // Turn off if we don't like them or are hostile to them
-                if (Relations.RelationshipWithPlayer == Relationship.None)
+                if (Relations.RelationshipWithPlayer == Relationship.Stranger)
                 {
                     _marker.AlwaysShow = false;
                     _marker.SetActive(false);

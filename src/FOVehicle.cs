@@ -7,7 +7,7 @@ using GTA;
 using GTA.Native;
 using GTA.Math;
 
-using static Zalnovel.FalloutSanAndreas.Factories.Factory;
+using static FalloutSanAndreas.Factories.Factory;
 
 namespace Zalnovel {
     /// <summary>
@@ -139,7 +139,7 @@ namespace Zalnovel {
         void RemovePersistenceOnDistanceUnimportance(object sender, BetaDialogueChoiceCardArgs e) {
             ConversationComponent convoComp = sender as ConversationComponent;
 
-            if(convoComp.Person.Relations.RelationshipWithPlayer == Relationship.Neutral) {
+            if(convoComp.Person.Relations.RelationshipWithPlayer == Relationship.Stranger) {
                 convoComp.Person.Ped.IsPersistent = false;
             }
         }

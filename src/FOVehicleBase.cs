@@ -2,7 +2,7 @@ using GTA;
 using GTA.Native;
 using GTA.Math;
 
-using static Zalnovel.FalloutSanAndreas.Factories.Factory;
+using static FalloutSanAndreas.Factories.Factory;
 
 using Control = GTA.Control;
 

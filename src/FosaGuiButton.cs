@@ -102,9 +102,9 @@ namespace Zalnovel
             {
                 _text.Color = Color.White;
                 Selected = true;
-                if (Core.InputSource == InputSource.GamePad)
+                if (Core.InputSource == InputSource.Controller)
                 {
-                    if (Game.IsControlJustReleased(2, Control.SkipCutscene) && OnClicked != null && Core.InputSource == InputSource.GamePad)
+                    if (Game.IsControlJustReleased(2, Control.SkipCutscene) && OnClicked != null && Core.InputSource == InputSource.Controller)
                     {
                         // Records the pressed button before the handlers run, so they can read it.
                         Core.Pipboy._lastPressedButton = this;

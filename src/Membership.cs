@@ -218,7 +218,7 @@ namespace Zalnovel
                 // candidates; DetermineTarget also requires NeedsRide.
                 if (p.Membership == null)
                 {
-                    if (p.Relations.RelationshipWithPlayer == Relationship.Neutral)
+                    if (p.Relations.RelationshipWithPlayer == Relationship.Stranger)
                     {
                         return p;
                     }

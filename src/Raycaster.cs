@@ -145,6 +145,7 @@ namespace Zalnovel
             // The hit point moves even when nothing is hit, and the next frame's pseudo-prop
             // search uses it.
             _hitLoc = result.HitCoords;
+            _isHitting = result.DitHitAnything;
 
             if (result.DitHitEntity) { _hitEntity = result.HitEntity; }
             else { _hitEntity = null; }
@@ -345,7 +346,7 @@ namespace Zalnovel
         {
             // On keyboard the same key closes an open dialogue menu instead of starting a new
             // interaction.
-            if (Core.Dialogue.InConversation && Core.InputSource == InputSource.KeyB)
+            if (Core.Dialogue.InConversation && Core.InputSource == InputSource.KeyboardMouse)
             {
                 Core.InputHandler.CancelDialogueMenu();
                 return;
@@ -356,7 +357,7 @@ namespace Zalnovel
                 if (Core.Busy) { return; }
 
                 // On keyboard, interaction only starts while the player is standing still.
-                if (Core.InputSource == InputSource.KeyB && !Game.Player.Character.IsStopped) { return; }
+                if (Core.InputSource == InputSource.KeyboardMouse && !Game.Player.Character.IsStopped) { return; }
 
                 if (_hitPed != null)
                 {
@@ -408,7 +409,7 @@ namespace Zalnovel
                         }
                         else
                         {
-                            if (Core.InputSource == InputSource.KeyB)
+                            if (Core.InputSource == InputSource.KeyboardMouse)
                             {
                                 if (!Game.Player.Character.IsRunning || !Game.Player.Character.IsWalking)
                                 {

@@ -26,7 +26,7 @@ namespace Zalnovel {
 
         public bool IsFriendly {
             get {
-                if(RelationshipWithPlayer == Relationship.Enemy || RelationshipWithPlayer == Relationship.Neutral) {
+                if(RelationshipWithPlayer == Relationship.Enemy || RelationshipWithPlayer == Relationship.Stranger) {
                     return false;
                 }
                 else {

@@ -322,7 +322,7 @@ namespace Zalnovel
             Function.Call(Hash._START_SCREEN_EFFECT, effect.ToString(), 0, false);
         }
 
-        public static void StartScreenEffect(ScreenEffect effect, int playLengthZeroIsDefault, bool loopIfTrueWontStopTilStopped)
+        public static void StartScreenEffect(ScreenEffect effect, int playLengthZeroIsDefault = 0, bool loopIfTrueWontStopTilStopped = false)
         {
             Function.Call(Hash._START_SCREEN_EFFECT, effect.ToString(), playLengthZeroIsDefault, loopIfTrueWontStopTilStopped);
         }
@@ -638,7 +638,7 @@ namespace Zalnovel
                 case 0:
                     return (PedHash)1641152947;
                 case 1:
-                    return (PedHash)(-1806291497);
+                    return unchecked((PedHash)(-1806291497));
                 default:
                     return (PedHash)1641152947;
             }

@@ -11,12 +11,12 @@ namespace Zalnovel
         public readonly string path;
         public FosaClickArgs e;
 
-        public StatsPageItem(string title, string info, string path, FosaClickArgs e)
+        public StatsPageItem(string name, string description, string imagePath = "", FosaClickArgs e = null)
         {
-            this.title = title;
-            this.info = info;
-            this.path = path;
-            this.e = e;
+            this.title = name;
+            this.info = description;
+            this.path = imagePath;
+            this.e = e ?? new FosaClickArgs();
         }
     }
 }

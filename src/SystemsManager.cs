@@ -6,7 +6,7 @@ namespace Zalnovel
     {
         /// <summary>
         /// Entering is blocked while the radial choice is open or the player is in a vehicle. When
-        /// already active or choosing, this exits instead.
+        /// already active, this exits instead.
         /// </summary>
         public static void TryEnterVATS()
         {
@@ -17,7 +17,7 @@ namespace Zalnovel
                     Core.VATS.TryEnterVats();
                 }
             }
-            else
+            else if (Core.VATS.Active)
             {
                 Core.VATS.ToggleActive(null, false);
             }

@@ -769,6 +769,7 @@ namespace Zalnovel
 
         public void ScrollLeftRight(bool leftFalse) { //Dunno why I did it like this, but I am a bit lazy when it comes to dealing with the div 360.
             if (!firing) {
+                if (Core.TargetManager.NearbyPeds.Count == 0) return;
                 int prev = currentIndex;
                 if (leftFalse) {
 
@@ -779,8 +780,7 @@ namespace Zalnovel
                     currentIndex--;
                 }
 
-                // Index wraps at both ends of the nearby list; the list must be non-empty,
-                // otherwise index 0 is out of range.
+                // Index wraps at both ends of the nearby list.
                 if (currentIndex < 0) {
                     currentIndex = Core.TargetManager.NearbyPeds.Count - 1;
                 }
