@@ -66,17 +66,19 @@ namespace GTA.StandIn
 
         public static void Press(Control control)
         {
+            int next = GameWorld.FrameCount + 1;
             if (held.Add(control))
             {
-                justPressed[control] = GameWorld.FrameCount + 1;
+                justPressed[control] = next;
             }
         }
 
         public static void Release(Control control)
         {
+            int next = GameWorld.FrameCount + 1;
             if (held.Remove(control))
             {
-                justReleased[control] = GameWorld.FrameCount + 1;
+                justReleased[control] = next;
             }
         }
 
