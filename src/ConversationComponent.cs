@@ -177,7 +177,7 @@ namespace Zalnovel
 
         /// <summary>
         /// The aborting flag is set before EndConversation runs, so handlers fired during the end
-        /// already see it. It is never cleared here.
+        /// already see it. The next conversation's start clears it.
         /// </summary>
         public void AbortConvo(bool reset)
         {
@@ -203,6 +203,7 @@ namespace Zalnovel
 
         private void OnConversationStart()
         {
+            _abortingConvo = false;
             person.PedPlus.PreparePedForConvo(_card.StoredVoice);
         }
 

@@ -319,8 +319,8 @@ namespace Zalnovel
         /// <summary>
         /// Order matters: components and the subclass get notified first, while _entity and _flavor
         /// still exist. Then the compass marker is removed and the entity is deleted, killed or
-        /// exploded. Only after that does it unsubscribe from the global tick and clear its
-        /// references. Death runs more than once if both ClearAll and the death check fire.
+        /// exploded. Only after that does it unsubscribe from the global tick and ClearAll and
+        /// clear its references.
         /// </summary>
         private void Death(object sender, DeathEventArgs e)
         {
@@ -346,6 +346,7 @@ namespace Zalnovel
                 (this as FOVehicleBase).Vehicle.Explode();
             // Set for deletion
             Core.GlobalTick.OnGlobalTick -= GlobalTick;
+            Core.OnClearAll -= Death;
 
             Core.Sp.RemovalNotify(this, true);
             _flavor = null;

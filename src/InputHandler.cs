@@ -118,10 +118,9 @@ namespace Zalnovel
         public void OnTick()
         {
             //open the Pipboy
-            if (!Core.Busy && Core.InputSource == InputSource.KeyboardMouse && GTA.Game.IsControlJustReleased(2, GTA.Control.VehicleHeadlight) && !GTA.Game.IsControlPressed(2, GTA.Control.Aim)) Core.Pipboy.Toggle();
+            if (!Core.Busy && GTA.Game.IsControlJustReleased(2, GTA.Control.VehicleHeadlight) && !GTA.Game.IsControlPressed(2, GTA.Control.Aim)) Core.Pipboy.Toggle();
 
-            if (Core.InputSource == InputSource.KeyboardMouse)
-                XboxController();
+            XboxController();
         }
         public static bool HelpIsF5 => _helpF5;
 
@@ -147,7 +146,6 @@ namespace Zalnovel
                     Core.Raycaster.InteractWithCrosshair();
                 }
             }
-            if (Core.InputSource == InputSource.KeyboardMouse)
             {
                 if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, (int)GTA.Control.SpecialAbilitySecondary) && Core.Lifter.Holding)
                 {

@@ -239,6 +239,9 @@ namespace Zalnovel
             // handle input for horizontal category buttons
             if (dir == MenuDirection.Left || dir == MenuDirection.Right)
             {
+                // With no category buttons (the Loot window), left and right do nothing.
+                if (_infoCategoryButtons.Count <= 0) { return; }
+
                 // Changing category always sends the vertical cursor back to the first row.
                 upDownAxisButtons = 0;
 
@@ -258,8 +261,6 @@ namespace Zalnovel
                     Audio.PlayGUISound(GUISound.HACKING_CLICK);
                 }
 
-                // This reads _infoCategoryButtons by index, so it needs at least one category
-                // button to exist; an empty row leaves the index at 0 and the read fails.
                 OnMenuIndexLanding(_infoCategoryButtons[leftRightAxisButtons]);
             }
             // handle input for vertical buttons

@@ -400,6 +400,9 @@ namespace Zalnovel
 
             prop.Delete();
 
+            if (OnItemPickup != null)
+                OnItemPickup(this, System.EventArgs.Empty);
+
             Refresh();
 
         }

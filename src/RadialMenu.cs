@@ -157,11 +157,11 @@ namespace Zalnovel
             if (firstPage == true)
             {
                 // The first page highlights firstPageContents, not the strings passed in.
-                if(Core.InputSource == InputSource.KeyboardMouse) helper.Caption = xboxFirst; else helper.Caption = pcFirst;
+                if(Core.InputSource == InputSource.KeyboardMouse) helper.Caption = pcFirst; else helper.Caption = xboxFirst;
                 VisualList(firstPageContents, choiceTick, firstPage);
                 return;
             }
-            if(Core.InputSource == InputSource.KeyboardMouse) helper.Caption = xboxSecond; else helper.Caption = pcSecond;
+            if(Core.InputSource == InputSource.KeyboardMouse) helper.Caption = pcSecond; else helper.Caption = xboxSecond;
             string[] nestedList;
             switch (radSwitch)
             {

@@ -122,6 +122,10 @@ namespace GameHost
                     {
                         Console.WriteLine("  " + GameWorld.Describe(entity));
                     }
+                    foreach (Blip blip in GameWorld.Blips)
+                    {
+                        Console.WriteLine("  " + GameWorld.Describe(blip));
+                    }
                     Console.WriteLine("  time scale " + GameWorld.TimeScale.ToString(CultureInfo.InvariantCulture)
                         + ", wanted level " + GameWorld.Player.WantedLevel + ", money " + GameWorld.Player.Money
                         + ", can control " + GameWorld.Player.CanControlCharacter);

@@ -39,6 +39,17 @@ namespace GTA.StandIn
         /// <summary>The group ambient peds start in (the mod's debug names call it "ambient").</summary>
         public const int AmbientGroup = 1191392768;
 
+        /// <summary>
+        /// The game groups its ped data starts some models in, by model hash: a cop
+        /// (s_m_y_cop_01) in COP, a Ballas member (g_m_y_ballaorig_01) in AMBIENT_GANG_BALLAS.
+        /// Other peds start in the ambient group.
+        /// </summary>
+        static readonly Dictionary<int, int> modelGroups = new Dictionary<int, int>
+        {
+            { 1581098148, -1533126372 },
+            { 588969535, -1033021910 },
+        };
+
         const int PlayerModelHash = 0x0D7114C9;
 
         /// <summary>Every event as one line: notifications, subtitles, sounds, speech, screen
@@ -140,6 +151,8 @@ namespace GTA.StandIn
 
             groups[PlayerGroup] = "Player";
             groups[AmbientGroup] = "Ambient";
+            groups[-1533126372] = "COP";
+            groups[-1033021910] = "AMBIENT_GANG_BALLAS";
             registeredModels[PlayerModelHash] = ModelKind.Human;
 
             Ped character = new Ped(nextHandle++, new Model(PlayerModelHash), Vector3.Zero, 0f);
@@ -156,7 +169,7 @@ namespace GTA.StandIn
                 registeredModels[model.Hash] = ModelKind.Human;
             }
             Ped ped = new Ped(nextHandle++, model, position, heading);
-            ped.RelationshipGroup = AmbientGroup;
+            ped.RelationshipGroup = modelGroups.ContainsKey(model.Hash) ? modelGroups[model.Hash] : AmbientGroup;
             Add(ped);
             if (dead)
             {
@@ -300,6 +313,7 @@ namespace GTA.StandIn
         public static string Describe(Entity entity)
         {
             string line = Name(entity) + " at " + Format(entity.Position) + " heading " + ((int)entity.Heading)
+                + (entity.Rotation.X != 0f || entity.Rotation.Y != 0f ? " rotation " + Format(entity.Rotation) : "")
                 + " health " + entity.Health + "/" + entity.MaxHealth + (entity.IsDead ? " dead" : "");
             Ped ped = entity as Ped;
             if (ped != null)
@@ -327,6 +341,12 @@ namespace GTA.StandIn
                 line += " alpha " + entity.Alpha;
             }
             return line;
+        }
+
+        /// <summary>One line describing a blip, for a host's world listing.</summary>
+        public static string Describe(Blip blip)
+        {
+            return "blip at " + Format(blip.Position) + " " + blip.Color + (blip.IsFlashing ? " flashing" : "");
         }
 
         internal static void Record(string line)
