@@ -25,10 +25,10 @@ namespace FalloutSanAndreas.Tests
         [Fact]
         public void PadDPadDownShoutsAndR3GrabsAndReleasesProp()
         {
-            string output = Session.Run("pad", "tick", "control DPadDown", "tick", "prop 1085274000 0 3 0", "tick 2", "control R3", "tick", "world", "control R3", "tick", "screen");
+            string output = Session.Run("pad", "tick", "control DPadDown", "tick", "prop 1085274000 0 3 0", "tick 2", "control R3", "tick", "world", "control R3", "tick", "world");
             Assert.Contains("explosion", Session.After(output, "control DPadDown"));
-            Assert.Contains("prop#2 1085274000 at (0, 3, 0) heading 0 health 100/100 frozen", Session.After(output, "world"));
-            Assert.DoesNotContain("frozen", Session.After(Session.Run("pad", "tick", "prop 1085274000 0 3 0", "tick 2", "control R3", "tick", "control R3", "tick", "world"), "world"));
+            Assert.Contains("prop#2 1085274000 at (0, 3, 0) heading 0 health 100/100 frozen", Session.After(output.Substring(0, output.LastIndexOf("> control R3")), "world"));
+            Assert.DoesNotContain("frozen", Session.After(output, "world"));
         }
 
         [Fact]
@@ -43,12 +43,11 @@ namespace FalloutSanAndreas.Tests
         public void PadQuickOptionsOpenScrollAndCancelWithPadHelp()
         {
             string output = Session.Run("pad", Ped, "tick 5", "control A", "tick 15", "keyboard", "key Z", "pad", "tick 5",
-                "control R3", "tick", "control DPadRight", "tick", "screen", "control B", "tick", "world");
-            string menu = Session.After(output, "screen");
+                "control R3", "tick", "control DPadRight", "tick", "screen", "control B", "tick", "screen");
+            string menu = Session.After(output.Substring(0, output.LastIndexOf("> control B")), "screen");
             Assert.Contains("argb(255,255,255,255) scale 0.3 centered: ACTIONS", menu);
             Assert.Contains("Choose ~g~(A)~s~", menu);
-            Assert.DoesNotContain("ACTIONS", Session.After(Session.Run("pad", Ped, "tick 5", "control A", "tick 15", "keyboard", "key Z", "pad", "tick 5",
-                "control R3", "tick", "control B", "tick", "screen"), "screen"));
+            Assert.DoesNotContain("ACTIONS", Session.After(output, "screen"));
         }
 
         [Fact]
