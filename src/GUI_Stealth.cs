@@ -45,9 +45,6 @@ namespace Zalnovel
             if (display && !Core.Dialogue.InConversation && !Core.VATS.Active
                 && Game.Player.Character.IsUpright)
             {
-                // The container draws before the caption and colour are set, so this frame shows
-                // what the last frame left.
-                container.Draw();
                 texts[0].Caption = "[HIDDEN]";
                 visibility = VisibilityState.HIDDEN;
                 // Peds within 100 units are checked; each ped overwrites the result, so the state
@@ -89,6 +86,7 @@ namespace Zalnovel
                     }
                 }
                 texts[0].Centered = true;
+                container.Draw();
             }
         }
         #endregion

@@ -126,6 +126,10 @@ namespace GameHost
                     {
                         Console.WriteLine("  " + GameWorld.Describe(blip));
                     }
+                    if (GameWorld.RenderingCamera != null)
+                    {
+                        Console.WriteLine("  rendering " + GameWorld.Describe(GameWorld.RenderingCamera));
+                    }
                     Console.WriteLine("  time scale " + GameWorld.TimeScale.ToString(CultureInfo.InvariantCulture)
                         + ", wanted level " + GameWorld.Player.WantedLevel + ", money " + GameWorld.Player.Money
                         + ", can control " + GameWorld.Player.CanControlCharacter);

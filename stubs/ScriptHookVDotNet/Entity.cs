@@ -76,7 +76,8 @@ namespace GTA
             Model = model;
             this.position = position;
             Heading = heading;
-            MaxHealth = this is Ped ? 200 : this is Vehicle ? 1000 : 100;
+            // v2's Health is the game's value less 100, so a full ped (200 in the game) has 100.
+            MaxHealth = this is Ped ? 100 : this is Vehicle ? 1000 : 100;
             health = MaxHealth;
             Alpha = 255;
             IsVisible = true;

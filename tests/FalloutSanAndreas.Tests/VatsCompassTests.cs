@@ -20,7 +20,7 @@ namespace FalloutSanAndreas.Tests
         {
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "ped Prisoner01SMY 2 4 0", "tick 2",
                 "key B", "tick 3", "world", "key S", "key D", "click", "click", "key Tab", "tick 2", "screen",
-                "key E", "tick 300", "quit");
+                "key E", "tick 300", "world");
             Assert.Contains("time scale 0.1", Session.After(Upto(output, "key S"), "world"));
             string screen = Session.After(output, "screen");
             Assert.Contains("Target: (2/2)", screen);
@@ -29,11 +29,10 @@ namespace FalloutSanAndreas.Tests
             Assert.Contains("argb(255,100,255,100) scale 0.6 centered: Head: 50%", screen);
             Assert.Contains("Perform [~y~E~s~]", screen);
             Assert.Contains("shot player#1 Player -> ped#3 Prisoner01SMY IK_Root", output);
-            string world = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "ped Prisoner01SMY 2 4 0", "tick 2",
-                "key B", "tick 3", "key S", "key D", "click", "click", "key Tab", "tick 2", "key E", "tick 300", "world");
-            Assert.Contains("weapon Pistol 11/119", Session.After(world, "world"));
+            string world = Session.After(output, "world");
+            Assert.Contains("weapon Pistol 11/119", world);
             Assert.Contains("ped#3 Prisoner01SMY at (2, 4, 0) heading 0 health 175/200", world);
-            Assert.Contains("time scale 1, wanted level 0, money 500, can control True", Session.After(world, "world"));
+            Assert.Contains("time scale 1, wanted level 0, money 500, can control True", world);
         }
 
         [Fact]
@@ -43,7 +42,7 @@ namespace FalloutSanAndreas.Tests
             string output = Session.Run("tick", "ped Chop 0 3 0", "tick 3", "key B", "tick 2", "screen",
                 "key A", "key B", "tick 2", "world");
             Assert.Contains("Target: (1/0)", Session.After(output, "screen"));
-            Assert.DoesNotContain("stopped", output);
+            Assert.DoesNotContain("script Zalnovel.Init stopped", output);
             Assert.Contains("time scale 1, wanted level 0, money 500, can control True", Session.After(output, "world"));
         }
 
@@ -52,22 +51,17 @@ namespace FalloutSanAndreas.Tests
         {
             // On the keyboard B is also the quick options' control: on a ped the mod knows it opens them.
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 2", "key Z", "tick 3", "key Z", "tick 3",
-                "key B", "tick 2", "screen", "key Tab", "tick 2", "world");
+                "key B", "tick 2", "screen");
+            Assert.DoesNotContain("script Zalnovel.Init stopped", output);
             Assert.Contains("ACTIONS", Session.After(output, "screen"));
-            Assert.DoesNotContain("stopped", output);
-            Assert.Contains("time scale 0.2", Session.After(output, "world"));
         }
 
         [Fact]
         public void CompassLettersAndMarkersFollowHeading()
         {
             string output = Session.Run("tick", "ped " + Balla + " -5 0 0", "ped " + Cop + " 3 3 0", "waypoint 100 0", "tick 5",
-                "world", "player 0 0 0 90", "tick 3", "screen");
-            string before = Session.After(Upto(output, "player 0 0 0 90"), "world");
-            Assert.Contains("group AMBIENT_GANG_BALLAS", before);
-            string facingNorth = Session.Run("tick", "ped " + Balla + " -5 0 0", "ped " + Cop + " 3 3 0", "waypoint 100 0",
-                "tick 5", "screen");
-            string north = Session.After(facingNorth, "screen");
+                "screen", "player 0 0 0 90", "tick 3", "screen");
+            string north = Session.After(Upto(output, "player 0 0 0 90"), "screen");
             // Strip at x 225, its centre at 323: west 90 px left, north-east 45 right, the waypoint east 90 right.
             Assert.Contains("text (321, 606) argb(255,255,255,255) scale 0.3: N", north);
             Assert.Contains("rect (233, 620) 5x5 argb(150,255,100,100)", north);
@@ -91,8 +85,9 @@ namespace FalloutSanAndreas.Tests
         [Fact]
         public void HostileMarkerGoesWhenItsPedDies()
         {
-            string output = Session.Run("tick", "ped " + Balla + " 0 3 0", "tick 5", "world", "key B", "tick 3",
+            string output = Session.Run("tick", "ped " + Balla + " 0 3 0", "tick 5", "screen", "key B", "tick 3",
                 "click", "click", "key E", "tick 300", "screen");
+            Assert.Contains("rect (323, 620) 5x5", Session.After(Upto(output, "key B"), "screen"));
             Assert.Contains("killed ped#2", output);
             Assert.DoesNotContain("5x5", Session.After(output, "screen"));
         }

@@ -349,6 +349,13 @@ namespace GTA.StandIn
             return "blip at " + Format(blip.Position) + " " + blip.Color + (blip.IsFlashing ? " flashing" : "");
         }
 
+        /// <summary>One line describing a script camera, for a host's world listing.</summary>
+        public static string Describe(Camera camera)
+        {
+            return "camera at " + Format(camera.Position) + " rotation " + Format(camera.Rotation)
+                + " fov " + camera.FieldOfView.ToString(CultureInfo.InvariantCulture);
+        }
+
         internal static void Record(string line)
         {
             Log.Add(line);
