@@ -117,6 +117,7 @@ namespace Zalnovel
         protected override void Update(int tick)
         {
             /* Control interaction region.  These control states are used to indicate what we want to do and handle how we display the UI */
+            if (Core.InputSource == InputSource.Controller)
             {
                 //Press key to activate QuickOptions.
                 if (Function.Call<Boolean>(Hash.IS_CONTROL_JUST_PRESSED, 2, 29))

@@ -344,9 +344,8 @@ namespace Zalnovel
         FlavorComponent _genericFlavor = new FlavorComponent("RayGenFlavUNKNOWN", "", RGB.Default, "Press 'Z' to interact.");
         public void InteractWithCrosshair()
         {
-            // On keyboard the same key closes an open dialogue menu instead of starting a new
-            // interaction.
-            if (Core.Dialogue.InConversation && Core.InputSource == InputSource.KeyboardMouse)
+            // The same key closes an open dialogue menu instead of starting a new interaction.
+            if (Core.Dialogue.InConversation)
             {
                 Core.InputHandler.CancelDialogueMenu();
                 return;

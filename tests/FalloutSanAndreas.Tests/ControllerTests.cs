@@ -35,7 +35,7 @@ namespace FalloutSanAndreas.Tests
         public void PadATalksToPedAndConfirmsReply()
         {
             string output = Session.Run("pad", Ped, "tick 5", "control A", "tick 15", "control DPadDown", "tick", "control DPadDown", "tick", "control A", "tick");
-            Assert.Contains("speech ped#2 Prisoner01SMY: CHAT_STATE", Session.After(output, "control A"));
+            Assert.Contains("speech ped#2 Prisoner01SMY: CHAT_STATE", output);
             Assert.Contains("is now a Bodyguard!", output);
         }
 

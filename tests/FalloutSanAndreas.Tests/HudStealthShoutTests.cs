@@ -14,7 +14,7 @@ namespace FalloutSanAndreas.Tests
         public void HudDrawsHealthApAmmoAndTheAimedPedsBar()
         {
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 3", "screen", "player 0 0 0 180", "tick", "screen");
-            string aimed = Session.After(output.Substring(0, output.IndexOf("> player")), "screen");
+            string aimed = Session.After(output.Substring(0, output.IndexOf("\n> player ")), "screen");
             // A full player (health 100 through the v2 API) fills 33 blips, the AP bar 32.
             Assert.Equal(33, Count(aimed, "greenblip/greenblip.png"));
             Assert.Equal(32, Count(aimed, "greenblip/apblip.png"));
@@ -43,7 +43,7 @@ namespace FalloutSanAndreas.Tests
         {
             string output = Session.Run("tick", "key LCtrl", "ped Prisoner01SMY 0 3 0", "tick", "screen",
                 "player 0 5 0 180", "tick", "screen", "key LCtrl", "tick", "screen");
-            int turned = output.IndexOf("> player");
+            int turned = output.IndexOf("\n> player ");
             int stood = output.LastIndexOf("> key LCtrl");
             Assert.Contains("[HIDDEN]", Session.After(output.Substring(0, turned), "screen"));
             Assert.Contains("[DETECTED]", Session.After(output.Substring(0, stood), "screen"));
@@ -52,12 +52,21 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void SneakingBoxShowsDangerWhileAFightingCopSeesThePlayerAndCautionWhenItDoesNot()
+        {
+            string output = Session.Run("tick", "ped 1581098148 0 -10 0", "prop 1085274000 0 3 0", "tick 3", "key Z",
+                "key LCtrl", "tick", "screen", "player 0 -80 0 0", "tick", "screen");
+            Assert.Contains("argb(255,255,0,0) scale 0.5 centered: [DANGER]", Session.After(output.Substring(0, output.IndexOf("\n> player ")), "screen"));
+            Assert.Contains("[CAUTION]", Session.After(output, "screen"));
+        }
+
+        [Fact]
         public void EnemyThatSawTheSneakingPlayerGoesWhereItLastSawHim()
         {
             string output = Session.Run("down R", "tick", "up R", "tick", "key G", "tick", "key Z", "tick",
                 "mouse 400 625", "tick", "click", "key LCtrl", "tick", "player 0 -100 0 0", "tick 8", "world");
             Assert.Contains("ped#2 Prisoner01SMY: gtafoAmbients -> gtafoEnemies", output);
-            string after = output.Substring(output.IndexOf("> player"));
+            string after = output.Substring(output.IndexOf("\n> player "));
             Assert.Contains("speech ped#2 Prisoner01SMY: GENERIC_CURSE_HIGH", after);
             Assert.Matches(@"ped#2 Prisoner01SMY .* group gtafoEnemies task GoTo \(0, 0, 0\)", Session.After(output, "world"));
         }

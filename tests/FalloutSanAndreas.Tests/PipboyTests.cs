@@ -64,7 +64,7 @@ namespace FalloutSanAndreas.Tests
         public void ClicksOnAPageTabAndACategorySwitchThem()
         {
             // The tab takes the cursor as it is; the category's click zone takes it at 2/3.
-            string screen = Session.After(Session.Run("tick", "key Tab", "tick", "mouse 600 580", "tick", "click", "tick", "mouse 976 705", "tick", "click", "tick", "screen"), "screen");
+            string screen = Session.After(Session.Run("tick", "key Tab", "tick", "mouse 600 580", "click", "tick", "mouse 976 705", "click", "tick", "screen"), "screen");
             Assert.Contains("texture (596, 570) 53x53: ", screen);
             Assert.Contains("centered: Skills", screen);
             Assert.Contains("scale 0.4: Barter ??", screen);
@@ -133,7 +133,7 @@ namespace FalloutSanAndreas.Tests
         public void ClickOnAStationTunesItsOwnNumberAndRadioOffTurnsTheOnFootRadioOff()
         {
             // The rows' click zones take the cursor at 2/3: (690, 537) is on Rebel Radio.
-            string output = Session.Run("tick", "key Tab", "tick", "mouse 690 537", "tick", "click", "tick", "key W", "key E", "tick");
+            string output = Session.Run("tick", "key Tab", "tick", "mouse 690 537", "click", "tick", "key W", "key E", "tick");
             Assert.Contains("radio station 5", Session.After(output, "click"));
             Assert.Contains("on-foot radio off", Session.After(output, "key E"));
         }

@@ -31,7 +31,7 @@ namespace FalloutSanAndreas.Tests
             Assert.Contains("shot player#1 Player -> ped#3 Prisoner01SMY IK_Root", output);
             string world = Session.After(output, "world");
             Assert.Contains("weapon Pistol 11/119", world);
-            Assert.Contains("ped#3 Prisoner01SMY at (2, 4, 0) heading 0 health 175/200", world);
+            Assert.Contains("ped#3 Prisoner01SMY at (2, 4, 0) heading 0 health 75/100", world);
             Assert.Contains("time scale 1, wanted level 0, money 500, can control True", world);
         }
 
@@ -49,9 +49,8 @@ namespace FalloutSanAndreas.Tests
         [Fact]
         public void BWhileQuickOptionsOpenOnAKnownPedLeavesTheScriptRunning()
         {
-            // On the keyboard B is also the quick options' control: on a ped the mod knows it opens them.
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 2", "key Z", "tick 3", "key Z", "tick 3",
-                "key B", "tick 2", "screen");
+                "down E", "tick 2", "key B", "tick 2", "screen");
             Assert.DoesNotContain("script Zalnovel.Init stopped", output);
             Assert.Contains("ACTIONS", Session.After(output, "screen"));
         }

@@ -150,7 +150,6 @@ namespace GTA.StandIn
             justPressed.Clear();
             justReleased.Clear();
             disabled.Clear();
-            UsingPad = false;
         }
     }
 }
