@@ -40,6 +40,14 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void PadBEndsATalk()
+        {
+            string output = Session.Run("pad", Ped, "tick 5", "control A", "tick 3", "control B", "tick 3", "world");
+            Assert.Contains("speech ped#2 Prisoner01SMY: GENERIC_BYE", Session.After(output, "control B"));
+            Assert.Contains("can control True", Session.After(output, "world"));
+        }
+
+        [Fact]
         public void PadQuickOptionsOpenScrollAndCancelWithPadHelp()
         {
             string output = Session.Run("pad", Ped, "tick 5", "control A", "tick 15", "keyboard", "key Z", "pad", "tick 5",
