@@ -56,6 +56,13 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void BOnAKnownPedEntersVatsOnTheKeyboard()
+        {
+            string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 2", "key Z", "tick 3", "key Z", "tick 3", "key B", "tick 2", "world");
+            Assert.Contains("time scale 0.1", Session.After(output, "world"));
+        }
+
+        [Fact]
         public void CompassLettersAndMarkersFollowHeading()
         {
             string output = Session.Run("tick", "ped " + Balla + " -5 0 0", "ped " + Cop + " 3 3 0", "waypoint 100 0", "tick 5",
