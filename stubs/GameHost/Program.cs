@@ -65,16 +65,7 @@ namespace GameHost
                     Hold(words[1], false);
                     break;
                 case "control":
-                    foreach (Control control in ParseControls(words[1]))
-                    {
-                        Input.Press(control);
-                    }
-                    Frame();
-                    foreach (Control control in ParseControls(words[1]))
-                    {
-                        Input.Release(control);
-                    }
-                    Frame();
+                    PressControls(ParseControls(words[1]), 1);
                     break;
                 case "pad":
                     Input.UsingPad = true;
@@ -92,17 +83,7 @@ namespace GameHost
                     Press("RButton", 1);
                     break;
                 case "wheel":
-                    Control[] turned = Input.WheelBindings[words[1]];
-                    foreach (Control control in turned)
-                    {
-                        Input.Press(control);
-                    }
-                    Frame();
-                    foreach (Control control in turned)
-                    {
-                        Input.Release(control);
-                    }
-                    Frame();
+                    PressControls(Input.WheelBindings[words[1]], 1);
                     break;
                 case "tick":
                     int frames = words.Length > 1 ? int.Parse(words[1]) : 1;
@@ -164,20 +145,7 @@ namespace GameHost
             Keys key;
             if (!TryParseKey(name, out key))
             {
-                IEnumerable<Control> controls = ParseControls(name);
-                foreach (Control control in controls)
-                {
-                    Input.Press(control);
-                }
-                for (int i = 0; i < repeats; i++)
-                {
-                    Frame();
-                }
-                foreach (Control control in controls)
-                {
-                    Input.Release(control);
-                }
-                Frame();
+                PressControls(ParseControls(name), repeats);
                 return;
             }
             for (int i = 0; i < repeats; i++)
@@ -186,6 +154,24 @@ namespace GameHost
                 Frame();
             }
             Up(key);
+            Frame();
+        }
+
+        /// <summary>Controls held for that many frames, then released for one frame.</summary>
+        static void PressControls(IEnumerable<Control> controls, int frames)
+        {
+            foreach (Control control in controls)
+            {
+                Input.Press(control);
+            }
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+            }
+            foreach (Control control in controls)
+            {
+                Input.Release(control);
+            }
             Frame();
         }
 
