@@ -416,17 +416,17 @@ namespace Zalnovel
                         if (_scrollable)
                             offset = scrollOffsetY;
                         // The Data image follows the scroll offset so it moves with the text.
-                        UI.DrawTexture(_pathToDisplayImage, 0, 0, 50, new Point(790, 200 + offset), new Size(115, 100));
+                        UI.DrawTexture(_pathToDisplayImage, (int)RenderType.NoRenderType, 0, (int)SpriteRenderLayer.PipboyTextOver, new Point(790, 200 + offset), new Size(115, 100));
                     }
                     else if(_thisPage == PipboyPage.Stats)
                     {
                         if (_activeCategory == 0)
                         {
-                            UI.DrawTexture(_pathToDisplayImage, 0, -3, 50, new Point(535, 176), new Size(350, 250));
+                            UI.DrawTexture(_pathToDisplayImage, (int)RenderType.NoRenderType, -3, (int)SpriteRenderLayer.PipboyTextOver, new Point(535, 176), new Size(350, 250));
                         }
                         else
                         {
-                            UI.DrawTexture(_pathToDisplayImage, 0, 0, 50, new Point(735, 200), new Size(230, 200));
+                            UI.DrawTexture(_pathToDisplayImage, (int)RenderType.NoRenderType, 0, (int)SpriteRenderLayer.PipboyTextOver, new Point(735, 200), new Size(230, 200));
                         }
                     }
                 }
