@@ -173,7 +173,7 @@ namespace GTA.Native
             { Hash.SET_MOBILE_RADIO_ENABLED_DURING_GAMEPLAY, a => SetMobileRadio(Bool(a, 0)) },
             { Hash.SET_MOBILE_PHONE_RADIO_STATE, a => SetMobileRadio(Bool(a, 0)) },
             { Hash.SET_USER_RADIO_CONTROL_ENABLED, a => GameWorld.RadioUserControl = Bool(a, 0) },
-            { Hash.GET_ACTIVE_SCREEN_RESOLUTION, a => Write(a, 0, GameWorld.ScreenWidth, GameWorld.ScreenHeight) },
+            { Hash.GET_ACTIVE_SCREEN_RESOLUTION, a => Write(a, 0, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width, System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height) },
             { Hash.WORLD3D_TO_SCREEN2D, ToScreen },
             { Hash.GET_SCREEN_COORD_FROM_WORLD_COORD, ToScreen },
             { Hash.GET_FIRST_BLIP_INFO_ID, a => FirstBlip() },

@@ -64,7 +64,7 @@ namespace FalloutSanAndreas.Tests
         public void EnemyThatSawTheSneakingPlayerGoesWhereItLastSawHim()
         {
             string output = Session.Run("down R", "tick", "up R", "tick", "key G", "tick", "key Z", "tick",
-                "mouse 400 625", "tick", "click", "key LCtrl", "tick", "player 0 -100 0 0", "tick 8", "world");
+                "mouse 600 938", "tick", "click", "key LCtrl", "tick", "player 0 -100 0 0", "tick 8", "world");
             Assert.Contains("ped#2 Prisoner01SMY: gtafoAmbients -> gtafoEnemies", output);
             string after = output.Substring(output.IndexOf("\n> player "));
             Assert.Contains("speech ped#2 Prisoner01SMY: GENERIC_CURSE_HIGH", after);

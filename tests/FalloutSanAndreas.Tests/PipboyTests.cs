@@ -63,11 +63,15 @@ namespace FalloutSanAndreas.Tests
         [Fact]
         public void ClicksOnAPageTabAndACategorySwitchThem()
         {
-            // The tab takes the cursor as it is; the category's click zone takes it at 2/3.
-            string screen = Session.After(Session.Run("tick", "key Tab", "tick", "mouse 600 580", "click", "tick", "mouse 976 705", "click", "tick", "screen"), "screen");
-            Assert.Contains("texture (596, 570) 53x53: ", screen);
-            Assert.Contains("centered: Skills", screen);
-            Assert.Contains("scale 0.4: Barter ??", screen);
+            // On a 1920x1080 screen the tabs and the categories both take the cursor at 2/3.
+            string output = Session.Run("tick", "key Tab", "tick", "mouse 900 870", "click", "tick", "mouse 1365 705", "click", "tick", "screen",
+                "mouse 1185 870", "click", "tick", "screen");
+            string stats = Session.After(output.Substring(0, output.LastIndexOf("> mouse 1185")), "screen");
+            Assert.Contains("texture (596, 570) 53x53: ", stats);
+            Assert.Contains("centered: Reputation", stats);
+            Assert.Contains("scale 0.35: The Families", stats);
+            Assert.Contains("texture (768, 570) 53x53: ", Session.After(output, "screen"));
+            Assert.DoesNotContain("radio station", Session.After(output, "click"));
         }
 
         [Fact]

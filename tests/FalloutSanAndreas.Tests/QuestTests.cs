@@ -6,14 +6,14 @@ namespace FalloutSanAndreas.Tests
     public class QuestTests
     {
         // Z on a ped 3 m ahead, then the replies "work?" (row 1), "Assassination" (row 0) and
-        // "Not far." (row 0). Reply rows sit at desktop y 600 + 20 per row on a 1280x720 screen.
+        // "Not far." (row 0). Reply rows sit at desktop y 900 + 30 per row on a 1920x1080 screen.
         // The giver is ped#2; its target spawns 50 m behind it, at (6, 53, 0).
         static string[] AfterAcceptingNearQuest(params string[] more)
         {
             string[] accept =
             {
                 "tick", "ped Prisoner01SMY 0 3 0", "tick 3", "key Z", "tick 3",
-                "mouse 400 625", "click", "tick 2", "mouse 400 605", "click", "tick 2", "click", "tick 3", "world"
+                "mouse 600 938", "click", "tick 2", "mouse 600 908", "click", "tick 2", "click", "tick 3", "world"
             };
             return accept.Concat(more).ToArray();
         }
@@ -24,7 +24,7 @@ namespace FalloutSanAndreas.Tests
             string output = Session.Run(AfterAcceptingNearQuest(
                 "player 6 50 0 0", "tick 3", "key X", "tick 3",
                 "player 0 0 0 0", "tick 3", "key Z", "tick 3", "screen",
-                "mouse 400 605", "click", "tick 3", "world"));
+                "mouse 600 908", "click", "tick 3", "world"));
             string accepted = output.Substring(0, output.IndexOf("> player 6 50 0 0"));
             Assert.Contains("Take out ~r~", accepted);
             Assert.Contains("~g~$: 5000", accepted);
@@ -44,7 +44,7 @@ namespace FalloutSanAndreas.Tests
             string output = Session.Run(AfterAcceptingNearQuest(
                 "key X", "tick 3",
                 "player 6 50 0 0", "tick 3", "key Z", "tick 3", "screen",
-                "mouse 400 605", "click", "tick 3", "world"));
+                "mouse 600 908", "click", "tick 3", "world"));
             Assert.Contains("~r~FAILED:~s~ Questgiver ~b~", output);
             Assert.Contains("put a hit on you", Session.After(output, "screen"));
             Assert.Contains("money player: 500 -> 1334", output);
@@ -56,7 +56,7 @@ namespace FalloutSanAndreas.Tests
         {
             string output = Session.Run(AfterAcceptingNearQuest(
                 "player 6 50 0 0", "tick 3", "key Z", "tick 3",
-                "mouse 400 605", "click", "tick 3", "world"));
+                "mouse 600 908", "click", "tick 3", "world"));
             Assert.Contains("~r~FAILED:~s~ You ratted out ~b~", output);
             string world = Session.After(output, "world");
             Assert.Matches(@"ped#2 Prisoner01SMY .* group gtafoEnemies", world);
@@ -71,8 +71,8 @@ namespace FalloutSanAndreas.Tests
             // and pick "Your work is done here" (row 2).
             string output = Session.Run(
                 "tick", "ped Prisoner01SMY 0 3 0", "tick 3", "key Z", "tick 3",
-                "mouse 400 645", "click", "tick 2", "mouse 400 605", "click", "tick 3",
-                "key Z", "tick 3", "mouse 400 645", "click", "tick 400", "world");
+                "mouse 600 968", "click", "tick 2", "mouse 600 908", "click", "tick 3",
+                "key Z", "tick 3", "mouse 600 968", "click", "tick 400", "world");
             Assert.Contains("notify: A vehicle is on its way to take", output);
             Assert.Contains("created vehicle#3 Crusader", output);
             string world = Session.After(output, "world");

@@ -6,11 +6,11 @@ namespace FalloutSanAndreas.Tests
     public class TalkTests
     {
         const string Stranger = "ped Prisoner01SMY 0 3 0";
-        // Reply rows of the dialogue window in desktop pixels (1280x720): 0 to 3 from the top.
-        const string Reply0 = "mouse 400 608";
-        const string Reply1 = "mouse 400 628";
-        const string Reply2 = "mouse 400 648";
-        const string Reply3 = "mouse 400 668";
+        // Reply rows of the dialogue window in desktop pixels (1920x1080): 0 to 3 from the top.
+        const string Reply0 = "mouse 600 908";
+        const string Reply1 = "mouse 600 938";
+        const string Reply2 = "mouse 600 968";
+        const string Reply3 = "mouse 600 998";
 
         static string Before(string output, string command)
         {

@@ -83,7 +83,7 @@ namespace FalloutSanAndreas.Tests
         public void HiredBodyguardShowsAGreenMarkerAfterTheTalk()
         {
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 2", "key Z", "tick 3",
-                "mouse 400 648", "tick", "click", "tick 3", "key Z", "tick 5", "screen");
+                "mouse 600 968", "tick", "click", "tick 3", "key Z", "tick 5", "screen");
             Assert.Contains("is now a Bodyguard!", output);
             Assert.Contains("rect (323, 620) 5x5 argb(255,150,255,150)", Session.After(output, "screen"));
         }

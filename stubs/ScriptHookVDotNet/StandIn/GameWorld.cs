@@ -31,6 +31,7 @@ namespace GTA.StandIn
     public static class GameWorld
     {
         public const int FrameTimeMs = 33;
+        /// <summary>The UI canvas that drawing uses; the screen resolution native gives the real screen's size.</summary>
         public const int ScreenWidth = 1280;
         public const int ScreenHeight = 720;
 
