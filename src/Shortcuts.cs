@@ -599,7 +599,7 @@ namespace Zalnovel
 
         public static bool DistanceLessThan (Vector3 start,Vector3 end, float dist)
         {
-            if (start.DistanceTo(end) >= dist)
+            if (start.DistanceTo(end) < dist)
                 return true;
             else
                 return false;
@@ -607,7 +607,7 @@ namespace Zalnovel
 
         public static bool DistanceLessThan(Entity start, Entity end, float dist)
         {
-            if (start.Position.DistanceTo(end.Position) >= dist)
+            if (start.Position.DistanceTo(end.Position) < dist)
                 return true;
             else
                 return false;
@@ -623,7 +623,7 @@ namespace Zalnovel
 
         public static bool DistanceGreaterThan(Entity start, Entity end, float dist)
         {
-            if (start.Position.DistanceTo(end.Position) <= dist)
+            if (start.Position.DistanceTo(end.Position) >= dist)
                 return true;
             else
                 return false;
