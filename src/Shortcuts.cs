@@ -491,6 +491,7 @@ namespace Zalnovel
                 if (!sp.PedDict.ContainsValue(gtaPeds[i].Handle) && !gtaPeds[i].IsPlayer && !gtaPeds[i].IsInVehicle() && gtaPeds[i].IsAlive)
                 {
                     FOPerson a = new FOPerson(gtaPeds[i]);
+                    pedList.Add(a);
                 }
             }
             return pedList.ToArray();
