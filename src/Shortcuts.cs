@@ -414,7 +414,7 @@ namespace Zalnovel
 
         #endregion
 
-        public static void DebugValueChangerByMousewheel(float value, float multiplier)
+        public static void DebugValueChangerByMousewheel(ref float value, float multiplier)
         {
             if (Game.IsControlPressed(0, GTA.Control.SniperZoomInSecondary))
                 value += (value * multiplier);
@@ -422,7 +422,7 @@ namespace Zalnovel
                 value -= (value * multiplier);
         }
 
-        public static void DebugValueChangerByMousewheel(int value, int multiplier)
+        public static void DebugValueChangerByMousewheel(ref int value, int multiplier)
         {
             if (Game.IsControlPressed(0, GTA.Control.SniperZoomInAlternate))
                 value += (value * multiplier);
@@ -656,9 +656,9 @@ namespace Zalnovel
         public static Vector3 BehindPlayer { get { return Game.Player.Character.Position + -(Game.Player.Character.ForwardVector * 6); } }
 
         /// <summary>
-        /// The heading is not wrapped, so 300 becomes 390 rather than 30.
+        /// The heading is not wrapped, so 30 becomes -60 rather than 300.
         /// </summary>
-        public static float FacingRight { get { return Game.Player.Character.Heading + 90; } }
+        public static float FacingRight { get { return Game.Player.Character.Heading - 90; } }
         public static float FacingFront { get { return Game.Player.Character.Heading; } }
 
         public static void Jerk(Ped ped, JerkIt inWhatWay)
