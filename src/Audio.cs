@@ -141,7 +141,10 @@ namespace Zalnovel
         private void DisposePlayer()
         {
             if (altPlayer != null)
+            {
+                altPlayer.Stream.Dispose();
                 altPlayer.Dispose();
+            }
         }
 
         /// <summary>
@@ -194,12 +197,13 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The resource stream goes straight to SoundPlayer and is disposed of together with it in
-        /// DisposePlayer.
+        /// The resource stream goes straight to SoundPlayer, is read in full before playing, and is
+        /// disposed of together with it in DisposePlayer.
         /// </summary>
         private void TryAltPlayer(CustomSound choice)
         {
             altPlayer = new SoundPlayer(GetWavStream(choice));
+            altPlayer.Load();
             altPlayer.Play();
         }
     }
