@@ -81,11 +81,18 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// Only sets the flag; it neither unsubscribes from events nor releases anything.
+        /// Unsubscribes from the entity's events, as at death, and stops the component.
         /// </summary>
         protected virtual void Dispose(bool disposing) {
             if (!disposedValue)
             {
+                if (_entityBase != null)
+                {
+                    _entityBase.EntityEventHandler.onRaycast -= Raycast;
+                    _entityBase.EntityEventHandler.onUpdate -= Update;
+                    _entityBase.EntityEventHandler.onDeath -= Death;
+                }
+                _active = false;
                 disposedValue = true;
             }
         }
