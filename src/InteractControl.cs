@@ -89,9 +89,9 @@ namespace Zalnovel
             {
                 if (Core.Raycaster.HitProp != null)
                 {
-                    _flavor = _defaultFlavor;
+                    _flavor = _empty;
                     // The flavor is set before the rename because OverrideFlavorName writes to the
-                    // current _flavor.
+                    // current _flavor; the prop gets _empty so the shared default keeps UNKNOWN.
                     if (Core.Raycaster.HitProp != null) OverrideFlavorName(PropData.HashToName(Core.Raycaster.HitProp.Model.Hash));
                     return;
                 }
@@ -120,7 +120,7 @@ namespace Zalnovel
             if (Core.InputSource == InputSource.Controller)
             {
                 //Press key to activate QuickOptions.
-                if (Function.Call<Boolean>(Hash.IS_CONTROL_JUST_PRESSED, 2, 29))
+                if (_pageTwoShow == false && Function.Call<Boolean>(Hash.IS_CONTROL_JUST_PRESSED, 2, 29))
                 {
                     RegisterHold();
                 }
@@ -357,7 +357,7 @@ namespace Zalnovel
         }
         public void OnKeyUp(KeyEventArgs e)
         {
-            if (e.KeyCode == SettingsManager.QuickOptCancel) { _pageTwoShow = false; _showRadial = false; _cached = null; }
+            if (e.KeyCode == SettingsManager.QuickOptCancel) { _holdingE = false; _pageTwoShow = false; _showRadial = false; _cached = null; }
             // When the show and choose keys are the same, every release of that key confirms on
             // either page.
             if (SettingsManager.QuickOptShow == SettingsManager.QuickOptChoose)

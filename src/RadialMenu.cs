@@ -106,7 +106,7 @@ namespace Zalnovel
             {
                 helper = new GTA.UIText("", new Point(_container.Size.Width / 2, _container.Size.Height - 40), 0.24f, Color.LightGoldenrodYellow, Font.ChaletLondon, true);
                 if(Core.InputSource == InputSource.KeyboardMouse) helper.Caption = pcFirst;
-                else helper.Caption = pcSecond;
+                else helper.Caption = xboxFirst;
             }
             else
             {

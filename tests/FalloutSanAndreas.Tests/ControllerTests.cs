@@ -59,6 +59,14 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void PadQuickOptionsPageTwoShowsPadHelp()
+        {
+            string output = Session.Run("pad", Ped, "tick 5", "control A", "tick 15", "keyboard", "key Z", "pad", "tick 5",
+                "control R3", "tick", "control DPadRight", "tick", "control A", "tick", "screen");
+            Assert.Contains("centered: Scroll ~y~(DPad R)~s~   Confirm~g~(A)~s~    Cancel~r~(B)~s~", Session.After(output, "screen"));
+        }
+
+        [Fact]
         public void KeyboardAfterPadKeepsItsKeysAndShowsKeyboardHelp()
         {
             string output = Session.Run("pad", Ped, "tick", "keyboard", "tick", "key H", "tick", "world", "key R", "key Z", "tick 15", "key Z", "tick 5", "down E", "tick 3", "screen");

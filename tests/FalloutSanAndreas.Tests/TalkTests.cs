@@ -98,7 +98,15 @@ namespace FalloutSanAndreas.Tests
             Assert.Contains("centered: DIPLOMACY", menu);
             Assert.Contains("centered: MISC", menu);
             Assert.Contains("centered: Hold Position on Crosshair", menu);
+            Assert.Contains("centered: Scroll ~y~[W]~s~  Confirm ~y~[E]~s~    Cancel ~y~[N]~s~", menu);
             Assert.Matches(@"ped#2 Prisoner01SMY at \(-3\.\d+, 0\.\d+, 0\)", Session.After(output, "world"));
+        }
+
+        [Fact]
+        public void QuickOptionsCancelKeyWhileEIsHeldClosesTheMenu()
+        {
+            string output = Session.Run(Stranger, "tick 3", "key Z", "key Z", "tick 2", "down E", "tick 2", "key N", "tick 2", "screen");
+            Assert.DoesNotContain("centered: ACTIONS", Session.After(output, "screen"));
         }
     }
 }
