@@ -509,10 +509,10 @@ namespace Zalnovel
                 InputDivvy(MenuDirection.Down);
             }
 
-            // The info panel is drawn before the window, and the buttons are drawn after both so
-            // they show on top.
-            infoContainer.Draw();
+            // The window is drawn before the info panel, so its nearly opaque fill stays behind
+            // the details, and the buttons are drawn after both so they show on top.
             Container.Draw();
+            infoContainer.Draw();
 
             ClickHandler(_infoButtons, upDownAxisButtons);
             ClickHandler(_infoCategoryButtons, leftRightAxisButtons);

@@ -406,6 +406,9 @@ namespace Zalnovel
             // maths above runs every tick regardless.
             if (Core.Pipboy.CurrentPipboyPage == _thisPage)
             {
+                // The page's nearly opaque fill is drawn first, so the info panel and image show
+                // over it.
+                _pipPageContainer.Draw();
                 infoContainer.Draw();
 
                 if (displayImage)
@@ -430,9 +433,7 @@ namespace Zalnovel
                         }
                     }
                 }
-                // Drawn after infoContainer and the image. Buttons are drawn last, with the
-                // current axis index passed as the highlight.
-                _pipPageContainer.Draw();
+                // Buttons are drawn last, with the current axis index passed as the highlight.
                 ClickHandler(_infoButtons, upDownAxisButtons);
                 ClickHandler(_infoCategoryButtons, leftRightAxisButtons);
             }

@@ -72,6 +72,7 @@ namespace FalloutSanAndreas.Tests
             Assert.True(loot.Length >= 2, screens[0]);
             string second = loot[1].Substring(loot[1].IndexOf('|'));
             Assert.DoesNotContain(loot[1], LootRows(screens[1]));
+            Assert.True(screens[1].IndexOf("rect (445, 120) 542x378") < screens[1].IndexOf("scale 0.5 centered: 1 |"), screens[1]);
             Assert.DoesNotContain("centered: Loot", screens[2]);
             Assert.Contains("1 " + second, LootRows(screens[2]));
         }

@@ -58,6 +58,7 @@ namespace FalloutSanAndreas.Tests
             Assert.Contains("centered: A high Perception grants a bonus to the\n", screen);
             Assert.Contains("centered: Explosives, Lockpick and Energy Weapons\n", screen);
             Assert.Contains("fosaContent/pipboy/artwork/special/1.png", screen);
+            Assert.True(screen.IndexOf("rect (445, 120) 542x378") < screen.IndexOf("centered: Perception   ?"), screen);
         }
 
         [Fact]
