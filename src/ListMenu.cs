@@ -103,8 +103,8 @@ namespace Zalnovel
                     RefreshStrings(button.e.originCategory.ToString());
                     // The vertical index is carried over from the last category and clamped to the
                     // new list, so the landing row is the same row when it exists and the last row
-                    // otherwise.
-                    _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
+                    // otherwise; an empty list has no row to land on.
+                    if (_infoButtons.Count > 0) _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
                 }
                 else
                 {
@@ -182,8 +182,8 @@ namespace Zalnovel
                 GenerateListOfVerticalButtons(e);
                 RefreshStrings(tempButton.e.originCategory.ToString());
                 // Same landing as when a category is reached by keys: rebuild the rows, retitle
-                // the page, then pass the click on to the clamped row.
-                _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, tempButton);
+                // the page, then pass the click on to the clamped row, if there is one.
+                if (_infoButtons.Count > 0) _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, tempButton);
             }
         }
 
@@ -308,6 +308,7 @@ namespace Zalnovel
                 FosaClickArgs clickInfo = new FosaClickArgs();
                 clickInfo.category = i;
                 clickInfo.originCategory = statsItemList[i].e.originCategory;
+                clickInfo.originPage = statsItemList[i].e.originPage;
                 clickInfo.buttonType = ButtonType.CategoryButton;
 
                 // Each category label is placed 85 pixels from the one before it, or 65 on the

@@ -143,9 +143,9 @@ namespace Zalnovel
                     // does not set it.
                     this.pageName = "";
                     UpdatePageString(button.e.originCategory.ToString());
-                    // Throws if the rebuilt list is empty, since GetValidNewCategoryButtons then
+                    // Skipped if the rebuilt list is empty, since GetValidNewCategoryButtons then
                     // returns -1.
-                    this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
+                    if (_infoButtons.Count > 0) this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace Zalnovel
                 {
                     GeneratePipInfoButtonList(e);
                     this.UpdatePageString(clicked.e.originCategory.ToString());
-                    this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, clicked);
+                    if (_infoButtons.Count > 0) this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, clicked);
                 }
 
             }
@@ -343,8 +343,8 @@ namespace Zalnovel
         /// <returns></returns>
         public int GetValidNewCategoryButtons(List<FosaGuiButton> buttons, int currentIndex)
         {
-            // Clamps an index to the last valid slot. An empty list gives -1, which callers then
-            // use directly as an index.
+            // Clamps an index to the last valid slot. An empty list gives -1, so callers check
+            // the count before indexing.
             if (currentIndex < buttons.Count)
                 return currentIndex;
             else
@@ -446,6 +446,7 @@ namespace Zalnovel
         {
             if(dir == MenuDirection.Left || dir == MenuDirection.Right)
             {
+                if (_infoCategoryButtons.Count == 0) return;
                 // Changing category always resets the list selection to the top.
                 upDownAxisButtons = 0;
                 if (dir == MenuDirection.Left)
@@ -458,9 +459,8 @@ namespace Zalnovel
                 }
                 Audio.PlayGUISound(GUISound.HACKING_CLICK);
                 
-                // Throws if there are no category buttons, because DecideIndex then returns 0
-                // unchanged. The up/down branch guards against this case, but this branch does
-                // not.
+                // A page without category buttons returned above, as the up/down branch does for
+                // an empty list.
                 OnMenuIndexLanding(_infoCategoryButtons[leftRightAxisButtons]);
                 scrollOffsetY = 0;
             }
