@@ -372,7 +372,7 @@ namespace Zalnovel
                     {
                         scrollOffsetY -= scrollSpeed;
                     }
-                    if (Game.IsControlPressed(0, GTA.Control.LookUpOnly))
+                    if (Game.IsControlPressed(0, GTA.Control.LookDownOnly))
                     {
                         scrollOffsetY += scrollSpeed;
                     }

@@ -131,6 +131,7 @@ namespace GTA
         LookUp = 1,
         LookUpOnly = 2,
         SniperZoomInAlternate = 3,
+        LookDownOnly = 4,
         WeaponWheelPrev = 15,
         SkipCutscene = 18,
         CharacterWheel = 19,

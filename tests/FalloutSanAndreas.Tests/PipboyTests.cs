@@ -79,10 +79,11 @@ namespace FalloutSanAndreas.Tests
         public void LongLoreEntryScrollsWithTheWheelAndAShortOneDoesNot()
         {
             string[] screens = Screens(Session.Run("tick", "key Tab", "tick", "key A", "key S", "key S", "tick", "wheel up", "wheel up", "wheel up", "tick", "screen",
-                "key W", "key W", "tick", "wheel up", "tick", "screen"));
+                "wheel down", "tick", "screen", "key W", "key W", "tick", "wheel up", "tick", "screen"));
             Assert.Contains("text (851, 285) argb(255,255,255,255) scale 0.26 centered: Franklin attended Davis High School along", screens[0]);
             Assert.Contains("texture (790, 185) 115x100: ", screens[0]);
-            Assert.Contains("text (851, 190) argb(255,255,255,255) scale 0.26 centered: Scroll these 'stories' with either mousewheel", screens[1]);
+            Assert.Contains("text (851, 290) argb(255,255,255,255) scale 0.26 centered: Franklin attended Davis High School along", screens[1]);
+            Assert.Contains("text (851, 190) argb(255,255,255,255) scale 0.26 centered: Scroll these 'stories' with either mousewheel", screens[2]);
         }
 
         [Fact]

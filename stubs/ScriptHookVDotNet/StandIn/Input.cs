@@ -39,7 +39,7 @@ namespace GTA.StandIn
         public static readonly IReadOnlyDictionary<string, Control[]> WheelBindings = new Dictionary<string, Control[]>
         {
             { "up", new[] { Control.SniperZoomInSecondary, Control.SniperZoomInAlternate, Control.LookUp } },
-            { "down", new[] { Control.SniperZoomOutSecondary, Control.LookUpOnly } },
+            { "down", new[] { Control.SniperZoomOutSecondary, Control.LookDownOnly } },
         };
 
         /// <summary>The game's default pad bindings, by button name.</summary>
