@@ -41,9 +41,8 @@ namespace Zalnovel
             FosaArgs.newLabelSize = 0.4f;
             FosaArgs.OffsetTextYBy = 90;
 
-            // This entry gets a fresh FosaClickArgs with default settings, not the one configured
-            // just above.
-            list.Add(new StatsPageItem("", "Alpha 5: Below categories don't work yet, coming soon!  \n\nThis info-panel will soon display pertinent item stats such as damage/weight/armor etc, what an item will salvage into (IE 5 wood scraps + 2 metal scraps), whether or not an item can earn say '+5 Science' when equipped.  More info coming soon!", "", new FosaClickArgs()));
+            // This entry takes the label size and text offset configured just above.
+            list.Add(new StatsPageItem("", "Alpha 5: Below categories don't work yet, coming soon!  \n\nThis info-panel will soon display pertinent item stats such as damage/weight/armor etc, what an item will salvage into (IE 5 wood scraps + 2 metal scraps), whether or not an item can earn say '+5 Science' when equipped.  More info coming soon!", "", FosaArgs));
             return list;
         }
 
