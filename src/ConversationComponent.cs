@@ -380,13 +380,14 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The relationship is reset only when it is not Enemy. Annoy_PullWeapon always sets Enemy,
-        /// so after that path the character stays an enemy and keeps its stance.
+        /// An enemy, as Annoy_PullWeapon leaves the character, goes back to Stranger, stops aiming
+        /// and can be interrupted again.
         /// </summary>
         private void ReturnToNormalFromPissed()
         {
-            if (person.Relations.RelationshipWithPlayer != Relationship.Enemy)
+            if (person.Relations.RelationshipWithPlayer == Relationship.Enemy)
             {
+                CanInterruptCurrentCard = true;
                 person.Relations.SetNewRelationship(Relationship.Stranger);
                 person.Ped.Task.StandStill(999999);
             }

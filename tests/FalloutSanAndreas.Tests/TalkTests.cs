@@ -89,6 +89,13 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void ApologisingToAnAngeredPedCalmsIt()
+        {
+            string output = Session.Run(Stranger, "tick 3", "key Z", "tick 2", Reply3, "click", "tick 2", Reply1, "click", "tick 3", "world");
+            Assert.Matches("ped#2 Prisoner01SMY .* group gtafoAmbients task StandStill", Session.After(output, "world"));
+        }
+
+        [Fact]
         public void QuickOptionsSendKnownPersonToTheCrosshairPoint()
         {
             string output = Session.Run(Stranger, "tick 3", "key Z", "key Z", "tick 2", "down E", "tick 2", "key W", "tick", "up E", "tick 2", "screen",
