@@ -586,12 +586,16 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The payment is taken before _paid is set, so Base_Partnership always takes the success
-        /// branch here. It does not check whether the player can afford it, so their money can go
-        /// negative.
+        /// A player who cannot afford the payment gets the failed card. Otherwise the payment is
+        /// taken before _paid is set, so Base_Partnership always takes the success branch here.
         /// </summary>
         public void PaidPartnership()
         {
+            if (Game.Player.Money < 20000)
+            {
+                Failed_WhatTheFuck();
+                return;
+            }
             ReceivePayment(20000);
             _paid = true;
             Base_Partnership();

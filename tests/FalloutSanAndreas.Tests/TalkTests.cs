@@ -81,6 +81,16 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void PayingForAPartnershipWithoutTheMoneyFails()
+        {
+            // The greeting, "Let's ally up." (speech 40 fails), "Five grand." and "[Pay $20,000]" with $500.
+            string output = Session.Run(Stranger, "tick 3", "key Z", "tick 2", Reply0, "click", "tick 2", Reply2, "click", "tick 2",
+                Reply0, "click", "tick 2", "click", "tick 3", "world");
+            Assert.DoesNotContain("is now a Bodyguard", output);
+            Assert.Contains("money 500,", Session.After(output, "world"));
+        }
+
+        [Fact]
         public void AngeredPedAimsAtThePlayerThenFights()
         {
             string output = Session.Run(Stranger, "tick 3", "key Z", "tick 2", Reply3, "click", "tick 2", "world", Reply0, "click", "tick 3", "screen");
