@@ -92,11 +92,11 @@ namespace Zalnovel {
         }
 
         /// <summary>
-        /// A kill while still tied to the quest completes it; after Acknowledged or
-        /// RemoveQuestTargetFromEntity a death changes nothing.
+        /// A kill while still tied to an accepted quest completes it; after Acknowledged or
+        /// RemoveQuestTargetFromEntity, or once the quest has failed, a death changes nothing.
         /// </summary>
         protected override void OnDeath() {
-            if(stillPartOfQuest) {
+            if(stillPartOfQuest && _quest.State == QuestState.Accepted) {
                 _quest.SetState(QuestState.Success, ("~g~SUCCESS: ~b~" + _quest.Questgiver.Flavor.Name + "~s~ is eagerly awaiting your return!"));
             }
             _active = false;

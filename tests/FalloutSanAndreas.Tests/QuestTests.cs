@@ -56,12 +56,15 @@ namespace FalloutSanAndreas.Tests
         {
             string output = Session.Run(AfterAcceptingNearQuest(
                 "player 6 50 0 0", "tick 3", "key Z", "tick 3",
-                "mouse 600 908", "click", "tick 3", "world"));
+                "mouse 600 908", "click", "tick 3", "world", "key X", "tick 3"));
             Assert.Contains("~r~FAILED:~s~ You ratted out ~b~", output);
             string world = Session.After(output, "world");
             Assert.Matches(@"ped#2 Prisoner01SMY .* group gtafoEnemies", world);
             Assert.Contains("task Fight ped#2", world);
             Assert.Contains("blip at (0, 3, 0) Red", world);
+            // Killing the target afterwards leaves the quest failed.
+            Assert.Contains("killed ped#3", Session.After(output, "key X"));
+            Assert.DoesNotContain("SUCCESS", output);
         }
 
         [Fact]
