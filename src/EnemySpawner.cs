@@ -19,6 +19,8 @@ namespace Zalnovel
                 ground -= 3f;
             }
             Vector3 ploc = new Vector3(loc.X, loc.Y, ground);
+            // Dead or deleted members leave the list, so only living ones count below.
+            prisoners.RemoveAll(fp => fp.Ped.IsDead || !fp.Ped.Exists());
             // The pool check (< 30) is looser than the per-spawn limit (> 15). For example, with
             // 14 existing members only 2 more spawn, because adding stops once the count passes
             // 15.

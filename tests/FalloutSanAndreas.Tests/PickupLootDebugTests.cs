@@ -112,6 +112,14 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void DebugSpawnsAgainOnceTheSpawnedPedsAreDead()
+        {
+            string output = Session.Run("down R", "tick", "up R", "tick", "key G", "tick", "key G", "tick", "key G", "tick", "key G", "tick",
+                "key Shift+O", "tick", "key G", "tick");
+            Assert.Equal(5, Regex.Matches(Session.After(output, "key G"), @"created ped#\d+ Prisoner01SMY").Count);
+        }
+
+        [Fact]
         public void DebugClearAfterOneSpawnedPedDiedDeletesTheRest()
         {
             string output = Session.Run("down R", "tick", "up R", "tick", "key G", "tick",
