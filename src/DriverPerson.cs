@@ -24,7 +24,8 @@ namespace Zalnovel
             _flavor.LastName = Core.Names.GetLastName(this.Ped.Handle);
         }
         /// <summary>
-        /// This constructor leaves foVehicle null, and every DriveOrFlyTo call passes foVehicle.
+        /// This constructor leaves foVehicle null until the driver is registered with a vehicle's
+        /// membership.
         /// </summary>
         public DriverPerson(PersonCreationArgs e) : base(e)
         {
@@ -32,6 +33,11 @@ namespace Zalnovel
             _ped.RelationshipGroup = Relation.Homies;
             _flavor.FirstName = Core.Names.GetFirstName(this.Ped.Gender, this.Ped.Handle);
             _flavor.LastName = Core.Names.GetLastName(this.Ped.Handle);
+        }
+
+        protected override void OnNewFOVehicleRegistration()
+        {
+            foVehicle = Membership.FOVehicle;
         }
 
         Vector3 runwayOneStart = new Vector3(1048, 3078, 43);
@@ -116,16 +122,20 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// Counts as not moving when the ped has moved less than 1 unit since the last check and is
-        /// still within 1.2x the stopping distance of the target (15 gives 18). Otherwise the
-        /// reference point is reset and the stuck state clears. Nothing in the code shown
-        /// increments _stuckTick.
+        /// A ped that has moved less than 1 unit since the last check changes nothing while within
+        /// 1.2x the stopping distance of the target (15 gives 18), and counts one more stuck check
+        /// when farther. Otherwise the reference point is reset and the stuck state clears.
         /// </summary>
         void DetermineStuck() {
             if (Membership.Target != null)
             {
                 if (_stuckLocTester.DistanceTo(Ped.Position) < 1f && Shortcuts.DistanceLessThan(Ped.Position, Membership.Target.Position, _stoppingDistance + (_stoppingDistance * 0.2f)))//stopping distance + 20%  
                 {
+                    return;
+                }
+                if (_stuckLocTester.DistanceTo(Ped.Position) < 1f)
+                {
+                    _stuckTick++;
                     return;
                 }
                 _stuckLocTester = new Vector3(Ped.Position.X, Ped.Position.Y, Ped.Position.Z); 
@@ -164,14 +174,14 @@ namespace Zalnovel
         System.Random rnd = new System.Random();
 
         /// <summary>
-        /// Picks a point up to 199 units away on X and Y (Next's upper bound is exclusive), adds
-        /// the ground height there, then snaps to the nearest street position.
+        /// Picks a point up to 199 units away on X and Y (Next's upper bound is exclusive), puts it
+        /// at the ground height there, then snaps to the nearest street position.
         /// </summary>
         Vector3 RandomLocationOnStreet()
         {
             Vector3 rand = Ped.Position + new Vector3(rnd.Next(-200, 200), rnd.Next(-200, 200), 0);
             float Z = World.GetGroundHeight(new Vector2(rand.X, rand.Y));
-            return World.GetNextPositionOnStreet(rand + new Vector3(0, 0, Z));
+            return World.GetNextPositionOnStreet(new Vector3(rand.X, rand.Y, Z));
         }
     }
 
