@@ -68,12 +68,16 @@ namespace Zalnovel
         /// <param name="deadJerk"></param>
         public void ReportVacatedSeat(FOPerson deadJerk)
         {
-            // Removing the member from both lists keeps DetermineTarget from chasing a dead
-            // passenger.
+            // Removing the member from both lists, and as the pending pickup, keeps DetermineTarget
+            // from chasing a dead passenger.
             _registeredPassengers.Remove(deadJerk);
             if (_fallenComrades.Contains(deadJerk))
             {
                 _fallenComrades.Remove(deadJerk);
+            }
+            if (JerkToPickup == deadJerk)
+            {
+                JerkToPickup = null;
             }
         }
 
@@ -214,9 +218,9 @@ namespace Zalnovel
         {
             foreach (FOPerson p in sp.PedDict.Keys)
             {
-                // Only unattached persons with a Neutral relationship to the player are
-                // candidates; DetermineTarget also requires NeedsRide.
-                if (p.Membership == null)
+                // Only unattached persons with a Neutral relationship to the player who need a
+                // ride are candidates.
+                if (p.Membership == null && p.NeedsRide)
                 {
                     if (p.Relations.RelationshipWithPlayer == Relationship.Stranger)
                     {
