@@ -128,9 +128,7 @@ namespace Zalnovel
         public override void SetEssential(bool state)
         {
             this.Ped.IsPersistent = state;
-            // The flag is set to true whatever the state is, and only persistence follows the
-            // argument.
-            this._essential = true;
+            this._essential = state;
         }
 
         protected override void OnTick(int tick)

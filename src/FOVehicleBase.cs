@@ -42,11 +42,11 @@ namespace Zalnovel {
             Core.Sp.FileForRegistration(this);
         }
         /// <summary>
-        /// The flag is always set true, while persistence follows the state.
+        /// The flag and persistence both follow the state.
         /// </summary>
         public override void SetEssential(bool state) {
             Vehicle.IsPersistent = state;
-            _essential = true;
+            _essential = state;
         }
 
         public override void OnRaycast() {
