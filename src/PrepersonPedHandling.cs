@@ -71,21 +71,24 @@ namespace Zalnovel
                         marker.SetColor(Relationship.Enemy, CombatModifier.OutOfCombat);
                     }
                 }
+            }
 
 
 
-                if (Core.Sp.PedDict.ContainsValue(handle) || ped.IsDead || !ped.Exists())
+            if (Core.Sp.PedDict.ContainsValue(handle) || ped.IsDead || !ped.Exists())
+            {
+                // _finished guards the cleanup so the marker is deleted, the handler entry
+                // removed and the tick dropped only once.
+                if (!_finished)
                 {
-                    // _finished guards the cleanup so the marker is deleted and the handler entry
-                    // removed only once.
-                    if (!_finished)
+                    if (marker != null)
                     {
                         Core.Compass.DeleteCompassMarker(marker);
-                        handler.RemoveEmpty(this);
-                        _finished = true;
                     }
+                    handler.RemoveEmpty(this);
+                    Core.GlobalTick.OnGlobalTick -= GlobalTick;
+                    _finished = true;
                 }
-                
             }
             base.Update(tick);
         }
