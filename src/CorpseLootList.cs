@@ -85,14 +85,12 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The upper bound is the pickup-type count minus one, taken from the current raycast prop
-        /// type, so the last key is never chosen and a different type count can push the index out
-        /// of range.
+        /// Picks any key of the pickup dictionary.
         /// </summary>
         public SingleLoot(int quantity, int seed)
         {
             Random rot = new Random(seed + DateTime.Now.Millisecond);
-            int hash = PropData.GetDictionary(PropType.Pickup).Keys.ElementAt(rot.Next(0, PropData.GetDictionary(Core.Raycaster.PropType).Count - 1));
+            int hash = PropData.GetDictionary(PropType.Pickup).Keys.ElementAt(rot.Next(0, PropData.GetDictionary(PropType.Pickup).Count));
             ItemStruct item = PropDatabase.GetItem(hash);
             Name = PropData.PickupHashToName(hash);
             Hash = hash;
