@@ -246,7 +246,7 @@ namespace Zalnovel
         /// </summary>
         public void DestroyWholeFOVehicle(Membership membership, DeathEventArgs args)
         {
-            foreach (FOPerson person in membership.RegisteredPassengers) 
+            foreach (FOPerson person in membership.RegisteredPassengers.ToArray()) 
                 person.Destruct(this, args);
             membership.Driver.Destruct(this, args);
             membership.FOVehicle.Destruct(this, args);
