@@ -156,7 +156,7 @@ namespace Zalnovel
 
         private void ButRealGold()
         {
-            _card.Set("So it ain't real gold.  Its just 'imaginary' gold.", VoiceReaction.GENERIC_INSULT_MED, "It isn't literal -gold-.  What I'm offering is worth its equivalent weight in gold.  Moron.", new Choice(Annoy_PullWeapon), "[SPEECH:60] Gold, well, no.  A couple hundred USD, maybe.", new Choice(Partnership));
+            _card.Set("So it ain't real gold.  Its just 'imaginary' gold.", VoiceReaction.GENERIC_INSULT_MED, "It isn't literal -gold-.  What I'm offering is worth its equivalent weight in gold.  Moron.", new Choice(Annoy_PullWeapon), "[SPEECH:60] Gold, well, no.  A couple hundred USD, maybe.", Core.PlayerData.Speech >= 60 ? new Choice(Partnership) : new Choice(Failed_WhatTheFuck));
         }
 
         private void SorryWontCutIt()
@@ -246,8 +246,7 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The stored callback runs on every later EndConversation, because it is never cleared
-        /// after it fires.
+        /// The stored callback runs once, at the next EndConversation, which clears it.
         /// </summary>
         public void StartConversation(BetaNewChoice storeChoice)
         {
@@ -274,6 +273,7 @@ namespace Zalnovel
             if (passalong != null)
             {
                 passalong(this, new BetaDialogueChoiceCardArgs());
+                passalong = null;
             }
         }
 

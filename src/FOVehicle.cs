@@ -168,6 +168,7 @@ namespace Zalnovel {
                                     seq.AddTask.Wait(3000);
                                     seq.Close();
                                     _owner.Ped.Task.PerformSequence(seq);
+                                    seq.Dispose();
 
                                     // Gives the owner time to start leaving the vehicle before the
                                     // conversation begins.

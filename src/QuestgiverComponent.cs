@@ -59,7 +59,7 @@ namespace Zalnovel
         {
         }
         public bool HasGivenQuest => _hasGivenQuest;
-        public QuestState QuestState { get { return _questState; } }
+        public QuestState QuestState { get { return _quest != null ? _quest.State : _questState; } }
         public void InformSuccess()
         {
             _person.Convo.Card.SetSpeakerString("Thank you!!!!!!!!!!!!!!");

@@ -486,6 +486,12 @@ namespace GTA
             closed = true;
         }
 
+        /// <summary>Frees the sequence; a ped already performing it keeps its copy of the tasks.</summary>
+        public void Dispose()
+        {
+            Items.Clear();
+        }
+
         internal void Add(PedTask task)
         {
             if (!closed)

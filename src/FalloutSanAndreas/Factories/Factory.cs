@@ -34,10 +34,10 @@ namespace FalloutSanAndreas.Factories
                     offsetX = r.Next(-100, -60);
                 else offsetX = r.Next(60, 100);
 
-                // The value drawn from r2 is thrown away; offsetY is drawn from r on the same
-                // choice as offsetX, so both signs always match.
+                // offsetY's sign comes from a second choice drawn from r2, so it need not match
+                // offsetX's.
                 Random r2 = new Random(DateTime.Now.Millisecond + DateTime.Now.Minute + 1);
-                r2.Next(0, 2);
+                choice = r2.Next(0, 2);
                 float offsetY = -100;
                 if (choice == 1)
                     offsetY = r.Next(-100, -60);
