@@ -225,6 +225,8 @@ namespace Zalnovel
                         hud.SetPositions(targetPed);
                         hud.ToggleAll(true);
                         spendingAmount = Game.Player.Character.Weapons.Current.AmmoInClip;
+                        // Rounds fired since the last session must not count as a shot of this one.
+                        lastAmmo = Game.Player.Character.Weapons.Current.Ammo;
 
                         DateTime time = new DateTime();
                         time = DateTime.Now;
@@ -717,7 +719,7 @@ namespace Zalnovel
                         }
                     }
 
-                    if (!usePointSpendKey) {
+                    if (usePointSpendKey) {
                         if (e.KeyCode == SettingsManager.VatsPointAdd) {
 
                             PointSpendRelease();

@@ -36,6 +36,22 @@ namespace FalloutSanAndreas.Tests
         }
 
         [Fact]
+        public void VatsLeftOnBAsTheShotGoesOutSpendsPointsWhenEnteredAgain()
+        {
+            string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "ped Prisoner01SMY 2 4 0", "tick 2", "key B", "tick 3",
+                "click", "key E", "tick 2", "key B", "tick 3", "key B", "tick 3", "click", "tick 2", "screen");
+            Assert.Contains("Spent points: 1/11", Session.After(output, "screen"));
+        }
+
+        [Fact]
+        public void VatsSpendKeyHeldLongStopsQueueingWhenReleased()
+        {
+            string output = Session.RunWithSettings(new[] { "Keys.vatsPointAdd=F" }, "tick", "ped Prisoner01SMY 0 3 0",
+                "ped Prisoner01SMY 2 4 0", "tick 2", "key B", "tick 3", "hold F 20", "key Tab", "tick 3", "screen");
+            Assert.Contains("Spent points: 11/12", Session.After(output, "screen"));
+        }
+
+        [Fact]
         public void VatsOnATargetWithNoNearbyPedsTakesAAndLeavesOnB()
         {
             // A dog is no human, so VATS has it as target with an empty nearby list.
