@@ -102,8 +102,8 @@ namespace Zalnovel
 
                 if (Game.Player.Character.Health > 0)
                 {
-                    // Always draws 32 blips from right to left, whatever the health value is.
-                    for (int i = 0; i < 32; i++)
+                    // Draws one blip per health step, from right to left.
+                    for (int i = 0; i < health; i++)
                         UI.DrawTexture(blip, i, -6, 50, new Point(point.X + 250 - (i * 6), UI.HEIGHT - 135), new Size(7, 13));    
                 }
         

@@ -48,13 +48,14 @@ namespace Zalnovel
                 texts[0].Caption = "[HIDDEN]";
                 visibility = VisibilityState.HIDDEN;
                 // Peds within 100 units are checked; each ped overwrites the result, so the state
-                // left is from the last ped matched in array order.
+                // left is from the last ped matched in array order, except that DANGER stands.
                 Ped[] peds = World.GetNearbyPeds(Game.Player.Character, 100);
                 texts[0].Color = Core.PrimaryColor;
                 for (int i = 0; i < peds.Length; i++)
                 {
                     if (Stealth.DetectedPlayer(peds[i]))
                     {
+                        if (visibility == VisibilityState.DANGER) continue;
                         texts[0].Color = Core.PrimaryColor;
                         texts[0].Caption = "[DETECTED]";
                         visibility = VisibilityState.DETECTED;
@@ -77,7 +78,7 @@ namespace Zalnovel
                     else
                     {
                         // An enemy in combat that has not detected the player sets CAUTION.
-                        if (Relation.IsEnemy(peds[i].RelationshipGroup) && peds[i].IsInCombat)
+                        if (visibility != VisibilityState.DANGER && Relation.IsEnemy(peds[i].RelationshipGroup) && peds[i].IsInCombat)
                         {
                             texts[0].Color = Core.PrimaryColor;
                             texts[0].Caption = "[CAUTION]";

@@ -15,15 +15,25 @@ namespace FalloutSanAndreas.Tests
         {
             string output = Session.Run("tick", "ped Prisoner01SMY 0 3 0", "tick 3", "screen", "player 0 0 0 180", "tick", "screen");
             string aimed = Session.After(output.Substring(0, output.IndexOf("\n> player ")), "screen");
-            // A full player (health 100 through the v2 API) fills 33 blips, the AP bar 32.
+            // A full player (health 100 through the v2 API) fills 33 blips in each bar.
             Assert.Equal(33, Count(aimed, "greenblip/greenblip.png"));
-            Assert.Equal(32, Count(aimed, "greenblip/apblip.png"));
+            Assert.Equal(33, Count(aimed, "greenblip/apblip.png"));
             Assert.Contains("12 / 108", aimed);
             Assert.Contains("redblip/healthbarred.png", aimed);
             Assert.Equal(25, Count(aimed, "redblip/redblip.png"));
             string away = Session.After(output, "screen");
             Assert.Contains("greenblip/healthbar_blank.png", away);
             Assert.DoesNotContain("redblip", away);
+        }
+
+        [Fact]
+        public void ApBarShrinksWithThePlayersHealth()
+        {
+            // The cop that saw the theft fights the player down to health 30: 10 blips in each bar.
+            string output = Session.Run("tick", "ped 1581098148 0 -10 0", "prop 1085274000 0 3 0", "tick 3", "key Z", "tick 200", "screen");
+            string screen = Session.After(output, "screen");
+            Assert.Equal(10, Count(screen, "greenblip/greenblip.png"));
+            Assert.Equal(10, Count(screen, "greenblip/apblip.png"));
         }
 
         [Fact]
@@ -58,6 +68,14 @@ namespace FalloutSanAndreas.Tests
                 "key LCtrl", "tick", "screen", "player 0 -80 0 0", "tick", "screen");
             Assert.Contains("argb(255,255,0,0) scale 0.5 centered: [DANGER]", Session.After(output.Substring(0, output.IndexOf("\n> player ")), "screen"));
             Assert.Contains("[CAUTION]", Session.After(output, "screen"));
+        }
+
+        [Fact]
+        public void DangerStaysWhenAFartherBystanderAlsoSeesThePlayer()
+        {
+            string output = Session.Run("tick", "ped 1581098148 0 -10 0", "prop 1085274000 0 3 0", "tick 3", "key Z",
+                "ped Prisoner01SMY 10 -15 0", "key LCtrl", "tick", "screen");
+            Assert.Contains("[DANGER]", Session.After(output, "screen"));
         }
 
         [Fact]
