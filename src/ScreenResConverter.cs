@@ -27,9 +27,8 @@ namespace Zalnovel
         /// <returns></returns>
         private static float GetConverted(int start)
         {
-            // This is integer division, so the fraction is dropped before the float conversion.
-            // For example, 150 gives 1, not 1.5.
-            return (start/100);
+            // Float division keeps the fraction: for example, 150 gives 1.5.
+            return (start/100f);
         }
         /// <summary>
         /// Granted we aren't going to base things off
@@ -38,13 +37,12 @@ namespace Zalnovel
         /// <returns></returns>
         public static Point GetCursorPoint()
         {
-            // Translate is called with this empty size as the divisor, so this method throws
-            // DivideByZeroException.
-            Size _previousScreenSize = Size.Empty;
+            // The point is translated from the real screen's size to the 1280x720 UI canvas.
+            Size _previousScreenSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size;
             Size _screenSize = new Size(1280, 720);
             Point newPoint = Translate(new Point(100, 100), _previousScreenSize, _screenSize);
 
-            return new Point((int)Math.Round( GetConverted(newPoint.X), (int)Math.Round( GetConverted(newPoint.Y))));
+            return new Point((int)Math.Round( GetConverted(newPoint.X)), (int)Math.Round( GetConverted(newPoint.Y)));
         }
     }
 }
