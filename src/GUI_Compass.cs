@@ -38,7 +38,7 @@ namespace Zalnovel
 
         public void DeleteCompassMarker(EntityMarker marker)
         {
-            // This removes the drawable but leaves the marker in entMarks.
+            entMarks.Remove(marker);
             container.Items.Remove(marker.GetMarker());
             marker.Dispose();
         }
@@ -116,7 +116,10 @@ namespace Zalnovel
                 if (heading > 354) texts[2].Color = fontColor; else texts[2].Color = Color.Transparent;
             }
             if (heading > 275 || heading < 82) texts[3].Color = Color.Transparent; else texts[3].Color = fontColor;
-            if (heading < 173 || heading < 5) texts[4].Color = Color.Transparent; else texts[4].Color = fontColor;
+            // Below heading 5 the east label is shifted 360 pixels right to wrap round to the
+            // strip's right end.
+            if (heading < 5) texts[4].Position = new Point(texts[4].Position.X + 360, 4);
+            if (heading < 173 && heading >= 5) texts[4].Color = Color.Transparent; else texts[4].Color = fontColor;
             container.Color = Color.Transparent;
             UIRectangle rect;
             // The strip is rebuilt every frame at 91 pixels left of screen centre, 195 by 30.

@@ -107,9 +107,8 @@ namespace Zalnovel
             {
                 distance = (float)Math.Round(_loc.DistanceTo(Game.Player.Character.Position));
             }
-            // With float division a rounded distance of 0 gives Infinity, which the int cast does
-            // not turn into a fixed value.
-            int Mask = (int)Math.Round(255 / distance * 2);
+            // A rounded distance of 0 is taken as 1, so the closest label gets the full 135.
+            int Mask = (int)Math.Round(255 / Math.Max(distance, 1f) * 2);
 
             if (Mask > 135)
             {

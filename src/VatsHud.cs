@@ -53,12 +53,11 @@ namespace Zalnovel
             // The backing box grows with the label length: a 10-character label gives 200 px of
             // width and starts 95 px left of the text.
             UIRectangle b = new UIRectangle(new Point(t2.Position.X - 25 - (ad * 7), t2.Position.Y + 0), new Size(100 + (ad * 10), 45), Color.FromArgb(50, 0, 0, 0));
-            t2.Draw();
-
-
-            // The text is drawn before the rectangle, so the translucent box is drawn on top of
-            // the text.
+            // The translucent box is drawn first so it sits behind the text.
             b.Draw();
+
+
+            t2.Draw();
         }
     }
 }
