@@ -58,9 +58,9 @@ namespace Zalnovel
         private void UpdateInputSource()
         {
             // Runs every tick so the prompts follow whichever device was used most recently.
-            bool pcorp = Function.Call<bool>(Hash.IS_USING_KEYBOARD_AND_MOUSE, 2);
+            bool usingKeyboard = Function.Call<bool>(Hash.IS_USING_KEYBOARD_AND_MOUSE, 2);
 
-            if (pcorp)
+            if (usingKeyboard)
             {
                 InputSource = InputSource.KeyboardMouse;
             }
