@@ -7,7 +7,7 @@ namespace Zalnovel
     public class InputHandler
     {
         private static bool _helpF5 = true;
-        bool _fusrahdah;
+        bool _shouting;
         int fusTick;
         int outsideRayTick;
         int stealTick, invTick;
@@ -55,7 +55,7 @@ namespace Zalnovel
 
             if (e.KeyCode == SettingsManager.ShoutKey)
             {
-                _fusrahdah = Shortcuts.PerformFusRoDah(_fusrahdah);
+                _shouting = Shortcuts.PerformFusRoDah(_shouting);
             }
 
             if (Core.DebugMode)
@@ -167,7 +167,7 @@ namespace Zalnovel
                 if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, (int)GTA.Control.CharacterWheel) && !Core.Busy && !GTA.Game.IsControlPressed(2, GTA.Control.Aim))
                 {
                     if (fusTick < 5)
-                    { _fusrahdah = Shortcuts.PerformFusRoDah(_fusrahdah); }
+                    { _shouting = Shortcuts.PerformFusRoDah(_shouting); }
 
                     fusTick = 0;
                 }
