@@ -355,7 +355,7 @@ namespace Zalnovel
 
         #region "Fusrah"
 
-        public static bool PerformFusRoDah(bool fusrahdah)
+        public static bool PerformFusRoDah(bool shouting)
         {
             // While the core is busy or the loot window is open, nothing happens and false is
             // returned.
@@ -363,7 +363,7 @@ namespace Zalnovel
                 return false;
 
             // If true is passed in, the shout is skipped and true comes straight back.
-            if (!fusrahdah)
+            if (!shouting)
             {
                 // The player's invincibility is saved first so it can be restored after the
                 // temporary invincibility below.
@@ -373,7 +373,7 @@ namespace Zalnovel
                 Core.Audio.PlayCustomSound(CustomSound.Shout);
                 Vector3 pos = Game.Player.Character.Position;
                 Function.Call(Hash._START_SCREEN_EFFECT, "DrugsDrivingOut", 10000, false);
-                fusrahdah = true;
+                shouting = true;
                 // Script.Wait blocks this script for 650 ms, so the camera shakes for that long
                 // before the blast.
                 Script.Wait(650);
@@ -384,16 +384,16 @@ namespace Zalnovel
                 var vehs = World.GetNearbyVehicles(Game.Player.Character, 15f);
 
                 Function.Call(Hash._STOP_SCREEN_EFFECT, "DrugsDrivingOut");
-                fusrahdah = true;
+                shouting = true;
                 // The player stays invincible for another 2000 ms, about 2.65 s in total, before
                 // the saved state comes back.
                 Script.Wait(2000);
                 Game.Player.Character.IsInvincible = setBack;
                 // On the normal path this ends false, so the method returns false after the shout
                 // has been performed.
-                fusrahdah = false;
+                shouting = false;
             }
-            return fusrahdah;
+            return shouting;
         }
         #endregion
 
