@@ -434,8 +434,8 @@ namespace Zalnovel
                         Vector3 dims = _hitProp.Model.GetDimensions();
                         // The salvage value comes from the bounding box volume. For example, a box
                         // of 1 x 2 x 1.6 rounds to 3, and AddItem receives 9.
-                        int valu = (int)Math.Round((dims.X * dims.Y * dims.Z));
-                        Core.Pipboy.AddItem(1, valu * 3);
+                        int volume = (int)Math.Round((dims.X * dims.Y * dims.Z));
+                        Core.Pipboy.AddItem(1, volume * 3);
                         // The prop is deleted after salvaging, so it can only be salvaged once.
                         _hitProp.Delete();
                     }
