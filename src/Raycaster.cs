@@ -324,12 +324,12 @@ namespace Zalnovel
         Vector3 GetCoord(Vector3 Rot)
         {
             // Radians
-            double fxz = Rot.Z * (Math.PI / 180);
-            double fxx = Rot.X * (Math.PI / 180);
+            double yaw = Rot.Z * (Math.PI / 180);
+            double pitch = Rot.X * (Math.PI / 180);
 
-            float x = (float)(-Math.Sin(fxz) * Math.Abs(Math.Cos(fxx)));
-            float y = (float)(Math.Cos(fxz) * Math.Abs(Math.Cos(fxx)));
-            float z = (float)Math.Sin(fxx);
+            float x = (float)(-Math.Sin(yaw) * Math.Abs(Math.Cos(pitch)));
+            float y = (float)(Math.Cos(yaw) * Math.Abs(Math.Cos(pitch)));
+            float z = (float)Math.Sin(pitch);
 
             return new Vector3(x, y, z);
         }
