@@ -321,11 +321,11 @@ namespace Zalnovel
         /// Turns camera pitch (X) and yaw (Z), in degrees, into a unit direction. For example, yaw
         /// 0 and pitch 0 gives (0, 1, 0), and yaw 90 gives (-1, 0, 0).
         /// </summary>
-        Vector3 GetCoord(Vector3 Rot)
+        Vector3 GetCoord(Vector3 rotation)
         {
             // Radians
-            double yaw = Rot.Z * (Math.PI / 180);
-            double pitch = Rot.X * (Math.PI / 180);
+            double yaw = rotation.Z * (Math.PI / 180);
+            double pitch = rotation.X * (Math.PI / 180);
 
             float x = (float)(-Math.Sin(yaw) * Math.Abs(Math.Cos(pitch)));
             float y = (float)(Math.Cos(yaw) * Math.Abs(Math.Cos(pitch)));
