@@ -336,7 +336,6 @@ namespace Zalnovel
 
         public float DistanceOfHitLocToPlayer()
         {
-            Vector3 loc = HitLoc;
             return Game.Player.Character.Position.DistanceTo(HitLoc);
         }
 
