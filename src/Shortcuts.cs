@@ -403,10 +403,10 @@ namespace Zalnovel
         {
             // Each vector is compared by the absolute product of its components, like a box
             // volume. For example, (2,3,4) gives 24 and (-5,1,5) gives 25, so this returns false.
-            float i = Math.Abs(isModelLarger.X) * Math.Abs(isModelLarger.Y) * Math.Abs(isModelLarger.Z);
-            float o = Math.Abs(thanThis.X) * Math.Abs(thanThis.Y) * Math.Abs(thanThis.Z);
+            float modelVolume = Math.Abs(isModelLarger.X) * Math.Abs(isModelLarger.Y) * Math.Abs(isModelLarger.Z);
+            float otherVolume = Math.Abs(thanThis.X) * Math.Abs(thanThis.Y) * Math.Abs(thanThis.Z);
 
-            if (i > o)
+            if (modelVolume > otherVolume)
                 return true;
 
             return false;
