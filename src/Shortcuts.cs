@@ -296,12 +296,11 @@ namespace Zalnovel
 
         public static void SpecialFXExplosion(Vector3 pos, ExplosionType type, float damageScale, bool isAudible, bool isInvisible, float cameraShake)
         {
-            Vector3 explosionFXPos = pos;
             Function.Call(
                               Hash.ADD_EXPLOSION,
-                              explosionFXPos.X,
-                              explosionFXPos.Y,
-                              explosionFXPos.Z,
+                              pos.X,
+                              pos.Y,
+                              pos.Z,
                               (int)type,
                               0,
                               damageScale,
