@@ -543,8 +543,6 @@ namespace Zalnovel
         public static Vector3 GetRandomRoadPositionInWorld()
         {
             Random rnd = new Random();
-            Random rnd1 = new Random();
-            int r = rnd1.Next(0, 2);
             // X is drawn from -3224 to 3799 and Y from -3375 to 6999, since the upper bounds are
             // excluded.
             Vector3 from = new Vector3(rnd.Next(-3224, 3800), rnd.Next(-3375, 7000), 0);
