@@ -214,7 +214,7 @@ namespace Zalnovel
         {
             // The checks run in order and the first true flag wins. A model matching none of them
             // returns None.
-            Model model = (Model)hash;
+            Model model = hash;
             if (model.IsCar)
                 return VehicleType.Car;
             if (model.IsHelicopter)
