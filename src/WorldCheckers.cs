@@ -36,7 +36,7 @@ namespace Zalnovel
             {
                 for (int i = 0; i < WorldPeds.Length; i++)
                 {
-                    bool dialed = false;
+                    bool exempt = false;
 
                     if (!Core.Preperson.IsPrepersonRegistered(WorldPeds[i]))
                     {
@@ -47,12 +47,12 @@ namespace Zalnovel
                             if (registeredPed.Relations.RelationshipWithPlayer == Relationship.Bodyguard ||
                                 registeredPed.Relations.RelationshipWithPlayer == Relationship.Questgiver)
                             {
-                                dialed = true;
+                                exempt = true;
                             }
 
                         }
 
-                        if (!dialed)
+                        if (!exempt)
                         {
                             // Once one ped has been alerted, every remaining unregistered ped in
                             // the loop reacts too, even if it did not see the theft.
