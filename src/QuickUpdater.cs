@@ -4,12 +4,12 @@ using GTA.Math;
 namespace Zalnovel
 {
     /// <summary>
-    /// change refresh rate default at zero to change the tick check rate 
+    /// An Updater that starts its tick count at zero and only runs Update each tick.
     /// </summary>
     public class QuickUpdater : Updater
     {
         /// <summary>
-        /// A refresh rate of 0 is passed to Updater.
+        /// A start tick of 0 is passed to Updater.
         /// </summary>
         public QuickUpdater() : base(0) { }
 
