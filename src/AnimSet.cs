@@ -1,14 +1,14 @@
 /// <summary>
-/// Pairs two strings, one and two, stored as given with no checks, so either may be null.
+/// Pairs two strings, animDict and two, stored as given with no checks, so either may be null.
 /// </summary>
 public class AnimSet
 {
-    public string one;
+    public string animDict;
     public string two;
 
-    public AnimSet(string one, string two)
+    public AnimSet(string animDict, string two)
     {
-        this.one = one;
+        this.animDict = animDict;
         this.two = two;
     }
 }
