@@ -1,14 +1,15 @@
 /// <summary>
-/// Pairs two strings, animDict and two, stored as given with no checks, so either may be null.
+/// Pairs an animation dictionary and an animation name, stored as given with no checks, so
+/// either may be null.
 /// </summary>
 public class AnimSet
 {
     public string animDict;
-    public string two;
+    public string animName;
 
-    public AnimSet(string animDict, string two)
+    public AnimSet(string animDict, string animName)
     {
         this.animDict = animDict;
-        this.two = two;
+        this.animName = animName;
     }
 }

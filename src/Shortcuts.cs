@@ -675,7 +675,7 @@ namespace Zalnovel
 
         public static void Jerk(Ped ped, AnimSet set)
         {
-            ped.Task.PlayAnimation(set.animDict, set.two, 2.0f, -1, true, 8.0f);
+            ped.Task.PlayAnimation(set.animDict, set.animName, 2.0f, -1, true, 8.0f);
         }
     }
 }
