@@ -12,16 +12,16 @@ namespace Zalnovel
         /// <summary>
         /// Wraps the input into lines and creates one centred white UIText per line, adding each to
         /// the container. The returned array is in top-to-bottom order and has one entry per
-        /// wrapped line. The size and offsets come from s.
+        /// wrapped line. The size and offsets come from clickArgs.
         /// </summary>
-        public static UIText[] BigStringToMultipleUIText(UIContainer container, string input, FosaClickArgs s)
+        public static UIText[] BigStringToMultipleUIText(UIContainer container, string input, FosaClickArgs clickArgs)
         {
             List<string> splitText = new List<string>();
             float textSize = 0.26f;
 
             // Zero means no size was set, so the 0.26 default stays.
-            if (s.newDescriptionSize != 0)
-                textSize = s.newDescriptionSize;
+            if (clickArgs.newDescriptionSize != 0)
+                textSize = clickArgs.newDescriptionSize;
 
             // Casting truncates, so the default 0.26 gives 4 (0.26 * 16 = 4.16), 0.3 also gives 4
             // and 0.8 gives 12. Larger text therefore means fewer characters per line and more
@@ -39,14 +39,14 @@ namespace Zalnovel
                 
                 // Data page text starts at Y 180 and other pages at 200. Each line then steps down
                 // 10 + adjust/2 pixels, which is 12 for the default size and 16 for size 0.8.
-                if (s.originPage == PipboyPage.Data)
-                    newText = new UIText("", new Point((container.Size.Width / 2) + s.OffsetTextX, 180 + i * (10 + adjustTextSize / 2) + s.OffsetTextYBy), textSize, Color.White);
+                if (clickArgs.originPage == PipboyPage.Data)
+                    newText = new UIText("", new Point((container.Size.Width / 2) + clickArgs.OffsetTextX, 180 + i * (10 + adjustTextSize / 2) + clickArgs.OffsetTextYBy), textSize, Color.White);
                 else
-                    newText = new UIText("", new Point((container.Size.Width / 2) + s.OffsetTextX, 200 + i * (10 + adjustTextSize / 2) + s.OffsetTextYBy), textSize, Color.White);
+                    newText = new UIText("", new Point((container.Size.Width / 2) + clickArgs.OffsetTextX, 200 + i * (10 + adjustTextSize / 2) + clickArgs.OffsetTextYBy), textSize, Color.White);
 
                 // This is applied after the base position is chosen, so the 110 pixel lift stacks
                 // with OffsetTextYBy.
-                if (s.MoveTextUp)
+                if (clickArgs.MoveTextUp)
                     newText.Position = new Point(newText.Position.X, newText.Position.Y - 110);
 
                 newText.Caption = splitText[i];
