@@ -16,7 +16,7 @@ namespace Zalnovel {
     /// </summary>
     public class FunctionsComponent : ComponentBase {
 
-        private VoiceReaction DEBUGbyeReact = VoiceReaction.GENERIC_BYE;
+        private VoiceReaction _byeReaction = VoiceReaction.GENERIC_BYE;
 
         public FunctionsComponent(FOPersonBase person) : base(person) {
         }
@@ -49,8 +49,8 @@ namespace Zalnovel {
         public void PedEndConvo() {
 
             // The farewell line depends on the current relationship.
-            DEBUGbyeReact = Audio.GoodbyeByRelationship(_person.Relations.RelationshipWithPlayer);
-            Speak(DEBUGbyeReact);
+            _byeReaction = Audio.GoodbyeByRelationship(_person.Relations.RelationshipWithPlayer);
+            Speak(_byeReaction);
             _person.Ped.Task.ClearAllImmediately();
         }
 
