@@ -12,7 +12,7 @@ namespace Zalnovel
 
         protected readonly FOPerson questgiver; // The FOPerson who gives you the quest
 
-        protected EntityBase h; // The entity target if there is one
+        protected EntityBase target; // The entity target if there is one
 
         private int _questReward; // store the final money reward
 
@@ -52,7 +52,7 @@ namespace Zalnovel
         {
             get
             {
-                return h;
+                return target;
             }
         }
         #endregion
