@@ -17,9 +17,9 @@ namespace Zalnovel
         /// Creates a fixed assassination quest worth 5000. The questgiver is made persistent so the
         /// game does not remove them before it resolves.
         /// </summary>
-        public void Start(bool beginImmediate, bool distance)
+        public void Start(bool beginImmediate, bool far)
         {
-            _quest = new AssassinationQuest(_person as FOPerson, "To the target!", "Gogo lol", 5000, distance);
+            _quest = new AssassinationQuest(_person as FOPerson, "To the target!", "Gogo lol", 5000, far);
             _hasGivenQuest = true;
             _person.Ped.IsPersistent = true;
             Core.Audio.Play(AudioType.SmallVictory);
