@@ -14,8 +14,9 @@ namespace Zalnovel
         public QuestBase Quest => _quest;
 
         /// <summary>
-        /// Creates a fixed assassination quest worth 5000. The questgiver is made persistent so the
-        /// game does not remove them before it resolves.
+        /// Creates an assassination quest, near or far; the quest replaces the 5000 given here with
+        /// a reward from the target's distance. The questgiver is made persistent so the game does
+        /// not remove them before it resolves.
         /// </summary>
         public void Start(bool beginImmediate, bool far)
         {
