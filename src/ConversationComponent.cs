@@ -19,7 +19,7 @@ namespace Zalnovel
         private bool _headedHome;
         protected bool _abortingConvo;
         private bool _hasMetPlayer;
-        private BetaNewChoice passalong;
+        private BetaNewChoice endCallback;
         protected bool _inConversation;
         private bool _paid;
 
@@ -250,7 +250,7 @@ namespace Zalnovel
         /// </summary>
         public void StartConversation(BetaNewChoice storeChoice)
         {
-            passalong = storeChoice;
+            endCallback = storeChoice;
             Function.Call(unchecked((Hash)0xB8BEC0CA6F0EDB0F), person.Ped);
             _inConversation = true;
             if (Core.Dialogue.InConversation == false)
@@ -270,10 +270,10 @@ namespace Zalnovel
             Function.Call(unchecked((Hash)0xB8BEC0CA6F0EDB0F), person.Ped);
             _inConversation = false;
             OnConversationEnd();
-            if (passalong != null)
+            if (endCallback != null)
             {
-                passalong(this, new BetaDialogueChoiceCardArgs());
-                passalong = null;
+                endCallback(this, new BetaDialogueChoiceCardArgs());
+                endCallback = null;
             }
         }
 
