@@ -43,7 +43,7 @@ namespace Zalnovel
         /// Used as both the text and the handler of two extra choices on the failed-partnership
         /// card, so those choices show this string and do nothing.
         /// </summary>
-        public string s = "";
+        public string blankResponse = "";
 
         public ConversationComponent(FOPersonBase person) : base(person)
         {
@@ -545,7 +545,7 @@ namespace Zalnovel
         private void Partnership_Failed()
         {
             Audio.PlayGUISound(GUISound.HACKING_FAILURE);
-            _card.Set("No.  Fuck off while you have the chance.", VoiceReaction.SHOUT_THREATEN_PED, "Can we ally up at least?", new Choice(ReluctantPartnership), "hayyy (Speech +10)", new Choice(Cancel), s, new Choice(S), s, new Choice(S));
+            _card.Set("No.  Fuck off while you have the chance.", VoiceReaction.SHOUT_THREATEN_PED, "Can we ally up at least?", new Choice(ReluctantPartnership), "hayyy (Speech +10)", new Choice(Cancel), blankResponse, new Choice(S), blankResponse, new Choice(S));
         }
 
         public void S()
