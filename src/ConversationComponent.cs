@@ -545,10 +545,10 @@ namespace Zalnovel
         private void Partnership_Failed()
         {
             Audio.PlayGUISound(GUISound.HACKING_FAILURE);
-            _card.Set("No.  Fuck off while you have the chance.", VoiceReaction.SHOUT_THREATEN_PED, "Can we ally up at least?", new Choice(ReluctantPartnership), "hayyy (Speech +10)", new Choice(Cancel), blankResponse, new Choice(S), blankResponse, new Choice(S));
+            _card.Set("No.  Fuck off while you have the chance.", VoiceReaction.SHOUT_THREATEN_PED, "Can we ally up at least?", new Choice(ReluctantPartnership), "hayyy (Speech +10)", new Choice(Cancel), blankResponse, new Choice(BlankChoice), blankResponse, new Choice(BlankChoice));
         }
 
-        public void S()
+        public void BlankChoice()
         {
         }
 
