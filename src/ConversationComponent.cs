@@ -40,8 +40,8 @@ namespace Zalnovel
         private WeaponHash randomWeapon = ChaosWeapon.GetRandomWeapon();
         protected bool _canInterruptCurrentCard = true;
         /// <summary>
-        /// Used as both the text and the handler of two extra choices on the failed-partnership
-        /// card, so those choices show this string and do nothing.
+        /// The text of two extra choices on the failed-partnership card, whose handler is
+        /// BlankChoice, so those choices show this string and do nothing.
         /// </summary>
         public string blankResponse = "";
 
