@@ -90,14 +90,14 @@ namespace Zalnovel
             {
                 // ElementAt walks the keys from the start on every pass, so a full scan is
                 // quadratic in the number of tracked cars.
-                for (int car = 0; car < Core.Sp.DrunkCars.Count; car++)
+                for (int i = 0; i < Core.Sp.DrunkCars.Count; i++)
                 {
-                    FOVehicleBase car2 = Core.Sp.DrunkCars.Keys.ElementAt(car);
-                    if (car2 != null)
+                    FOVehicleBase candidate = Core.Sp.DrunkCars.Keys.ElementAt(i);
+                    if (candidate != null)
                     {
-                        if (car2.Vehicle.Position.DistanceTo(person.Ped.Position) < 400f && car2.Membership.MembershipSlotAvailable())
+                        if (candidate.Vehicle.Position.DistanceTo(person.Ped.Position) < 400f && candidate.Membership.MembershipSlotAvailable())
                         {
-                            drunkcar = car2;
+                            drunkcar = candidate;
                             break;
                         }
                     }
