@@ -319,7 +319,7 @@ namespace Zalnovel
 
         /// <summary>
         /// Each cancel gives one speech point, then resets the card from the relationship. That
-        /// reset also happens with AbortConvo(false).
+        /// reset happens here, since AbortConvo(false) does not reset the card.
         /// </summary>
         public void Cancel()
         {
