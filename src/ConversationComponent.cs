@@ -222,10 +222,10 @@ namespace Zalnovel
         {
             DialogueArgs args = new DialogueArgs();
             Function.Call(unchecked((Hash)0xB8BEC0CA6F0EDB0F), person.Ped);
-            Choice _choice = Card.PerformChoice(person, choice);
-            if (_choice != null)
+            Choice chosen = Card.PerformChoice(person, choice);
+            if (chosen != null)
             {
-                args.CurrentChoice = _choice;
+                args.CurrentChoice = chosen;
             }
 
             person.PedPlus.Speak(_card.StoredVoice);
