@@ -147,7 +147,7 @@ namespace Zalnovel
             {
                 for (int i = 0; i < choices.Length; i++)
                 {
-                    absolutePoints[i] = GetScreenResolution(i);
+                    absolutePoints[i] = GetChoiceScreenPoint(i);
                 }
             }
 
@@ -159,7 +159,7 @@ namespace Zalnovel
         /// screen with a label X of 20: choice 1 starts at (500, 930), since 1080 / 6 * 5 = 900 and
         /// 1 * 1080 / 36 = 30.
         /// </summary>
-        private Point GetScreenResolution(int i)
+        private Point GetChoiceScreenPoint(int i)
         {
             return new Point(Screen.PrimaryScreen.Bounds.Size.Width / 4 + choices[0].Position.X, Screen.PrimaryScreen.Bounds.Size.Height / 6 * 5 + i * Screen.PrimaryScreen.Bounds.Size.Height / 36);
         }
