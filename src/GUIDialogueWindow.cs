@@ -295,27 +295,27 @@ namespace Zalnovel
             {
                 // Control group 2 with controls 27 and 19 moves the choice up or down; several
                 // presses in the same frame add up before the bounds check.
-                int tickNow = controllerIndex;
+                int nextIndex = controllerIndex;
                 if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 27))
                 {
-                    tickNow--;
+                    nextIndex--;
                 }
                 if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 19))
                 {
-                    tickNow++;
+                    nextIndex++;
                 }
 
                 // The index wraps in both directions: past indexLimit goes to 0, and below 0 goes
                 // to indexLimit.
-                if (tickNow > indexLimit)
+                if (nextIndex > indexLimit)
                 {
                     controllerIndex = 0;
                 }
                 else
-                    if (tickNow < 0)
+                    if (nextIndex < 0)
                     controllerIndex = indexLimit;
                 else
-                    controllerIndex = tickNow;
+                    controllerIndex = nextIndex;
 
 
                 for (int i = 0; i < absolutePoints.Length; i++)
