@@ -165,24 +165,24 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// Cycles dialogueTick over the range -1 to Responses.Length - 1. Going up past the last
+        /// Cycles choiceIndex over the range -1 to Responses.Length - 1. Going up past the last
         /// response wraps back to -1, and going down below -1 wraps to the last response.
         /// </summary>
         public void Choose(bool up)
         {
-            if (up) dialogueTick++; else dialogueTick--;
-            if (dialogueTick > currentCard.Responses.Length - 1)
+            if (up) choiceIndex++; else choiceIndex--;
+            if (choiceIndex > currentCard.Responses.Length - 1)
             {
-                dialogueTick = -1;
+                choiceIndex = -1;
                 return;
             }
-            else if (dialogueTick < -1)
+            else if (choiceIndex < -1)
             {
-                dialogueTick = currentCard.Responses.Length - 1;
+                choiceIndex = currentCard.Responses.Length - 1;
             }
         }
 
-        private int dialogueTick = -1;
+        private int choiceIndex = -1;
 
         /// <summary>
         /// A hit needs the point to lie strictly inside a box from b that is 100 pixels narrower
