@@ -185,14 +185,14 @@ namespace Zalnovel
         private int choiceIndex = -1;
 
         /// <summary>
-        /// A hit needs the point to lie strictly inside a box from b that is 100 pixels narrower
+        /// A hit needs the point to lie strictly inside a box from label that is 100 pixels narrower
         /// than the container and 17 pixels tall.
         /// </summary>
-        private bool IsClickInBoundsOfLabel(Point a, Point b)
+        private bool IsClickInBoundsOfLabel(Point point, Point label)
         {
-            if (a.X > b.X && a.Y > b.Y)
+            if (point.X > label.X && point.Y > label.Y)
             {
-                if (a.X < b.X + _container.Size.Width - 100 && a.Y < b.Y + 17)
+                if (point.X < label.X + _container.Size.Width - 100 && point.Y < label.Y + 17)
                 {
                     return true;
                 }
