@@ -222,7 +222,7 @@ namespace Zalnovel
             Function.Call(Hash.GET_ACTIVE_SCREEN_RESOLUTION, outputX, outputY);
             int ScreenX = outputX.GetResult<int>();
             int ScreenY = outputY.GetResult<int>();
-            return new Vector2((float)ScreenX, (float)ScreenY);
+            return new Vector2(ScreenX, ScreenY);
         }
 
         private Point GetScreenResToPoint()
