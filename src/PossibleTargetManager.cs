@@ -111,7 +111,7 @@ namespace Zalnovel
                         rawNearbys[i].IsPersistent = prev;
                     }
                 }
-                bool prisoner = false;
+                bool companion = false;
                 if (Shortcuts.LOSClear(rawNearbys[i]) && rawNearbys[i].IsAlive && rawNearbys[i].IsHuman && rawNearbys[i].IsVisible)
                 {
                     FOPersonBase info = Core.Sp.GetPersonFromPed(rawNearbys[i]);
@@ -119,10 +119,10 @@ namespace Zalnovel
                     {
                         if (info.Relations.RelationshipWithPlayer == Relationship.Questgiver || info.Relations.RelationshipWithPlayer == Relationship.Bodyguard)
                         {
-                            prisoner = true;
+                            companion = true;
                         }
                     }
-                    if (!prisoner)
+                    if (!companion)
                     {
                         if (rawNearbys[i] != vatsPed && rawNearbys[i].IsAlive && rawNearbys[i].Exists() && rawNearbys[i].IsVisible)
                         {
