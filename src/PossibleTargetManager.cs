@@ -24,7 +24,7 @@ namespace Zalnovel
         }
 
         private Ped vatsPed = null;
-        private bool go = false;
+        private bool selectionRequested = false;
 
         /// <summary>
         /// Selection runs only on the next update after this is called, and the flag is cleared
@@ -33,7 +33,7 @@ namespace Zalnovel
         public void SetVatsPed(Ped ped)
         {
             vatsPed = ped;
-            go = true;
+            selectionRequested = true;
         }
 
         private void GrabSelection()
@@ -135,11 +135,11 @@ namespace Zalnovel
                 }
             }
 
-            if (go)
+            if (selectionRequested)
             {
                 GrabSelection();
             }
-            go = false;
+            selectionRequested = false;
         }
     }
 }
