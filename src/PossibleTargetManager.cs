@@ -48,14 +48,14 @@ namespace Zalnovel
         {
             _nearbyPeds.Clear();
             List<Ped> l = new List<Ped>(_rawList);
-            for (int ped = 0; ped < l.Count; ped++)
+            for (int i = 0; i < l.Count; i++)
             {
-                if (l[ped].IsPersistent == false)
+                if (l[i].IsPersistent == false)
                 {
-                    pedsToMakeUnpersistent.Add(l[ped]);
-                    l[ped].IsPersistent = true;
+                    pedsToMakeUnpersistent.Add(l[i]);
+                    l[i].IsPersistent = true;
                 }
-                _nearbyPeds.Add(l[ped]);
+                _nearbyPeds.Add(l[i]);
             }
 
             IEnumerable<Ped> ordered = null;
@@ -78,9 +78,9 @@ namespace Zalnovel
         /// </summary>
         public void FinalizeSelection()
         {
-            for (int md = 0; md < pedsToMakeUnpersistent.Count; md++)
+            for (int i = 0; i < pedsToMakeUnpersistent.Count; i++)
             {
-                pedsToMakeUnpersistent[md].IsPersistent = false;
+                pedsToMakeUnpersistent[i].IsPersistent = false;
             }
             pedsToMakeUnpersistent.Clear();
         }
