@@ -47,15 +47,15 @@ namespace Zalnovel
         public void CreateSelection()
         {
             _nearbyPeds.Clear();
-            List<Ped> l = new List<Ped>(_rawList);
-            for (int i = 0; i < l.Count; i++)
+            List<Ped> candidates = new List<Ped>(_rawList);
+            for (int i = 0; i < candidates.Count; i++)
             {
-                if (l[i].IsPersistent == false)
+                if (candidates[i].IsPersistent == false)
                 {
-                    pedsToMakeUnpersistent.Add(l[i]);
-                    l[i].IsPersistent = true;
+                    pedsToMakeUnpersistent.Add(candidates[i]);
+                    candidates[i].IsPersistent = true;
                 }
-                _nearbyPeds.Add(l[i]);
+                _nearbyPeds.Add(candidates[i]);
             }
 
             IEnumerable<Ped> ordered = null;
