@@ -114,10 +114,10 @@ namespace Zalnovel
                 bool companion = false;
                 if (Shortcuts.LOSClear(rawNearbys[i]) && rawNearbys[i].IsAlive && rawNearbys[i].IsHuman && rawNearbys[i].IsVisible)
                 {
-                    FOPersonBase info = Core.Sp.GetPersonFromPed(rawNearbys[i]);
-                    if (info != null)
+                    FOPersonBase person = Core.Sp.GetPersonFromPed(rawNearbys[i]);
+                    if (person != null)
                     {
-                        if (info.Relations.RelationshipWithPlayer == Relationship.Questgiver || info.Relations.RelationshipWithPlayer == Relationship.Bodyguard)
+                        if (person.Relations.RelationshipWithPlayer == Relationship.Questgiver || person.Relations.RelationshipWithPlayer == Relationship.Bodyguard)
                         {
                             companion = true;
                         }
