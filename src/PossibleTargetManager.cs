@@ -100,7 +100,7 @@ namespace Zalnovel
                         // The weapon object is copied as a prop with the same rotation and
                         // velocity, then the held one is deleted. The ped's persistence is
                         // restored afterwards.
-                        bool prev = rawNearbys[i].IsPersistent;
+                        bool wasPersistent = rawNearbys[i].IsPersistent;
                         rawNearbys[i].IsPersistent = true;
                         Vector3 rot = rawNearbys[i].Weapons.CurrentWeaponObject.Rotation;
                         Vector3 vel = rawNearbys[i].Weapons.CurrentWeaponObject.Velocity;
@@ -108,7 +108,7 @@ namespace Zalnovel
                         prop.Velocity = vel;
                         prop.Rotation = rot;
                         rawNearbys[i].Weapons.CurrentWeaponObject.Delete();
-                        rawNearbys[i].IsPersistent = prev;
+                        rawNearbys[i].IsPersistent = wasPersistent;
                     }
                 }
                 bool companion = false;
