@@ -82,14 +82,14 @@ namespace Zalnovel
 
         public static void CreatePerson(PersonCreationArgs e)
         {
-            var lol = new FOPerson(e);
+            var person = new FOPerson(e);
             if (e.RandomWorldPos)
             {
-                lol.Blip.Create(BlipColor.White);
+                person.Blip.Create(BlipColor.White);
                 // A random-position person gets a white blip and is placed on a road, facing
                 // opposite to the player's heading.
-                lol.Ped.Position = Shortcuts.GetRandomRoadPositionInWorld();
-                lol.Ped.Heading = Game.Player.Character.Heading - 180;
+                person.Ped.Position = Shortcuts.GetRandomRoadPositionInWorld();
+                person.Ped.Heading = Game.Player.Character.Heading - 180;
             }
         }
 
