@@ -22,27 +22,27 @@ namespace Zalnovel
         public static void Initialize()
         {
             //Set the relationships between groups.
-            var amb = Relation.Player;
+            var player = Relation.Player;
             // These calls register the same names again as the static fields. They rely on adding
             // an existing group name giving the same hash.
-            var caut = World.AddRelationshipGroup("gtafoAmbients");
-            var homi = World.AddRelationshipGroup("gtafoHomies");
-            var enem = World.AddRelationshipGroup("gtafoEnemies");
-            var fosne = Relation.Cops;
+            var ambients = World.AddRelationshipGroup("gtafoAmbients");
+            var homies = World.AddRelationshipGroup("gtafoHomies");
+            var enemies = World.AddRelationshipGroup("gtafoEnemies");
+            var cops = Relation.Cops;
             // Relationships are set in both directions because each call only sets how the first
             // group treats the second.
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Companion, amb, homi);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Companion, homi, amb);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, amb, enem);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, enem, amb);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, homi, enem);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, enem, homi);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, homi, fosne);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, fosne, homi);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, caut, amb);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, amb, caut);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, caut, homi);
-            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, homi, caut);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Companion, player, homies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Companion, homies, player);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, player, enemies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, enemies, player);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, homies, enemies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, enemies, homies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, homies, cops);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Hate, cops, homies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, ambients, player);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, player, ambients);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, ambients, homies);
+            World.SetRelationshipBetweenGroups(GTA.Relationship.Pedestrians, homies, ambients);
         }
         /// <summary>
         /// Matches only the fixed hash constants. The mod's own Enemies group is not included.
