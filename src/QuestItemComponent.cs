@@ -32,7 +32,7 @@ namespace Zalnovel {
             base.OnRaycast();
         }
 
-        string GetGenderstring(string name, Gender gend) {
+        string GetHitMessage(string name, Gender gend) {
             string gender; //man or woman
             string targ;  //him or her
             if(gend == Gender.Male) {
@@ -77,7 +77,7 @@ namespace Zalnovel {
                         _person.Blip.Remove();
                         _person.Convo.Card.OverrideChoice(
                             0,
-                            GetGenderstring(questgiverName, questgiverGender),
+                            GetHitMessage(questgiverName, questgiverGender),
                             Acknowledged
                         );
                     }      
