@@ -32,18 +32,18 @@ namespace Zalnovel {
             base.OnRaycast();
         }
 
-        string GetHitMessage(string name, Gender gend) {
-            string gender; //man or woman
-            string targ;  //him or her
-            if(gend == Gender.Male) {
-                gender = "man";
-                targ = "him";
+        string GetHitMessage(string name, Gender gender) {
+            string noun; //man or woman
+            string pronoun;  //him or her
+            if(gender == Gender.Male) {
+                noun = "man";
+                pronoun = "him";
             }
             else {
-                gender = "woman";
-                targ = "her";
+                noun = "woman";
+                pronoun = "her";
             }
-            return ("For your information, a " + gender + " named " + name + " put a hit on you.  Relax, though.  I've taken care of " + targ + ".");
+            return ("For your information, a " + noun + " named " + name + " put a hit on you.  Relax, though.  I've taken care of " + pronoun + ".");
         }
 
         void Acknowledged() {
