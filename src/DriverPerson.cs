@@ -179,9 +179,9 @@ namespace Zalnovel
         /// </summary>
         Vector3 RandomLocationOnStreet()
         {
-            Vector3 rand = Ped.Position + new Vector3(rnd.Next(-200, 200), rnd.Next(-200, 200), 0);
-            float Z = World.GetGroundHeight(new Vector2(rand.X, rand.Y));
-            return World.GetNextPositionOnStreet(new Vector3(rand.X, rand.Y, Z));
+            Vector3 point = Ped.Position + new Vector3(rnd.Next(-200, 200), rnd.Next(-200, 200), 0);
+            float groundZ = World.GetGroundHeight(new Vector2(point.X, point.Y));
+            return World.GetNextPositionOnStreet(new Vector3(point.X, point.Y, groundZ));
         }
     }
 
