@@ -82,8 +82,8 @@ namespace Zalnovel {
                 ThirdStrings = new string[] { "Coming Soon", "Coming Soon" };
                 Flavor.FirstName = Shortcuts.VehicleToString(veh);
                 Flavor.GUIColor = RGB.Yellow;
-                Ped driv = _vehicle.GetPedOnSeat(VehicleSeat.Driver);
-                if (driv != null && driv != Game.Player.Character) {
+                Ped driver = _vehicle.GetPedOnSeat(VehicleSeat.Driver);
+                if (driver != null && driver != Game.Player.Character) {
                     _owner = Core.Sp.WorldDriverToPerson(veh);
                     Flavor.FirstName = Flavor.FirstName + "\nOwner: " + _owner.Flavor.Name;
                 }
