@@ -24,7 +24,7 @@ namespace Zalnovel {
         public VehicleType Type { get { return _type; } }
         protected FOPerson _owner;
         private Blip _blip;
-        public FOVehicle(VehicleHash hash, bool fillItWithJerks, int lessPassengers, bool distance) : base(hash) {
+        public FOVehicle(VehicleHash hash, bool fillItWithJerks, int passengerCount, bool distance) : base(hash) {
 
             // Index 0 is blank so entries line up with the choice numbers handled in Action.
             ActionStrings = new string[]{
@@ -42,8 +42,8 @@ namespace Zalnovel {
             _type = Shortcuts.GetVehicleType((VehicleHash)_vehicle.Model.Hash);
             if (fillItWithJerks) {
                 // Clamped to the seats the vehicle actually has.
-                if (lessPassengers > _vehicle.PassengerSeats) {
-                    lessPassengers = _vehicle.PassengerSeats;
+                if (passengerCount > _vehicle.PassengerSeats) {
+                    passengerCount = _vehicle.PassengerSeats;
                 }
                 // Spawned 50 units behind and 100 below the player, out of sight, then warped into
                 // the driver seat.
