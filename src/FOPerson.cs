@@ -166,9 +166,9 @@ namespace Zalnovel
             base.OnTick(tick);
 
             // The marker rules run in order and later ones win. Bodyguards and questgivers always
-            // show the marker; None hides it; the color follows the relationship. A marker that is
-            // not always shown appears only while the ped is in combat within 100 units of the
-            // player.
+            // show the marker; a Stranger hides it; the color follows the relationship. A marker
+            // that is not always shown appears only while the ped is in combat within 100 units of
+            // the player.
             if (_marker != null)
             {
                 // Always show for our followers/questgivers
@@ -179,7 +179,7 @@ namespace Zalnovel
                     _marker.AlwaysShow = true;
                 }
 
-                // Turn off if we don't like them or are hostile to them
+                // Turn off for strangers
                 if (Relations.RelationshipWithPlayer == Relationship.Stranger)
                 {
                     _marker.AlwaysShow = false;

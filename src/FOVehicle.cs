@@ -134,7 +134,7 @@ namespace Zalnovel {
         }
 
         /// <summary>
-        /// When the conversation ends at Neutral, the owner is made despawnable again.
+        /// When the conversation ends at Stranger, the owner is made despawnable again.
         /// </summary>
         void RemovePersistenceOnDistanceUnimportance(object sender, BetaDialogueChoiceCardArgs e) {
             ConversationComponent convoComp = sender as ConversationComponent;

@@ -218,7 +218,7 @@ namespace Zalnovel
         {
             foreach (FOPerson p in sp.PedDict.Keys)
             {
-                // Only unattached persons with a Neutral relationship to the player who need a
+                // Only unattached persons with a Stranger relationship to the player who need a
                 // ride are candidates.
                 if (p.Membership == null && p.NeedsRide)
                 {

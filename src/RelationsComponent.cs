@@ -41,8 +41,8 @@ namespace Zalnovel {
         }
 
         /// <summary>
-        /// The stored relationship is set before the switch, so a value with no case, such as
-        /// Neutral, is kept but applies nothing and returns false.
+        /// The stored relationship is set before the switch, so a value with no case, such as a
+        /// number outside the enum, is kept but applies nothing and returns false.
         /// </summary>
         public bool SetNewRelationship(Relationship rel) {
 
