@@ -93,9 +93,8 @@ namespace Zalnovel
                         GTA.Math.Vector3 dest = ray.HitLoc;
 
                         PedPlus.Speak(VoiceReaction.CHAT_RESP);
-                        // Sends the ped to the raycast hit point using the native hash and
-                        // arguments as given.
-                        GTA.Native.Function.Call((GTA.Native.Hash)0x15D3A79D4E44B913, Ped, dest.X, dest.Y, dest.Z, 20f, -1, 0f, 0f, 0f);
+                        // Sends the ped walking to the raycast hit point.
+                        GTA.Native.Function.Call(GTA.Native.Hash.TASK_FOLLOW_NAV_MESH_TO_COORD, Ped, dest.X, dest.Y, dest.Z, 20f, -1, 0f, 0f, 0f);
                     }
                     break;
                 case 2:
