@@ -18,7 +18,7 @@ namespace Zalnovel
             {
                 ground -= 3f;
             }
-            Vector3 ploc = new Vector3(loc.X, loc.Y, ground);
+            Vector3 spawnLoc = new Vector3(loc.X, loc.Y, ground);
             // Dead or deleted members leave the list, so only living ones count below.
             prisoners.RemoveAll(fp => fp.Ped.IsDead || !fp.Ped.Exists());
             // The pool check (< 30) is looser than the per-spawn limit (> 15). For example, with
@@ -34,7 +34,7 @@ namespace Zalnovel
                     }
                     // Each prisoner is placed 1 unit further along Y than the last, so a pack of 5
                     // stands in a line and does not overlap.
-                    Ped p = World.CreatePed(new Model(PedHash.Prisoner01SMY), ploc + new Vector3(0f, (float)(i * 1), 0f));
+                    Ped p = World.CreatePed(new Model(PedHash.Prisoner01SMY), spawnLoc + new Vector3(0f, (float)(i * 1), 0f));
                     p.Weapons.Give(WeaponHash.AssaultRifle, 999999, true, true);
                     FOPerson fp = new FOPerson(p);
                     prisoners.Add(fp);
@@ -64,10 +64,10 @@ namespace Zalnovel
             {
                 ground -= 3f;
             }
-            Vector3 ploc = new Vector3(loc.X, loc.Y, ground);
+            Vector3 spawnLoc = new Vector3(loc.X, loc.Y, ground);
             for (int i = 0; i < packSize; i++)
             {
-                Ped p = World.CreatePed(new Model(PedHash.Chop), ploc);
+                Ped p = World.CreatePed(new Model(PedHash.Chop), spawnLoc);
                 FOPerson fp = new FOPerson(p);
                 prisoners.Add(fp);
                 fp.Ped.RelationshipGroup = Relation.Homies;
