@@ -9,12 +9,12 @@ namespace Zalnovel
     public class EnemySpawner
     {
         /// <summary>
-        /// With neg set, the spawn height is 3 units below the ground height at loc.
+        /// With belowGround set, the spawn height is 3 units below the ground height at loc.
         /// </summary>
-        public void CreateBunchaEnemiesAtLoc(Vector3 loc, bool neg)
+        public void CreateBunchaEnemiesAtLoc(Vector3 loc, bool belowGround)
         {
             float ground = World.GetGroundHeight(new Vector2(loc.X, loc.Y));
-            if (neg == true)
+            if (belowGround == true)
             {
                 ground -= 3f;
             }
@@ -57,10 +57,10 @@ namespace Zalnovel
         /// <summary>
         /// Dogs are not checked against any limit and all spawn at the same point.
         /// </summary>
-        public void CreateBunchaAlliedDogs(Vector3 loc, bool neg)
+        public void CreateBunchaAlliedDogs(Vector3 loc, bool belowGround)
         {
             float ground = World.GetGroundHeight(new Vector2(loc.X, loc.Y));
-            if (neg == true)
+            if (belowGround == true)
             {
                 ground -= 3f;
             }
