@@ -34,7 +34,7 @@ namespace Zalnovel
                     }
                     // Each prisoner is placed 1 unit further along Y than the last, so a pack of 5
                     // stands in a line and does not overlap.
-                    Ped p = World.CreatePed(new Model(PedHash.Prisoner01SMY), spawnLoc + new Vector3(0f, (float)(i * 1), 0f));
+                    Ped p = World.CreatePed(new Model(PedHash.Prisoner01SMY), spawnLoc + new Vector3(0f, i, 0f));
                     p.Weapons.Give(WeaponHash.AssaultRifle, 999999, true, true);
                     FOPerson fp = new FOPerson(p);
                     prisoners.Add(fp);
