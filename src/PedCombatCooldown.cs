@@ -27,8 +27,7 @@ namespace Zalnovel
         {
             if (_ped.IsAlive)
             {
-                bool looker = Stealth.DetectedPlayer(_ped);
-                if (looker)
+                if (Stealth.DetectedPlayer(_ped))
                 {
 
                     ticker = 0;
