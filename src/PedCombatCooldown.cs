@@ -13,7 +13,7 @@ namespace Zalnovel
 
         Vector3 _lastKnownPlayerLoc;
 
-        int ticker = 0;
+        int unseenUpdates = 0;
 
         bool detected; 
         bool seeking;
@@ -30,7 +30,7 @@ namespace Zalnovel
                 if (Stealth.DetectedPlayer(_ped))
                 {
 
-                    ticker = 0;
+                    unseenUpdates = 0;
                     detected = true;
                     seeking = true;
                     _lastKnownPlayerLoc = Game.Player.Character.Position;
@@ -40,16 +40,16 @@ namespace Zalnovel
                     if(seeking)
                     {
                         // Counts only after the ped has seen the player at least once.
-                        ticker++;
+                        unseenUpdates++;
                     }
 
                     detected = false;
                 }
 
-                if (ticker > 6 && !detected)
+                if (unseenUpdates > 6 && !detected)
                 {
                     seeking = false;
-                    ticker = 0;
+                    unseenUpdates = 0;
                     _ped.Task.ClearAll();
                     _ped.Task.GoTo(_lastKnownPlayerLoc);
                     Audio.Speak(_ped, (VoiceReaction.GENERIC_CURSE_HIGH));
