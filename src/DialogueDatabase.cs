@@ -7,7 +7,6 @@ namespace Zalnovel
         public static string GenerateCustomizedIntro(FOPersonBase person)
         {
             string name = person.Flavor.FirstName;
-            string handle = person.Flavor.Name;
             // If FirstName is empty, the last name is used instead.
             if (name == "") name = person.Flavor.LastName;
 
@@ -21,7 +20,6 @@ namespace Zalnovel
         public static string GenerateCustomizedHelloAgain(FOPersonBase person)
         {
             string name = person.Flavor.FirstName;
-            string handle = person.Flavor.Name;
 
             Random rand = new Random(Core.GlobalTick.Tick); Random rand2 = new Random(Core.GlobalTick.Tick);
             int opener = rand.Next(0, 6);
@@ -31,7 +29,6 @@ namespace Zalnovel
         public static string[] GenerateFriendlyNPCIntro(FOPersonBase person)
         {
             string name = person.Flavor.FirstName;
-            string handle = person.Flavor.Name;
             string lineOne = "I'm on duty, make it quick.";
             string lineTwo = "Its nice to meet you.  I'm " + name + ".";
             string lineThree = "Hello! " + name + "'s the name! How do you do?";
@@ -46,7 +43,6 @@ namespace Zalnovel
         public static string[] HiNPCHowRU(FOPersonBase person)
         {
             string name = person.Flavor.FirstName;
-            string handle = person.Flavor.Name;
             string lineOne = "Nice to meet you, " + name + "!";
             string lineTwo = "Not so shabby, " + name + "!  Nice day, huh? ";
             return new string[] { lineOne, lineTwo };
