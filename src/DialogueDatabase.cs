@@ -12,7 +12,7 @@ namespace Zalnovel
 
             // Seeding with the global tick makes the pick repeat within the same tick.
             // rand.Next(0, 6) gives 0..5, so the second greeting has a 1 in 6 chance.
-            Random rand = new Random(Core.GlobalTick.Tick); Random rand2 = new Random(Core.GlobalTick.Tick);
+            Random rand = new Random(Core.GlobalTick.Tick);
             int opener = rand.Next(0, 6);
             if (opener != 0) { return "Its nice to meet you.  I'm " + name + ".  How's it going?"; }
             else return "Hello! " + name + "'s the name! How do you do?";
@@ -21,7 +21,7 @@ namespace Zalnovel
         {
             string name = person.Flavor.FirstName;
 
-            Random rand = new Random(Core.GlobalTick.Tick); Random rand2 = new Random(Core.GlobalTick.Tick);
+            Random rand = new Random(Core.GlobalTick.Tick);
             int opener = rand.Next(0, 6);
             if (opener != 0) { return "Oh, hey again!"; }
             else return "Hello again.";
