@@ -19,8 +19,6 @@ namespace Zalnovel
         }
         public static string GenerateCustomizedHelloAgain(FOPersonBase person)
         {
-            string name = person.Flavor.FirstName;
-
             Random rand = new Random(Core.GlobalTick.Tick);
             int opener = rand.Next(0, 6);
             if (opener != 0) { return "Oh, hey again!"; }
