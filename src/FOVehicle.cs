@@ -17,8 +17,8 @@ namespace Zalnovel {
     public class FOVehicle : FOVehicleBase {
 
         /// <summary>
-        /// Vehicle with its own tracking blip, and for the first constructor an optional spawned
-        /// driver forming a convoy Membership.
+        /// The vehicle's type, from its model. The vehicle has its own tracking blip, and for the
+        /// first constructor an optional spawned driver forming a convoy Membership.
         /// </summary>
         private VehicleType _type;
         public VehicleType Type { get { return _type; } }

@@ -14,8 +14,8 @@ namespace Zalnovel {
     /// </summary>
     public abstract class FOVehicleBase : EntityBase {
         /// <summary>
-        /// Base for mod vehicles: holds the game Vehicle, flavour and convoy membership, and
-        /// registers itself on creation.
+        /// The convoy membership, if any. This base holds the game Vehicle, flavour and convoy
+        /// membership, and registers itself on creation.
         /// </summary>
         protected Membership _membership;
         public Membership Membership { get { return _membership; } set { _membership = value; } }
