@@ -116,9 +116,6 @@ namespace Zalnovel
         SOLICIT_TREVOR,
         SOLICIT_TREVOR_RETURN,
         STAY_DOWN,
-        /// <summary>
-        /// The trailing comma after the last member is legal and adds no value.
-        /// </summary>
         TAKE_COVER,
     }
 }
