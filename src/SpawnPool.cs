@@ -220,9 +220,9 @@ namespace Zalnovel
         {
             foreach (T item in list.Keys)
             {
-                EntityBase itemb = item as EntityBase;
+                EntityBase entity = item as EntityBase;
                 if (!disappear)
-                    GetDict(itemb, true).Add(itemb);
+                    GetDict(entity, true).Add(entity);
             }
             list.Clear();
         }
