@@ -82,7 +82,7 @@ namespace Zalnovel
             }
         }
 
-        private string GetGender(Ped ped) {
+        private string GetPetrolCanMessage(Ped ped) {
             System.Text.StringBuilder gender = new System.Text.StringBuilder();
 
             gender.Append("You're seriously considering ~r~pouring gas~s~ all over ");
@@ -104,7 +104,7 @@ namespace Zalnovel
       
                     // A petrol can only shows a message; it never enters the mode.
                     if (Core.Raycaster.HitPed != null && Core.Raycaster.HitPed.IsAlive) {
-                        UI.ShowSubtitle(GetGender(Core.Raycaster.HitPed));
+                        UI.ShowSubtitle(GetPetrolCanMessage(Core.Raycaster.HitPed));
                         return;
                     }
                     else {
