@@ -83,15 +83,15 @@ namespace Zalnovel
         }
 
         private string GetPetrolCanMessage(Ped ped) {
-            System.Text.StringBuilder gender = new System.Text.StringBuilder();
+            System.Text.StringBuilder message = new System.Text.StringBuilder();
 
-            gender.Append("You're seriously considering ~r~pouring gas~s~ all over ");
+            message.Append("You're seriously considering ~r~pouring gas~s~ all over ");
 
-            if (ped.Gender == GTA.Gender.Male) { gender.Append("this dude"); }
-            else { gender.Append("the lady"); }
-            gender.Append("?\n(gas pouring coming soon)");
+            if (ped.Gender == GTA.Gender.Male) { message.Append("this dude"); }
+            else { message.Append("the lady"); }
+            message.Append("?\n(gas pouring coming soon)");
 
-            return gender.ToString();
+            return message.ToString();
         }
 
         public void TryEnterVats() {
