@@ -118,29 +118,29 @@ namespace Zalnovel
 
                     //Check that the vehicle has a driver.
                     if (Core.Raycaster.HitVehicle.GetPedOnSeat(VehicleSeat.Driver) != null) {
-                        var d = Core.Raycaster.HitVehicle.GetPedOnSeat(VehicleSeat.Driver);
+                        var driver = Core.Raycaster.HitVehicle.GetPedOnSeat(VehicleSeat.Driver);
 
-                        if (d.IsInVehicle(Core.Raycaster.HitVehicle)) {
+                        if (driver.IsInVehicle(Core.Raycaster.HitVehicle)) {
 
                             //Don't kill them if they are dead.
-                            if (d.IsAlive) {
-                                ToggleActive(d, true);
+                            if (driver.IsAlive) {
+                                ToggleActive(driver, true);
                                 return;
                             }
                         }
                     }
                 }
                 else if (Core.Raycaster.HitPed != null) {
-                    var hasQ = false;
+                    var isProtected = false;
                     //Quest givers and bodyguards are not targeted.
-                    var fo = Core.Sp.GetPersonFromPed(Core.Raycaster.HitPed);
-                    if (fo != null) {
+                    var person = Core.Sp.GetPersonFromPed(Core.Raycaster.HitPed);
+                    if (person != null) {
                         // Quest givers and bodyguards cannot be targeted.
-                        if (fo.Relations.RelationshipWithPlayer == Relationship.Questgiver || fo.Relations.RelationshipWithPlayer == Relationship.Bodyguard) {
-                            hasQ = true;
+                        if (person.Relations.RelationshipWithPlayer == Relationship.Questgiver || person.Relations.RelationshipWithPlayer == Relationship.Bodyguard) {
+                            isProtected = true;
                         }
                     }
-                    if (!hasQ) {
+                    if (!isProtected) {
                         Core.VATS.ToggleActive(Core.Raycaster.HitPed, true);
                         return;
                     }
