@@ -228,10 +228,7 @@ namespace Zalnovel
                         // Rounds fired since the last session must not count as a shot of this one.
                         lastAmmo = Game.Player.Character.Weapons.Current.Ammo;
 
-                        DateTime time = new DateTime();
-                        time = DateTime.Now;
-
-                        Random ran2 = new Random(time.Millisecond);
+                        Random ran2 = new Random(DateTime.Now.Millisecond);
                         // Next(15, 15) always returns 15, so x is fixed at 15; y is drawn from
                         // 10..19.
                         x = ran2.Next(15, 15);
