@@ -228,11 +228,11 @@ namespace Zalnovel
                         // Rounds fired since the last session must not count as a shot of this one.
                         lastAmmo = Game.Player.Character.Weapons.Current.Ammo;
 
-                        Random ran2 = new Random(DateTime.Now.Millisecond);
+                        Random random = new Random(DateTime.Now.Millisecond);
                         // Next(15, 15) always returns 15, so x is fixed at 15; y is drawn from
                         // 10..19.
-                        x = ran2.Next(15, 15);
-                        y = ran2.Next(10, 20);
+                        x = random.Next(15, 15);
+                        y = random.Next(10, 20);
                     }
                     else {
                         targeting = false;
@@ -275,11 +275,11 @@ namespace Zalnovel
 
                     // Dead peds within 30 units are unfrozen and nudged so bodies held during slow
                     // motion fall again.
-                    Ped[] p = World.GetNearbyPeds(Game.Player.Character, 30);
-                    for (int i = 0; i < p.Length; i++) {
-                        if (p[i].IsDead) {
-                            p[i].FreezePosition = false;
-                            p[i].ApplyForceRelative(new Vector3(0f, 1f, 0f));
+                    Ped[] nearbyPeds = World.GetNearbyPeds(Game.Player.Character, 30);
+                    for (int i = 0; i < nearbyPeds.Length; i++) {
+                        if (nearbyPeds[i].IsDead) {
+                            nearbyPeds[i].FreezePosition = false;
+                            nearbyPeds[i].ApplyForceRelative(new Vector3(0f, 1f, 0f));
                         }
                     }
                     finalizedVats.Clear();
