@@ -310,25 +310,25 @@ namespace Zalnovel
             // Fewer steps for distant targets: under 3 units the field of view shrinks 25 per
             // tick, while beyond 60 units it shrinks 2, until it reaches that step value.
             float dist = Game.Player.Character.Position.DistanceTo(targetPed.Position);
-            int t = 2;
+            int step = 2;
             if (dist < 60) {
-                t = 5;
+                step = 5;
             }
             if (dist < 15) {
-                t = 10;
+                step = 10;
             }
             if (dist < 8) {
-                t = 10;
+                step = 10;
             }
             if (dist < 3) {
-                t = 25;
+                step = 25;
             }
             
-            if (cam.FieldOfView > t) {
-                cam.FieldOfView -= t;
+            if (cam.FieldOfView > step) {
+                cam.FieldOfView -= step;
             }
             else {
-                cam.FieldOfView = t;
+                cam.FieldOfView = step;
                 _activeFoVTransition = false;
             }
         }
