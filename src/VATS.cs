@@ -864,7 +864,7 @@ namespace Zalnovel
             hold = false;
         }
         public void PointRemoveRelease() {
-            int t = vatSpots.Count;
+            int countBefore = vatSpots.Count;
 
             if (vatSpots.Count > 0) {
                 // Removes the most recently queued point; the back sound plays only if something
@@ -873,7 +873,7 @@ namespace Zalnovel
 
             }
 
-            if (t != vatSpots.Count) {
+            if (countBefore != vatSpots.Count) {
                 Core.Audio.PlayCustomSound(CustomSound.VATSback);
             }
         }
