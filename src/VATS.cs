@@ -371,7 +371,7 @@ namespace Zalnovel
 
             randomLoc = GenerateAccuracy(20);
             FiringCurrentShot++;
-            PedToBone sc = new PedToBone();
+            PedToBone finishedSpot = new PedToBone();
 
             if (vatSpots.Count > 0) {
 
@@ -396,11 +396,11 @@ namespace Zalnovel
                     thisShot = VatsInfo.GetLimbsLoc(vatSpots[0].Ped, vatSpots[0].Limb);
                 }
                 else if (!last) {
-                    sc.Limb = Limb.Head;
-                    sc.Ped = Game.Player.Character;
-                    sc.Name = "FINISHED";
-                    sc.WasPersistent = sc.Ped.IsPersistent;
-                    vatSpots.Add(sc);
+                    finishedSpot.Limb = Limb.Head;
+                    finishedSpot.Ped = Game.Player.Character;
+                    finishedSpot.Name = "FINISHED";
+                    finishedSpot.WasPersistent = finishedSpot.Ped.IsPersistent;
+                    vatSpots.Add(finishedSpot);
                     last = true;
                 }
                 else {
