@@ -49,7 +49,7 @@ namespace Zalnovel
         int lastAmmo;
         
         int tot;
-        private bool last = false;
+        private bool finishedQueued = false;
         public float CustomTimeScale { get { return customTimeScale; } }
 
         Vector3 thisShot, nextAccuracyOffset;
@@ -269,7 +269,7 @@ namespace Zalnovel
                     _active = state;
 
                     minus = 0;
-                    last = false;
+                    finishedQueued = false;
                     vatSpots.Clear();
                     vatsHelp.Active = false;
 
@@ -395,13 +395,13 @@ namespace Zalnovel
                     // the one just fired was removed above.
                     thisShot = VatsInfo.GetLimbsLoc(vatSpots[0].Ped, vatSpots[0].Limb);
                 }
-                else if (!last) {
+                else if (!finishedQueued) {
                     finishedSpot.Limb = Limb.Head;
                     finishedSpot.Ped = Game.Player.Character;
                     finishedSpot.Name = "FINISHED";
                     finishedSpot.WasPersistent = finishedSpot.Ped.IsPersistent;
                     vatSpots.Add(finishedSpot);
-                    last = true;
+                    finishedQueued = true;
                 }
                 else {
                     ToggleActive(null, false);
@@ -537,7 +537,7 @@ namespace Zalnovel
                     if (shootTick > 500) {
                         //Generate the next location to shoot at.
 
-                        if (vatSpots.Count > 0 && !last) {
+                        if (vatSpots.Count > 0 && !finishedQueued) {
 
                             if (vatSpots[0].Ped != null && vatSpots[0].Ped.Exists()) {
                                 if (WeaponType.IsSniper(shootWeap.Hash)) {
@@ -548,7 +548,7 @@ namespace Zalnovel
                                 }
                             }
                         }
-                        else if (!last) {
+                        else if (!finishedQueued) {
 
                             Game.Player.Character.Task.ClearAll();
                         }
