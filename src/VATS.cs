@@ -766,11 +766,11 @@ namespace Zalnovel
         //GET LIST OF NEARBY PEDS.
         //TABBING GOES THROUGH LIST.
 
-        public void ScrollLeftRight(bool leftFalse) { //Dunno why I did it like this, but I am a bit lazy when it comes to dealing with the div 360.
+        public void ScrollLeftRight(bool right) { //Dunno why I did it like this, but I am a bit lazy when it comes to dealing with the div 360.
             if (!firing) {
                 if (Core.TargetManager.NearbyPeds.Count == 0) return;
                 int prev = currentIndex;
-                if (leftFalse) {
+                if (right) {
 
                     currentIndex++;
                 }
@@ -808,7 +808,7 @@ namespace Zalnovel
                 // within 0.1..0.3.
                 if (_active) {
                     float increment;
-                    if (leftFalse) {
+                    if (right) {
                         increment = customTimeScale += 0.1f;
                     }
                     else {
