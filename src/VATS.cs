@@ -807,17 +807,17 @@ namespace Zalnovel
                 // While firing, left and right change the playback speed in steps of 0.1, kept
                 // within 0.1..0.3.
                 if (_active) {
-                    float increment;
+                    float newTimeScale;
                     if (right) {
-                        increment = customTimeScale += 0.1f;
+                        newTimeScale = customTimeScale += 0.1f;
                     }
                     else {
-                        increment = customTimeScale -= 0.1f;
+                        newTimeScale = customTimeScale -= 0.1f;
                     }
 
-                    if (increment > 0.3f) { increment = 0.3f; }
-                    if (increment < 0.1f) { increment = 0.1f; }
-                    customTimeScale = increment;
+                    if (newTimeScale > 0.3f) { newTimeScale = 0.3f; }
+                    if (newTimeScale < 0.1f) { newTimeScale = 0.1f; }
+                    customTimeScale = newTimeScale;
                 }
             }
         }
