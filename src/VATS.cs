@@ -824,7 +824,7 @@ namespace Zalnovel
         public void PointSpendStart() {
             holdTick++;
 
-            var PtB = new PedToBone();
+            var spot = new PedToBone();
 
             // Points can only be queued up to the rounds in the clip; beyond that a full sound
             // plays and nothing is added.
@@ -832,19 +832,19 @@ namespace Zalnovel
 
                 Core.Audio.PlayCustomSound(CustomSound.VATSselect);
 
-                PtB.Limb = limbTarget;
-                PtB.Ped = targetPed;
-                PtB.WasPersistent = targetPed.IsPersistent;
+                spot.Limb = limbTarget;
+                spot.Ped = targetPed;
+                spot.WasPersistent = targetPed.IsPersistent;
 
-                FOPersonBase sp = Core.Sp.GetPersonFromPed(PtB.Ped);
+                FOPersonBase sp = Core.Sp.GetPersonFromPed(spot.Ped);
                 if (sp != null) {
-                    PtB.Name = sp.Flavor.Name;
+                    spot.Name = sp.Flavor.Name;
                 }
                 else {
-                    PtB.Name = "(Unidentified)";
+                    spot.Name = "(Unidentified)";
                 }
 
-                vatSpots.Add(PtB);
+                vatSpots.Add(spot);
             }
             else {
                 Core.Audio.PlayCustomSound(CustomSound.VATSfull);
