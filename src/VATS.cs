@@ -836,9 +836,9 @@ namespace Zalnovel
                 spot.Ped = targetPed;
                 spot.WasPersistent = targetPed.IsPersistent;
 
-                FOPersonBase sp = Core.Sp.GetPersonFromPed(spot.Ped);
-                if (sp != null) {
-                    spot.Name = sp.Flavor.Name;
+                FOPersonBase person = Core.Sp.GetPersonFromPed(spot.Ped);
+                if (person != null) {
+                    spot.Name = person.Flavor.Name;
                 }
                 else {
                     spot.Name = "(Unidentified)";
