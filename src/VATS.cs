@@ -956,14 +956,8 @@ namespace Zalnovel
 
             // The fixed seeds give the same values on every call; only rasdf and the in-vehicle
             // heights vary with time.
-            Random rand = new Random(71);
             Random ran2 = new Random(1261);
             int yu = ran2.Next(-20, 20);
-            Random ran3 = new Random(6661);
-            int ee = ran2.Next(-20, 20);
-            Random ran4 = new Random(212);
-
-            int ui = ran4.Next(0, 3);
 
             Random raqd = new Random(DateTime.Now.Millisecond);
             int rasdf = raqd.Next(-5, 10);
@@ -1007,7 +1001,6 @@ namespace Zalnovel
                 place = World.GetNextPositionOnSidewalk(poo);
                 float yooz = Function.Call<float>(Hash.GET_ENTITY_HEIGHT_ABOVE_GROUND, camTarget);
                 if (yooz > 0.5f && yooz < 1.5f && camTarget.Position.Z < place.Z) {
-                    var thatPositionMan = camTarget.Position;
                     place = new Vector3(place.X, place.Y, camTarget.Position.Z);
                 }
             }
