@@ -954,25 +954,25 @@ namespace Zalnovel
 
         void FixCamera(Ped camTarget) {
 
-            // The fixed seeds give the same values on every call; only rasdf and the in-vehicle
+            // The fixed seeds give the same values on every call; only jitter and the in-vehicle
             // heights vary with time.
-            Random ran2 = new Random(1261);
-            int yu = ran2.Next(-20, 20);
+            Random seededRandom = new Random(1261);
+            int forwardOffset = seededRandom.Next(-20, 20);
 
-            Random raqd = new Random(DateTime.Now.Millisecond);
-            int rasdf = raqd.Next(-5, 10);
+            Random timeRandom = new Random(DateTime.Now.Millisecond);
+            int jitter = timeRandom.Next(-5, 10);
 
             Vector3 place;
             if (camTarget.IsInVehicle()) {
-                Random ran5 = new Random((int)DateTime.Now.Ticks);
+                Random vehicleRandom = new Random((int)DateTime.Now.Ticks);
                 // Above 10 units over the ground in a vehicle the camera is raised a further 0..5
                 // units.
                 if (camTarget.HeightAboveGround > 10) {
-                    place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + rasdf, offY / 4 + yu + 11, Math.Abs(offZ / 6) + (offX / 5) - rasdf) + new Vector3(0, 0, 3 + ran5.Next(-3, 3)));
+                    place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + jitter, offY / 4 + forwardOffset + 11, Math.Abs(offZ / 6) + (offX / 5) - jitter) + new Vector3(0, 0, 3 + vehicleRandom.Next(-3, 3)));
 
                 }
                 else {
-                    place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + rasdf, offY / 4 + ran5.Next(-1, 7), Math.Abs(offZ / 6) + (offX / 5)) + new Vector3(0, 0, 1.3f));
+                    place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + jitter, offY / 4 + vehicleRandom.Next(-1, 7), Math.Abs(offZ / 6) + (offX / 5)) + new Vector3(0, 0, 1.3f));
 
                 }
 
@@ -982,25 +982,25 @@ namespace Zalnovel
             }
             else {
 
-                place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + rasdf, offY / 4 + yu - 1f + rasdf, 0));
+                place = camTarget.GetOffsetInWorldCoords(new Vector3(offX / 1f + jitter, offY / 4 + forwardOffset - 1f + jitter, 0));
             }
             World.Raycast(place, camTarget.Position, IntersectOptions.Map);
 
             float realGround = World.GetGroundHeight(place);
             float groundOffset = Math.Abs(realGround - place.Z);
 
-            Vector3 poo = place + new Vector3(0, 0, groundOffset + 0.5f);
+            Vector3 aboveGround = place + new Vector3(0, 0, groundOffset + 0.5f);
 
-            World.Raycast(poo, Vector3.WorldUp * 100, IntersectOptions.Everything);
+            World.Raycast(aboveGround, Vector3.WorldUp * 100, IntersectOptions.Everything);
 
 
 
             // When the chosen spot is below the ground on foot, the camera moves to the nearest
             // sidewalk and, for a ped 0.5..1.5 above ground, is lowered to the ped's height.
             if (place.Z < realGround && !camTarget.IsInVehicle()) {
-                place = World.GetNextPositionOnSidewalk(poo);
-                float yooz = Function.Call<float>(Hash.GET_ENTITY_HEIGHT_ABOVE_GROUND, camTarget);
-                if (yooz > 0.5f && yooz < 1.5f && camTarget.Position.Z < place.Z) {
+                place = World.GetNextPositionOnSidewalk(aboveGround);
+                float targetHeight = Function.Call<float>(Hash.GET_ENTITY_HEIGHT_ABOVE_GROUND, camTarget);
+                if (targetHeight > 0.5f && targetHeight < 1.5f && camTarget.Position.Z < place.Z) {
                     place = new Vector3(place.X, place.Y, camTarget.Position.Z);
                 }
             }
