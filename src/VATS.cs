@@ -29,7 +29,7 @@ namespace Zalnovel
 
         VatsGUIManager hud;
 
-        Boolean usePointSpendKey, usePointRemoveKey, _activeEffect, targeting, firing, CAM_ON_TARGET;
+        Boolean usePointSpendKey, usePointRemoveKey, _activeEffect, targeting, firing, camOnTarget;
         ScreenEffect effect;
         Weapon shootWeap;
 
@@ -251,7 +251,7 @@ namespace Zalnovel
                     tot = 0;
                     firing = false;
                     targeting = false;
-                    CAM_ON_TARGET = false;
+                    camOnTarget = false;
                     shot = false;
                     // Requires initialPed to be set, which only happens when the mode is entered
                     // with a non-null ped.
@@ -363,7 +363,7 @@ namespace Zalnovel
         int currentIndex;
         int registeredShots;
 
-        public bool LookingAtTarget { get { return CAM_ON_TARGET; } }
+        public bool LookingAtTarget { get { return camOnTarget; } }
         public Ped CurrentDisplayPed { get; set; }
 
         private void OnShotFired() {
@@ -418,7 +418,7 @@ namespace Zalnovel
 
 
             tot++;
-            CAM_ON_TARGET = true;
+            camOnTarget = true;
             switchTick = 0;
         }
 
@@ -562,10 +562,10 @@ namespace Zalnovel
                     // With a sniper weapon the camera stays on the target for 50 ticks after a
                     // shot and then cuts back to the shooter.
                     if (switchTick == 50 && WeaponType.IsSniper(shootWeap.Hash)) {
-                        CAM_ON_TARGET = false;
+                        camOnTarget = false;
                     }
 
-                    if (!CAM_ON_TARGET) {
+                    if (!camOnTarget) {
 
                         CurrentDisplayString = "- TARGETING -";
 
