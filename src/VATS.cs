@@ -48,7 +48,7 @@ namespace Zalnovel
         int spendingAmount = 1; //How many VATS shots can you perform before needing a reload/new magazine?
         int lastAmmo;
         
-        int tot;
+        int shotCount;
         private bool finishedQueued = false;
         public float CustomTimeScale { get { return customTimeScale; } }
 
@@ -248,7 +248,7 @@ namespace Zalnovel
 
 
                     Core.TargetManager.SetVatsPed(null);
-                    tot = 0;
+                    shotCount = 0;
                     firing = false;
                     targeting = false;
                     camOnTarget = false;
@@ -417,7 +417,7 @@ namespace Zalnovel
 
 
 
-            tot++;
+            shotCount++;
             camOnTarget = true;
             switchTick = 0;
         }
@@ -463,7 +463,7 @@ namespace Zalnovel
                 CheckIfFired();
             }
             else {
-                tot = 0;
+                shotCount = 0;
             }
             HandleFoV();
 
