@@ -37,7 +37,7 @@ namespace Zalnovel
 
         Vector3 movingLimb;
         bool shot, _activeFoVTransition, _setRot;
-        float minus;
+        float cameraPullIn;
         //Firing
         private float customTimeScale = 0.1f;
         private int shootTick = 498;
@@ -268,7 +268,7 @@ namespace Zalnovel
 
                     _active = state;
 
-                    minus = 0;
+                    cameraPullIn = 0;
                     finishedQueued = false;
                     vatSpots.Clear();
                     vatsHelp.Active = false;
@@ -578,10 +578,10 @@ namespace Zalnovel
                         else {
                             Game.TimeScale = 0.5f;
                         }
-                        // minus is capped at 5, so the camera offset from the player stays between
-                        // (3, -7, 0) and (2.75, -2, 0).
-                        if (minus > 5) { minus = 5; }
-                        cam.Position = Game.Player.Character.GetOffsetInWorldCoords(new Vector3(3 - (minus / 20), -7 + minus, 0));
+                        // cameraPullIn is capped at 5, so the camera offset from the player stays
+                        // between (3, -7, 0) and (2.75, -2, 0).
+                        if (cameraPullIn > 5) { cameraPullIn = 5; }
+                        cam.Position = Game.Player.Character.GetOffsetInWorldCoords(new Vector3(3 - (cameraPullIn / 20), -7 + cameraPullIn, 0));
 
                         // FixCamera runs once per shot; OnShotFired clears camSet so each new shot
                         // picks a fresh camera position.
