@@ -99,7 +99,7 @@ namespace Zalnovel
 
                 if (Game.Player.Character.Weapons.Current.Hash == WeaponHash.Unarmed) { UI.ShowSubtitle("You need [for now] to equip a weapon to use ~r~VATS!"); return; }
                 if (WeaponType.IsProjectile(Game.Player.Character.Weapons.Current.Hash)) { UI.ShowSubtitle("Sadly, projectiles do not yet work with ~r~VATS."); return; }
-                if (WeaponType.IsTearGas((int)Game.Player.Character.Weapons.Current.Hash)) { UI.ShowSubtitle("Sadly, projectiles do not yet work with ~r~VATS."); return; }
+                if (WeaponType.IsTearGas(Game.Player.Character.Weapons.Current.Hash)) { UI.ShowSubtitle("Sadly, projectiles do not yet work with ~r~VATS."); return; }
                 if (Game.Player.Character.Weapons.Current.Hash == WeaponHash.PetrolCan) {
       
                     // A petrol can only shows a message; it never enters the mode.

@@ -29,9 +29,9 @@ namespace Zalnovel
             }
         }
 
-        public static bool IsTearGas(int hash)
+        public static bool IsTearGas(WeaponHash hash)
         {
-            switch ((WeaponHash)hash)
+            switch (hash)
             {
                 case WeaponHash.SmokeGrenade:
                 case WeaponHash.BZGas:
