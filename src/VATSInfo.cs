@@ -15,17 +15,17 @@ namespace Zalnovel
         /// </summary>
         public static Limb CycleLimb(Limb limb, bool next)
         {
-            int lImb = (int)limb;
+            int index = (int)limb;
             if (next)
             {
-                lImb++;
-                if (lImb > 5) lImb = 0;
+                index++;
+                if (index > 5) index = 0;
             } else
             {
-                lImb--;
-                if (lImb < 0) lImb = 5;
+                index--;
+                if (index < 0) index = 5;
             }
-            return (Limb)lImb;
+            return (Limb)index;
         }
         /// <summary>
         /// This uses a fixed order, Head, LeftArm, RightArm, LeftLeg, RightLeg, Torso, then back to
