@@ -7,13 +7,13 @@ namespace Zalnovel
 {
     public class VatsHUD : OverheadHUDBase
     {
-        public void Set(Vector3 loc, int room)
+        public void Set(Vector3 loc, int limbIndex)
         {
             _loc = loc;
-            this.Room = room;
+            this.LimbIndex = limbIndex;
         }
 
-        public int Room = 0;
+        public int LimbIndex = 0;
 
 
         public bool Selected = false;
