@@ -43,8 +43,7 @@ namespace Zalnovel
             // The result is a fraction of the screen, so it is multiplied by UI.WIDTH and
             // UI.HEIGHT.
             Vector2 v = WorldToScreen2D(_loc, new Vector3(.5f, .5f, .5f));
-            string add = Label;
-            int ad = add.Length;
+            int ad = Label.Length;
             UIText t2 = new UIText(Label + ": " + Odds + "%", new Point((int)(UI.WIDTH * v.X + 90), (int)(UI.HEIGHT * v.Y) + 30), .6f, Color.FromArgb(255, 100, 255, 100), GTA.Font.ChaletLondon, true);
             if (Selected)
             {
