@@ -42,21 +42,21 @@ namespace Zalnovel
             // The offset (.5, .5, .5) is passed along with the location to the screen projection.
             // The result is a fraction of the screen, so it is multiplied by UI.WIDTH and
             // UI.HEIGHT.
-            Vector2 v = WorldToScreen2D(_loc, new Vector3(.5f, .5f, .5f));
-            int ad = Label.Length;
-            UIText t2 = new UIText(Label + ": " + Odds + "%", new Point((int)(UI.WIDTH * v.X + 90), (int)(UI.HEIGHT * v.Y) + 30), .6f, Color.FromArgb(255, 100, 255, 100), GTA.Font.ChaletLondon, true);
+            Vector2 screenPos = WorldToScreen2D(_loc, new Vector3(.5f, .5f, .5f));
+            int labelLength = Label.Length;
+            UIText text = new UIText(Label + ": " + Odds + "%", new Point((int)(UI.WIDTH * screenPos.X + 90), (int)(UI.HEIGHT * screenPos.Y) + 30), .6f, Color.FromArgb(255, 100, 255, 100), GTA.Font.ChaletLondon, true);
             if (Selected)
             {
-                t2.Color = Color.White;
+                text.Color = Color.White;
             }
             // The backing box grows with the label length: a 10-character label gives 200 px of
             // width and starts 95 px left of the text.
-            UIRectangle b = new UIRectangle(new Point(t2.Position.X - 25 - (ad * 7), t2.Position.Y + 0), new Size(100 + (ad * 10), 45), Color.FromArgb(50, 0, 0, 0));
+            UIRectangle background = new UIRectangle(new Point(text.Position.X - 25 - (labelLength * 7), text.Position.Y + 0), new Size(100 + (labelLength * 10), 45), Color.FromArgb(50, 0, 0, 0));
             // The translucent box is drawn first so it sits behind the text.
-            b.Draw();
+            background.Draw();
 
 
-            t2.Draw();
+            text.Draw();
         }
     }
 }
