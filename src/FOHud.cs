@@ -35,7 +35,7 @@ namespace Zalnovel
         private string greenAp = Shortcuts.AssemblyDirectory + "\\greenblip\\apbar.png";
         private string orangeAp = Shortcuts.AssemblyDirectory + "\\orangeblip\\apbar.png";
 
-        private int ammoClip;
+        private int reserveAmmo;
         private WeaponHash activeWeap = WeaponHash.Unarmed;
 
         protected override void Update(int tick)
@@ -83,9 +83,9 @@ namespace Zalnovel
                 int clipAmmo = Game.Player.Character.Weapons.Current.MaxAmmoInClip;
                 sb.Append(Game.Player.Character.Weapons.Current.AmmoInClip);
                 sb.Append(" / ");
-                // ammoClip is set at the end of the previous frame, so the reserve count shown
+                // reserveAmmo is set at the end of the previous frame, so the reserve count shown
                 // lags by one frame.
-                sb.Append((ammoClip));
+                sb.Append((reserveAmmo));
                 int ammoDrawX = sb.ToString().Length;
 
                 Color ammoBoxColor;
@@ -109,7 +109,7 @@ namespace Zalnovel
         
                     // Reserve ammo is total ammo minus what is in the clip; for example 90 minus
                     // 30 gives 60.
-                    ammoClip = Game.Player.Character.Weapons.Current.Ammo - Game.Player.Character.Weapons.Current.AmmoInClip;
+                    reserveAmmo = Game.Player.Character.Weapons.Current.Ammo - Game.Player.Character.Weapons.Current.AmmoInClip;
                     UI.HideHudComponentThisFrame(HudComponent.WeaponIcon);
                     activeWeap = Game.Player.Character.Weapons.Current.Hash;
                 
