@@ -79,8 +79,6 @@ namespace Zalnovel
                     health = blip.Length;
 
                 StringBuilder sb = new StringBuilder();
-                int ammo = Game.Player.Character.Weapons.Current.Ammo;
-                int clipAmmo = Game.Player.Character.Weapons.Current.MaxAmmoInClip;
                 sb.Append(Game.Player.Character.Weapons.Current.AmmoInClip);
                 sb.Append(" / ");
                 // reserveAmmo is set at the end of the previous frame, so the reserve count shown
