@@ -84,7 +84,7 @@ namespace Zalnovel
                 // reserveAmmo is set at the end of the previous frame, so the reserve count shown
                 // lags by one frame.
                 sb.Append((reserveAmmo));
-                int ammoDrawX = sb.ToString().Length;
+                int ammoTextLength = sb.ToString().Length;
 
                 Color ammoBoxColor;
                 if (SettingsManager.FalloutHudColor == 0 || SettingsManager.FalloutHudColor == 3)
@@ -94,7 +94,7 @@ namespace Zalnovel
                 new UIRectangle(new Point(point.X + 152, UI.HEIGHT - 118), new Size(108, 32), ammoBoxColor).Draw();
 
                 // Shifting left 3 px for each character roughly centres the ammo text in the box.
-                new UIText(sb.ToString(), new Point(point.X + 198 - (ammoDrawX * 3), point.Y + 42), 0.4f, apColor).Draw();
+                new UIText(sb.ToString(), new Point(point.X + 198 - (ammoTextLength * 3), point.Y + 42), 0.4f, apColor).Draw();
 
                 UI.DrawTexture(apBar, 0, -6, 50, point, new Size(202 + 58, 70));
 
