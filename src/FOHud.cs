@@ -83,7 +83,7 @@ namespace Zalnovel
                 sb.Append(" / ");
                 // reserveAmmo is set at the end of the previous frame, so the reserve count shown
                 // lags by one frame.
-                sb.Append((reserveAmmo));
+                sb.Append(reserveAmmo);
                 int ammoTextLength = sb.ToString().Length;
 
                 Color ammoBoxColor;
