@@ -77,15 +77,15 @@ namespace Zalnovel
         {
             StringBuilder build = new StringBuilder();
             string unknown = "L-Click";
-            if ((System.Windows.Forms.Keys)SettingsManager.VatsPointAdd != Keys.None)
+            if (SettingsManager.VatsPointAdd != Keys.None)
             {
-                unknown = ((System.Windows.Forms.Keys)SettingsManager.VatsPointAdd).ToString();
+                unknown = SettingsManager.VatsPointAdd.ToString();
             }
 
 
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Limbs", StringColor.Yellow, (System.Windows.Forms.Keys)SettingsManager.VatsUp, (System.Windows.Forms.Keys)SettingsManager.VatsDown));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Limbs", StringColor.Yellow, SettingsManager.VatsUp, SettingsManager.VatsDown));
             build.Append("\n");
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Target", StringColor.Yellow, (System.Windows.Forms.Keys)SettingsManager.VatsLeft, (System.Windows.Forms.Keys)SettingsManager.VatsRight));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Target", StringColor.Yellow, SettingsManager.VatsLeft, SettingsManager.VatsRight));
             build.Append("\n");
             build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Spend", StringColor.Yellow, unknown));
             keyList = build.ToString();
@@ -100,16 +100,16 @@ namespace Zalnovel
         {
             StringBuilder build = new StringBuilder();
             string unknown = "R-Click";
-            if ((System.Windows.Forms.Keys)SettingsManager.VatsPointRemove != Keys.None)
+            if (SettingsManager.VatsPointRemove != Keys.None)
             {
-                unknown = ((System.Windows.Forms.Keys)SettingsManager.VatsPointRemove).ToString();
+                unknown = SettingsManager.VatsPointRemove.ToString();
             }
             build.Append("\n");
             build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Remove", StringColor.Yellow, unknown));
             build.Append("\n");
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Perform", StringColor.Yellow, (System.Windows.Forms.Keys)SettingsManager.VatsPerform));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Perform", StringColor.Yellow, SettingsManager.VatsPerform));
             build.Append("\n");
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Cancel", StringColor.Yellow, (System.Windows.Forms.Keys)SettingsManager.VatsInitiate));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Cancel", StringColor.Yellow, SettingsManager.VatsInitiate));
             keyListTwo = build.ToString();
 
 
