@@ -76,10 +76,10 @@ namespace Zalnovel
         string BuildKeys()
         {
             StringBuilder build = new StringBuilder();
-            string unknown = "L-Click";
+            string spendLabel = "L-Click";
             if (SettingsManager.VatsPointAdd != Keys.None)
             {
-                unknown = SettingsManager.VatsPointAdd.ToString();
+                spendLabel = SettingsManager.VatsPointAdd.ToString();
             }
 
 
@@ -87,7 +87,7 @@ namespace Zalnovel
             build.Append("\n");
             build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Target", StringColor.Yellow, SettingsManager.VatsLeft, SettingsManager.VatsRight));
             build.Append("\n");
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Spend", StringColor.Yellow, unknown));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Spend", StringColor.Yellow, spendLabel));
             keyList = build.ToString();
             return keyList;
         }
@@ -99,13 +99,13 @@ namespace Zalnovel
         string BuildKeysTwo()
         {
             StringBuilder build = new StringBuilder();
-            string unknown = "R-Click";
+            string removeLabel = "R-Click";
             if (SettingsManager.VatsPointRemove != Keys.None)
             {
-                unknown = SettingsManager.VatsPointRemove.ToString();
+                removeLabel = SettingsManager.VatsPointRemove.ToString();
             }
             build.Append("\n");
-            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Remove", StringColor.Yellow, unknown));
+            build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Remove", StringColor.Yellow, removeLabel));
             build.Append("\n");
             build.Append(KeyLabelBuilder.BuildLabel(InputSource.KeyboardMouse, "Perform", StringColor.Yellow, SettingsManager.VatsPerform));
             build.Append("\n");
