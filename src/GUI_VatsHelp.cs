@@ -117,10 +117,10 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// The HP line is added only when showHealth is false and health is above zero, so dead or
-        /// missing targets show no HP.
+        /// The HP line is added only when healthBarShown is false and health is above zero, so
+        /// dead or missing targets show no HP.
         /// </summary>
-        string GetTargetingDisplayString(bool showHealth, int health)
+        string GetTargetingDisplayString(bool healthBarShown, int health)
         {
             StringBuilder build = new StringBuilder();
             build.Append("Target: (");
@@ -140,7 +140,7 @@ namespace Zalnovel
 
             build.Append("\nDISTANCE: ");
             build.Append(dist.ToString());
-            if(!showHealth && health > 0)
+            if(!healthBarShown && health > 0)
             {
                 build.Append("\nHP: ");
                 build.Append(health);
@@ -150,7 +150,7 @@ namespace Zalnovel
         }
 
         // Function for generating the dispay just to keep the update slimmer
-        string GetFiringDisplayString(bool showHealth, int health, bool dead)
+        string GetFiringDisplayString(bool healthBarShown, int health, bool dead)
         {
             StringBuilder build = new StringBuilder();
             build.Append("Target: \n");
@@ -168,7 +168,7 @@ namespace Zalnovel
             {
                 build.Append("\nDISTANCE: ");
                 build.Append(dist);
-                if (!showHealth && health > 0)
+                if (!healthBarShown && health > 0)
                 {
                     build.Append("\nHP: ");
                     build.Append(health.ToString());
