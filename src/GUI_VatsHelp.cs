@@ -238,7 +238,6 @@ namespace Zalnovel
                 int hp = 0;
                 if(ped != null)
                 {
-                    string s = ped.Health.ToString();
                     hp = ped.Health;
                     dist = (int)Core.VATS.CurrentDisplayPed.Position.DistanceTo(Game.Player.Character.Position);
                 }
@@ -279,7 +278,6 @@ namespace Zalnovel
                 if (ped != null)
                 {
                     string s = "";
-                    int hpThing = ped.Health;
                     if (ped.IsDead)
                     {
                         s = deadString;
