@@ -176,7 +176,7 @@ namespace Zalnovel
             }
             
 
-            return build.ToString(); ;
+            return build.ToString();
         }
 
         private string deadString = "DEAD";
