@@ -23,7 +23,7 @@ namespace Zalnovel
 
         public EntityMarker RegisterCompassMarker(EntityMarker newMarker)
         {
-            entMarks.Add(newMarker);
+            entityMarkers.Add(newMarker);
             // Each marker's drawable goes in the compass container so it is drawn with the strip.
             container.Items.Add(newMarker.GetMarker());
             return newMarker;
@@ -38,7 +38,7 @@ namespace Zalnovel
 
         public void DeleteCompassMarker(EntityMarker marker)
         {
-            entMarks.Remove(marker);
+            entityMarkers.Remove(marker);
             container.Items.Remove(marker.GetMarker());
             marker.Dispose();
         }
@@ -51,7 +51,7 @@ namespace Zalnovel
         private UIText[] texts;
         private string[] displays = new string[8];
         private Vector2 destination = new Vector2(1765, 3298);
-        private List<EntityMarker> entMarks = new List<EntityMarker>();
+        private List<EntityMarker> entityMarkers = new List<EntityMarker>();
         private List<WorldMarker> worldMarksNew = new List<WorldMarker>();
         private WorldMarker waypointMarkerNew;
         private Color fontColor = Color.White;
