@@ -31,7 +31,7 @@ namespace Zalnovel
 
         public WorldMarker RegisterWorldMarker(WorldMarker newMarker)
         {
-            worldMarksNew.Add(newMarker);
+            worldMarkers.Add(newMarker);
             container.Items.Add(newMarker.GetMarker());
             return newMarker;
         }
@@ -52,7 +52,7 @@ namespace Zalnovel
         private string[] displays = new string[8];
         private Vector2 destination = new Vector2(1765, 3298);
         private List<EntityMarker> entityMarkers = new List<EntityMarker>();
-        private List<WorldMarker> worldMarksNew = new List<WorldMarker>();
+        private List<WorldMarker> worldMarkers = new List<WorldMarker>();
         private WorldMarker waypointMarkerNew;
         private Color fontColor = Color.White;
         private Color backgroundColor = Color.FromArgb(100, 0, 0, 0);
