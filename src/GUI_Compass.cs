@@ -53,7 +53,7 @@ namespace Zalnovel
         private Vector2 destination = new Vector2(1765, 3298);
         private List<EntityMarker> entityMarkers = new List<EntityMarker>();
         private List<WorldMarker> worldMarkers = new List<WorldMarker>();
-        private WorldMarker waypointMarkerNew;
+        private WorldMarker waypointMarker;
         private Color fontColor = Color.White;
         private Color backgroundColor = Color.FromArgb(100, 0, 0, 0);
         private Color userColor;
@@ -82,9 +82,9 @@ namespace Zalnovel
         protected override void Update(int tick)
         {
             // The waypoint marker is made lazily, once, and only while both settings are on.
-            if (waypointMarkerNew == null && SettingsManager.UseCompass && SettingsManager.UseCompassWaypointMarkers)
+            if (waypointMarker == null && SettingsManager.UseCompass && SettingsManager.UseCompassWaypointMarkers)
             {
-                waypointMarkerNew = new WorldMarker();
+                waypointMarker = new WorldMarker();
             }
             // && binds tighter than ||, so a disabled compass always returns, and an enabled one
             // returns during conversations only in position 0.
@@ -158,7 +158,7 @@ namespace Zalnovel
             {
                 if (disposing)
                 {
-                    if (waypointMarkerNew != null) waypointMarkerNew.Dispose();
+                    if (waypointMarker != null) waypointMarker.Dispose();
                 }
 
                 disposedValue = true;
