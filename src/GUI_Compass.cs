@@ -96,13 +96,13 @@ namespace Zalnovel
             int half = container.Size.Width / 2;
             // Heading is in degrees and each degree is one pixel; at heading 0 with a 200 pixel
             // box, N sits at 100 - 4 = 96, the centre.
-            int newHeading = heading + half;
+            int northX = heading + half;
             texts[0].Color = Color.White;
             for (int i = 1; i < texts.Length; i++) texts[i].Color = Color.White;
-            texts[1].Position = new Point((newHeading) - 4, 4);
-            texts[2].Position = new Point(newHeading - 95, 4);
-            texts[3].Position = new Point(newHeading - 183, 4);
-            texts[4].Position = new Point(newHeading - 273, 4);
+            texts[1].Position = new Point((northX) - 4, 4);
+            texts[2].Position = new Point(northX - 95, 4);
+            texts[3].Position = new Point(northX - 183, 4);
+            texts[4].Position = new Point(northX - 273, 4);
             // Past these headings a label is shifted 360 pixels left to wrap round; at heading
             // 270, N goes to 370 - 4 - 360 = 6.
             if (heading > 98)
