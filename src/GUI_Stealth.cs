@@ -15,7 +15,7 @@ namespace Zalnovel
         private VisibilityState visibility;
         private UIText[] texts;
         private string[] displays = new string[1];
-        private bool display;
+        private bool sneaking;
         #endregion
 
         #region Properties
@@ -41,8 +41,8 @@ namespace Zalnovel
         {
             // The label is drawn and its state updated only while the player is in stealth
             // movement.
-            display = Function.Call<bool>(Hash.GET_PED_STEALTH_MOVEMENT, Game.Player.Character);
-            if (display && !Core.Dialogue.InConversation && !Core.VATS.Active
+            sneaking = Function.Call<bool>(Hash.GET_PED_STEALTH_MOVEMENT, Game.Player.Character);
+            if (sneaking && !Core.Dialogue.InConversation && !Core.VATS.Active
                 && Game.Player.Character.IsUpright)
             {
                 texts[0].Caption = "[HIDDEN]";
