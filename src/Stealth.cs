@@ -12,9 +12,9 @@ namespace Zalnovel
         /// </summary>
         public static bool DetectedPlayer(Ped ped)
         {
-            bool player_stealthing = Function.Call<bool>(Hash.GET_PED_STEALTH_MOVEMENT, GTA.Game.Player.Character);
+            bool playerStealthing = Function.Call<bool>(Hash.GET_PED_STEALTH_MOVEMENT, GTA.Game.Player.Character);
             if (Core.Sp.GetPersonFromPed(ped) != null && Core.Sp.GetPersonFromPed(ped).Relations.RelationshipWithPlayer == Relationship.Bodyguard) return false;
-            if (ped.IsHuman && (Shortcuts.LOSClearFrontal(ped) || GTA.Game.Player.Character.Position.DistanceTo(ped.Position) < 5f && !player_stealthing && ped.IsAlive))
+            if (ped.IsHuman && (Shortcuts.LOSClearFrontal(ped) || GTA.Game.Player.Character.Position.DistanceTo(ped.Position) < 5f && !playerStealthing && ped.IsAlive))
             {
                 if (ped.RelationshipGroup == Relation.Enemies)
                     Core.Preperson.AddHostileCooldownGuy(ped);
