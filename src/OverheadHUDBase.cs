@@ -85,7 +85,7 @@ namespace Zalnovel
             // the Y dimension.
             pos.Y -= dimensions.Y / 2;
             pos.Z += 0.2f + Offset;
-            Function.Call(Hash.WORLD3D_TO_SCREEN2D, (InputArgument)pos.X, (InputArgument)pos.Y, (InputArgument)pos.Z, outputX, outputY);
+            Function.Call(Hash.WORLD3D_TO_SCREEN2D, pos.X, pos.Y, pos.Z, outputX, outputY);
             UI.WorldToScreen(pos);
             float X = outputX.GetResult<float>();
             float Y = outputY.GetResult<float>();
