@@ -108,17 +108,17 @@ namespace Zalnovel
                 distance = (float)Math.Round(_loc.DistanceTo(Game.Player.Character.Position));
             }
             // A rounded distance of 0 is taken as 1, so the closest label gets the full 135.
-            int Mask = (int)Math.Round(255 / Math.Max(distance, 1f) * 2);
+            int alpha = (int)Math.Round(255 / Math.Max(distance, 1f) * 2);
 
-            if (Mask > 135)
+            if (alpha > 135)
             {
-                Mask = 135;
+                alpha = 135;
             }
-            else if (Mask < 0)
+            else if (alpha < 0)
             {
-                Mask = 0;
+                alpha = 0;
             }
-            return Mask;
+            return alpha;
         }
 
     }
