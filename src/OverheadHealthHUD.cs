@@ -52,13 +52,13 @@ namespace Zalnovel
                     new Size(nameWidth * 2 + _entity.MaxHealth, 9), Color.FromArgb(distAlpha, 0, 0, 0));
                 // Shares the background's origin, so the red width tracks current health pixel for
                 // pixel and the dark remainder shows health lost.
-                UIRectangle overhealth = new UIRectangle(
+                UIRectangle healthBar = new UIRectangle(
                     new Point((int)(UI.WIDTH * x1) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * y1) - 2 + Offset * 20),
                     new Size(nameWidth * 2 + health, 9),
                     Color.FromArgb(distAlpha, 255, 0, 0));
                 text.Draw();
                 rect.Draw();
-                overhealth.Draw();
+                healthBar.Draw();
             }
         }
     }
