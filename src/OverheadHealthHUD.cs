@@ -31,8 +31,8 @@ namespace Zalnovel
             // Results are screen fractions, hence scaling by UI.WIDTH and UI.HEIGHT.
             Function.Call(Hash.GET_SCREEN_COORD_FROM_WORLD_COORD, pos.X, pos.Y, pos.Z, x, y);
             UI.WorldToScreen(pos);
-            var x1 = x.GetResult<float>();
-            var y1 = y.GetResult<float>();
+            var screenX = x.GetResult<float>();
+            var screenY = y.GetResult<float>();
             string label = "Unnamed";
             if (_flavor.Name != "")
                 label = _flavor.Name;
@@ -43,17 +43,17 @@ namespace Zalnovel
                 var distAlpha = DistanceMath(distToPlayer);
 
                 // Each Offset step moves the label down 20 pixels.
-                UIText text = new UIText(label, new Point((int)(UI.WIDTH * x1), (int)(UI.HEIGHT * y1) - 5 + Offset * 20),
+                UIText text = new UIText(label, new Point((int)(UI.WIDTH * screenX), (int)(UI.HEIGHT * screenY) - 5 + Offset * 20),
                     0.21f, Color.FromArgb(distAlpha, 255, 255, 255));
                 // Background width is MaxHealth plus twice the label length; "Unnamed" (7 chars)
                 // starts it 24 pixels left of the anchor, 14 + MaxHealth wide.
                 UIRectangle rect = new UIRectangle(
-                    new Point((int)(UI.WIDTH * x1) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * y1) - 2 + Offset * 20),
+                    new Point((int)(UI.WIDTH * screenX) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
                     new Size(nameWidth * 2 + _entity.MaxHealth, 9), Color.FromArgb(distAlpha, 0, 0, 0));
                 // Shares the background's origin, so the red width tracks current health pixel for
                 // pixel and the dark remainder shows health lost.
                 UIRectangle healthBar = new UIRectangle(
-                    new Point((int)(UI.WIDTH * x1) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * y1) - 2 + Offset * 20),
+                    new Point((int)(UI.WIDTH * screenX) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
                     new Size(nameWidth * 2 + health, 9),
                     Color.FromArgb(distAlpha, 255, 0, 0));
                 text.Draw();
