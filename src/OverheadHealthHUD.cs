@@ -48,12 +48,12 @@ namespace Zalnovel
                 // Background width is MaxHealth plus twice the label length; "Unnamed" (7 chars)
                 // starts it 24 pixels left of the anchor, 14 + MaxHealth wide.
                 UIRectangle rect = new UIRectangle(
-                    new Point((int)(UI.WIDTH * screenX) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
+                    new Point((int)(UI.WIDTH * screenX) - (nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
                     new Size(nameWidth * 2 + _entity.MaxHealth, 9), Color.FromArgb(distAlpha, 0, 0, 0));
                 // Shares the background's origin, so the red width tracks current health pixel for
                 // pixel and the dark remainder shows health lost.
                 UIRectangle healthBar = new UIRectangle(
-                    new Point((int)(UI.WIDTH * screenX) + -(nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
+                    new Point((int)(UI.WIDTH * screenX) - (nameWidth * 2 + 10), (int)(UI.HEIGHT * screenY) - 2 + Offset * 20),
                     new Size(nameWidth * 2 + health, 9),
                     Color.FromArgb(distAlpha, 255, 0, 0));
                 text.Draw();
