@@ -38,9 +38,9 @@ namespace Zalnovel
         public static Point GetCursorPoint()
         {
             // The point is translated from the real screen's size to the 1280x720 UI canvas.
-            Size _previousScreenSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size;
-            Size _screenSize = new Size(1280, 720);
-            Point newPoint = Translate(new Point(100, 100), _previousScreenSize, _screenSize);
+            Size screenSize = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size;
+            Size canvasSize = new Size(1280, 720);
+            Point newPoint = Translate(new Point(100, 100), screenSize, canvasSize);
 
             return new Point((int)Math.Round( GetConverted(newPoint.X)), (int)Math.Round( GetConverted(newPoint.Y)));
         }
