@@ -27,17 +27,17 @@ namespace Zalnovel
             _listMenuContainer.Color = Color.FromArgb(245, 0, 8, 0);
 
             // info at top right
-            uiText = new UIText("", new Point((int)_listMenuContainer.Size.Width - 200, 0), 0.3f);
+            uiText = new UIText("", new Point(_listMenuContainer.Size.Width - 200, 0), 0.3f);
 
             // browser style title
-            uiTextTwo = new UIText("WindowTitle", new Point((int)_listMenuContainer.Size.Width / 2, 5), 0.8f, Core.PrimaryColor, GTA.Font.ChaletComprimeCologne, true);
+            uiTextTwo = new UIText("WindowTitle", new Point(_listMenuContainer.Size.Width / 2, 5), 0.8f, Core.PrimaryColor, GTA.Font.ChaletComprimeCologne, true);
 
             // controls at bottom
-            controlText = new UIText("", new Point((int)_listMenuContainer.Size.Width - 170, 65), 0.3f);
+            controlText = new UIText("", new Point(_listMenuContainer.Size.Width - 170, 65), 0.3f);
 
             // close prompt
-            closeText = new UIText("", new Point((int)_listMenuContainer.Position.X, (int)_listMenuContainer.Position.Y), 0.3f);
-            closeText.Position = new Point((int)_listMenuContainer.Size.Width / 2 - 20, (int)_listMenuContainer.Size.Height - 30);
+            closeText = new UIText("", new Point(_listMenuContainer.Position.X, _listMenuContainer.Position.Y), 0.3f);
+            closeText.Position = new Point(_listMenuContainer.Size.Width / 2 - 20, _listMenuContainer.Size.Height - 30);
 
             // Every text is added to the window's items here, so each is drawn by the single
             // Container.Draw call in Update.
@@ -49,12 +49,12 @@ namespace Zalnovel
 
             // The key hint sits 50 above the bottom edge of the window, which is y = 328 for a 378
             // high window.
-            keyIndicator.Position = new Point(100, (int)_listMenuContainer.Size.Height - 50);
+            keyIndicator.Position = new Point(100, _listMenuContainer.Size.Height - 50);
 
             // The info panel covers the right half of the window: with the default 542x378 size it
             // starts 271 to the right of the window and is 271 wide and 378 tall.
-            infoContainer.Position = new Point((int)_listMenuContainer.Position.X + (int)_listMenuContainer.Size.Width / 2, (int)_listMenuContainer.Position.Y);
-            infoContainer.Size = new Size((int)_listMenuContainer.Size.Width / 2, (int)_listMenuContainer.Size.Height);
+            infoContainer.Position = new Point(_listMenuContainer.Position.X + _listMenuContainer.Size.Width / 2, _listMenuContainer.Position.Y);
+            infoContainer.Size = new Size(_listMenuContainer.Size.Width / 2, _listMenuContainer.Size.Height);
             infoContainer.Color = Color.Transparent;
 
             pageName = title;
@@ -62,7 +62,7 @@ namespace Zalnovel
             pageDescription = "oh what wonderful day xd";
             // Both halves of the info width add back to the full info width, which is 271 for a
             // 542 wide window, so the title point sits at x = 271 and keeps the title's current y.
-            pageTitlePoint = new Point((int)infoContainer.Size.Width / 2 + (int)infoContainer.Size.Width / 2, uiTextTwo.Position.Y);
+            pageTitlePoint = new Point(infoContainer.Size.Width / 2 + infoContainer.Size.Width / 2, uiTextTwo.Position.Y);
         }
 
         public UIContainer Container
@@ -322,7 +322,7 @@ namespace Zalnovel
 
                 FosaPipButton button = new FosaPipButton(
                     new Point(GTA.UI.WIDTH / 2
-                    - (int)_listMenuContainer.Size.Width / 2 + 110 + gap * i, (int)_listMenuContainer.Size.Height + 90),
+                    - _listMenuContainer.Size.Width / 2 + 110 + gap * i, _listMenuContainer.Size.Height + 90),
                     statsItemList[i],
                     i,
                     GTA.Font.ChaletComprimeCologne,
@@ -397,7 +397,7 @@ namespace Zalnovel
             }
 
             infoBoxTitle.Position = new Point(
-                (int)infoContainer.Size.Width / 2,
+                infoContainer.Size.Width / 2,
                 40
                 );
             infoBoxTitle.Centered = true;
@@ -464,7 +464,7 @@ namespace Zalnovel
 
                 FosaPipButton button = new FosaPipButton(
                     new Point(GTA.UI.WIDTH / 2
-                    - (int)_listMenuContainer.Size.Width / 2 + 83, GTA.UI.HEIGHT / 2 - (int)_listMenuContainer.Size.Height / 2 - 15 + (20 + gapSize) * i),
+                    - _listMenuContainer.Size.Width / 2 + 83, GTA.UI.HEIGHT / 2 - _listMenuContainer.Size.Height / 2 - 15 + (20 + gapSize) * i),
                     statsItemList[i],
                     i,
                     clickInfo);
