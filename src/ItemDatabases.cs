@@ -1,7 +1,7 @@
 namespace Zalnovel
 {
     /// <summary>
-    /// Has no members, so nothing in these files depends on it.
+    /// Has no members, and nothing uses it.
     /// </summary>
     public class ItemDatabases
     {

@@ -55,7 +55,7 @@ namespace Zalnovel
         private Point pageTitlePoint;
 
         /// <summary>
-        /// Never read in the shown code.
+        /// Never read.
         /// </summary>
         private StatsPageItem statsPageItem = new StatsPageItem("Title", "Info", Helpers.GetPathToFosaPNG(FosaImageType.PipboyArtwork, "perception.png"), new FosaClickArgs());
 
