@@ -5,11 +5,11 @@ using GTA.Native;
 namespace Zalnovel
 {
     /// <summary>
-    /// Rectangle used for mouse hit tests on a menu button, given by its top-left corner One.
+    /// Rectangle used for mouse hit tests on a menu button, given by its TopLeft corner.
     /// </summary>
     public class ClickZone
     {
-        public System.Drawing.Point One;
+        public System.Drawing.Point TopLeft;
         public System.Drawing.Point Two
         {
             get
@@ -17,12 +17,12 @@ namespace Zalnovel
                 if(_horizontal)
                 {
                     // Horizontal zones are a fixed 200 by 16.
-                    return new System.Drawing.Point(One.X + 200, One.Y + 16);
+                    return new System.Drawing.Point(TopLeft.X + 200, TopLeft.Y + 16);
                 }
                 else
                 {
                     // Width scales with the caption: 10 characters gives 60.
-                    return new System.Drawing.Point(One.X + (button.Text.Caption.Length * 6), One.Y + 16);
+                    return new System.Drawing.Point(TopLeft.X + (button.Text.Caption.Length * 6), TopLeft.Y + 16);
                     // this fixes odd overlapping issues in the gui by adjusting the size of the clickable
                     // area around the button's text based upon the length of the text. 
                 }
@@ -31,15 +31,15 @@ namespace Zalnovel
         private bool _horizontal = true;
         private FosaGuiButton button;
 
-        public ClickZone(System.Drawing.Point One, FosaGuiButton button)
+        public ClickZone(System.Drawing.Point topLeft, FosaGuiButton button)
         {
-            this.One = One;
+            this.TopLeft = topLeft;
         }
 
-        public ClickZone(System.Drawing.Point One, bool horizontal, FosaGuiButton button)
+        public ClickZone(System.Drawing.Point topLeft, bool horizontal, FosaGuiButton button)
         {
             this.button = button;
-            this.One = One;
+            this.TopLeft = topLeft;
             if (horizontal)
             {
                 _horizontal = true;
@@ -57,7 +57,7 @@ namespace Zalnovel
             // 300 * 2 = 600.
             System.Drawing.Point Cursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X/3*2, System.Windows.Forms.Cursor.Position.Y/3*2);
             // All edges are inclusive.
-            if (System.Math.Min(One.X, Cursor.X) == One.X && System.Math.Min(One.Y, Cursor.Y) == One.Y)
+            if (System.Math.Min(TopLeft.X, Cursor.X) == TopLeft.X && System.Math.Min(TopLeft.Y, Cursor.Y) == TopLeft.Y)
             {
                 if (System.Math.Max(Cursor.X, Two.X) == Two.X)
                 {

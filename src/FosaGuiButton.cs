@@ -76,8 +76,8 @@ namespace Zalnovel
         }
         public Point Position
         {
-            get { return zone.One; }
-            set { zone.One = value; }
+            get { return zone.TopLeft; }
+            set { zone.TopLeft = value; }
         }
         public bool Selected { get; private set; }
         public bool JustSelected { get; private set; }
@@ -174,7 +174,7 @@ namespace Zalnovel
         public void Draw(Size offset)
         {
             _text.Position = new Point(offset.Width, (offset.Height + 30));
-            zone.One = _text.Position;
+            zone.TopLeft = _text.Position;
             _text.Color = Color.Black;
             if (zone.InBounds())
             {
