@@ -10,7 +10,7 @@ namespace Zalnovel
     public class ClickZone
     {
         public System.Drawing.Point TopLeft;
-        public System.Drawing.Point Two
+        public System.Drawing.Point BottomRight
         {
             get
             {
@@ -59,9 +59,9 @@ namespace Zalnovel
             // All edges are inclusive.
             if (System.Math.Min(TopLeft.X, Cursor.X) == TopLeft.X && System.Math.Min(TopLeft.Y, Cursor.Y) == TopLeft.Y)
             {
-                if (System.Math.Max(Cursor.X, Two.X) == Two.X)
+                if (System.Math.Max(Cursor.X, BottomRight.X) == BottomRight.X)
                 {
-                    if (System.Math.Max(Cursor.Y, Two.Y) == Two.Y)
+                    if (System.Math.Max(Cursor.Y, BottomRight.Y) == BottomRight.Y)
                     {
                         // we're in bounds
                         return true;
