@@ -55,13 +55,13 @@ namespace Zalnovel
         {
             // Converts the cursor to menu coordinates at two thirds, dividing first: X 901 gives
             // 300 * 2 = 600.
-            System.Drawing.Point Cursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X/3*2, System.Windows.Forms.Cursor.Position.Y/3*2);
+            System.Drawing.Point cursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X/3*2, System.Windows.Forms.Cursor.Position.Y/3*2);
             // All edges are inclusive.
-            if (System.Math.Min(TopLeft.X, Cursor.X) == TopLeft.X && System.Math.Min(TopLeft.Y, Cursor.Y) == TopLeft.Y)
+            if (System.Math.Min(TopLeft.X, cursor.X) == TopLeft.X && System.Math.Min(TopLeft.Y, cursor.Y) == TopLeft.Y)
             {
-                if (System.Math.Max(Cursor.X, BottomRight.X) == BottomRight.X)
+                if (System.Math.Max(cursor.X, BottomRight.X) == BottomRight.X)
                 {
-                    if (System.Math.Max(Cursor.Y, BottomRight.Y) == BottomRight.Y)
+                    if (System.Math.Max(cursor.Y, BottomRight.Y) == BottomRight.Y)
                     {
                         // we're in bounds
                         return true;
