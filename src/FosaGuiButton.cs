@@ -23,34 +23,34 @@ namespace Zalnovel
         protected UIText _text;
         public FosaClickArgs e;
 
-        public FosaGuiButton(Point a, ButtonMeta meta, int index, FosaClickArgs e)
+        public FosaGuiButton(Point position, ButtonMeta meta, int index, FosaClickArgs e)
         {
             this.index = index;
             this.meta = meta;
             this.e = e;
-            _text = new UIText("def", a, 0.35f);
-            zone = new ClickZone(a, this);
+            _text = new UIText("def", position, 0.35f);
+            zone = new ClickZone(position, this);
         }
 
-        public FosaGuiButton(Point a, ButtonMeta meta, int index, Font font, FosaClickArgs e)
+        public FosaGuiButton(Point position, ButtonMeta meta, int index, Font font, FosaClickArgs e)
         {
             this.index = index;
             this.meta = meta;
             this.e = e;
-            _text = new UIText("def", a, 0.35f);
+            _text = new UIText("def", position, 0.35f);
             _text.Font = font;
-            zone = new ClickZone(a, this);
+            zone = new ClickZone(position, this);
         }
 
-        public FosaGuiButton(Point a, ButtonMeta meta, int index, Font font, float scale, bool horizontal, FosaClickArgs e) {
+        public FosaGuiButton(Point position, ButtonMeta meta, int index, Font font, float scale, bool horizontal, FosaClickArgs e) {
             this.index = index;
             this.meta = meta;
             this.e = e;
-            _text = new UIText("def", a, 0.35f);
+            _text = new UIText("def", position, 0.35f);
             _text.Font = font;
             _text.Scale = scale;
 
-            zone = new ClickZone(a, horizontal, this);
+            zone = new ClickZone(position, horizontal, this);
         }
 
         private bool firstHover;

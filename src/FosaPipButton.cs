@@ -13,19 +13,19 @@ namespace Zalnovel
     {
         public StatsPageItem MenuItemInfo;
 
-        public FosaPipButton(Point a, StatsPageItem meta, int index, FosaClickArgs e) 
-            : base(a, new ButtonMeta(""), index, e){
+        public FosaPipButton(Point position, StatsPageItem meta, int index, FosaClickArgs e) 
+            : base(position, new ButtonMeta(""), index, e){
             MenuItemInfo = meta;
         }
 
-        public FosaPipButton(Point a, StatsPageItem meta, int index, Font font, FosaClickArgs e) 
-            :base (a, new ButtonMeta(""), index, font, e)
+        public FosaPipButton(Point position, StatsPageItem meta, int index, Font font, FosaClickArgs e) 
+            :base (position, new ButtonMeta(""), index, font, e)
         {
             MenuItemInfo = meta;
         }
 
-        public FosaPipButton(Point a, StatsPageItem meta, int index, Font font, float scale, bool horizontal, FosaClickArgs e)
-            : base(a, new ButtonMeta(""), index, font, scale, horizontal, e) {
+        public FosaPipButton(Point position, StatsPageItem meta, int index, Font font, float scale, bool horizontal, FosaClickArgs e)
+            : base(position, new ButtonMeta(""), index, font, scale, horizontal, e) {
                 MenuItemInfo = meta;
         }
     }
