@@ -36,10 +36,10 @@ namespace Zalnovel
         }
 
         /// <summary>
-        /// Here a is the alpha used for the panel and text colours, in the 0-255 range of
+        /// Uses alpha for the panel and text colours, in the 0-255 range of
         /// Color.FromArgb.
         /// </summary>
-        public void Update(FlavorComponent flavoring, int a, bool update)
+        public void Update(FlavorComponent flavoring, int alpha, bool update)
         {
             if (flavoring != null)
             {
@@ -55,13 +55,13 @@ namespace Zalnovel
                     _dynamicGuiText.Caption = FlavorStringBuilder.GetString(_flavoring, false);
             }
 
-            _container.Color = Shortcuts.GetColor(a, _flavoring.GUIColor);
-            _container.Color = Color.FromArgb(a, 0, 0, 0);
-            _dynamicGuiText.Color = Shortcuts.GetColor(a, _flavoring.GUIColor);
+            _container.Color = Shortcuts.GetColor(alpha, _flavoring.GUIColor);
+            _container.Color = Color.FromArgb(alpha, 0, 0, 0);
+            _dynamicGuiText.Color = Shortcuts.GetColor(alpha, _flavoring.GUIColor);
             // Centres the container horizontally on the bottom-middle anchor.
             _container.Position = new Point(middleBottom.X - _container.Size.Width / 2, middleBottom.Y);
-            if (a > 100)
-                a = 100;
+            if (alpha > 100)
+                alpha = 100;
             // The panel height grows by one pixel per caption character plus 25; for example, a
             // 40-character caption gives 65.
             _container.Size = new Size(150, 
