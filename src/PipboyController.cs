@@ -164,8 +164,6 @@ namespace Zalnovel
         {
             int newPage = (int)_currentPipboyPage;
 
-            int oldPage = (int)_currentPipboyPage;
-
             if (left)
             {
                 newPage -= 1;
@@ -183,9 +181,8 @@ namespace Zalnovel
             {
                 newPage = 0;
             }
-            oldPage = newPage;
-            _currentPipboyPage = (PipboyPage)oldPage;
-            SwitchPage(oldPage);
+            _currentPipboyPage = (PipboyPage)newPage;
+            SwitchPage(newPage);
             Refresh();
         }
 
