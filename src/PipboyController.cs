@@ -254,7 +254,6 @@ namespace Zalnovel
             {
                 if (Core.PlayerData.Items[i].Hash == hash)
                 {
-                    int StockPos = Core.PlayerData.Items[i].Quantity;
                     int NewStockPos = Core.PlayerData.Items[i].Quantity - 1;
 
                     // The last unit removes the whole entry instead of leaving a zero-quantity
