@@ -254,17 +254,17 @@ namespace Zalnovel
             {
                 if (Core.PlayerData.Items[i].Hash == hash)
                 {
-                    int NewStockPos = Core.PlayerData.Items[i].Quantity - 1;
+                    int newQuantity = Core.PlayerData.Items[i].Quantity - 1;
 
                     // The last unit removes the whole entry instead of leaving a zero-quantity
                     // item behind.
-                    if (NewStockPos == 0)
+                    if (newQuantity == 0)
                     {
                         success = true;
                         Core.PlayerData.Items.Remove(Core.PlayerData.Items[i]);
                         break;
                     }
-                    else if (NewStockPos > 0)
+                    else if (newQuantity > 0)
                     {
                         success = true;
                         Core.PlayerData.Items[i].Quantity--;
