@@ -407,7 +407,7 @@ namespace Zalnovel
         /// Reads the game's active screen resolution through a native call. Toggle caches the
         /// result for the cursor scaling done in Update.
         /// </summary>
-        private Size GetScreenResToVector()
+        private Size GetScreenResolution()
         {
 
             var x = new OutputArgument();
@@ -447,7 +447,7 @@ namespace Zalnovel
                     _pipboyItemsGUI.UseKeys = false;
                     _pipboyDataGUI.UseKeys = false;
                     _pipboyStatsGUI.UseKeys = false;
-                    screenRes = GetScreenResToVector();
+                    screenRes = GetScreenResolution();
 
 
                     // The earlier control flag is saved so closing restores it instead of forcing
