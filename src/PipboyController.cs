@@ -514,9 +514,9 @@ namespace Zalnovel
         /// <summary>
         /// Hit box is 100 wide and 30 tall from the label's top-left corner. Edges are exclusive.
         /// </summary>
-        private bool IsClickInBoundsOfLabel(Point a, Point b)
+        private bool IsClickInBoundsOfLabel(Point cursor, Point label)
         {
-            if (a.X > b.X && a.Y > b.Y && a.X < b.X + 100 && a.Y < b.Y + 30)
+            if (cursor.X > label.X && cursor.Y > label.Y && cursor.X < label.X + 100 && cursor.Y < label.Y + 30)
             {
                 return true;
             }
