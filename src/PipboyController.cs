@@ -75,7 +75,7 @@ namespace Zalnovel
 
         string buttonPath = Helpers.GetPathToFosaPNG(FosaImageType.Pipboy, "button_selected.png");
 
-        private bool firstPage = false;
+        private bool openedBefore = false;
         private bool onPhone;
 
         public FosaGuiButton _lastPressedButton;
@@ -437,11 +437,11 @@ namespace Zalnovel
 
                     // Only on the first open, two Left moves are sent to the page to move its
                     // initial selection.
-                    if (!firstPage)
+                    if (!openedBefore)
                     {
                         CurrentGUIPage.InputDivvy(MenuDirection.Left);
                         CurrentGUIPage.InputDivvy(MenuDirection.Left);
-                        firstPage = true;
+                        openedBefore = true;
                     }
 
                     _pipboyItemsGUI.UseKeys = false;
