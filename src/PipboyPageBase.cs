@@ -585,13 +585,13 @@ namespace Zalnovel
                 // Category buttons are spaced 85 pixels apart, or 65 on the Data page. Button i is
                 // at base + 110 + step * i; for example, the third Data button (i = 2) is at base
                 // + 240.
-                int staticToUse = 85;
+                int step = 85;
                 if(e.originPage == PipboyPage.Data)
                 {
-                    staticToUse = 65;
+                    step = 65;
                 }
                 FosaPipButton btn = new FosaPipButton(
-                    new Point((UI.WIDTH / 2) - (_pipPageContainer.Size.Width / 2) + 110  + staticToUse * i, _pipPageContainer.Size.Height + 90),
+                    new Point((UI.WIDTH / 2) - (_pipPageContainer.Size.Width / 2) + 110  + step * i, _pipPageContainer.Size.Height + 90),
                     statsItemList[i],
                     i,
                     GTA.Font.ChaletComprimeCologne,
