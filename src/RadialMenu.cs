@@ -91,16 +91,16 @@ namespace Zalnovel
             // Thirty text slots are made; every list passed in must hold no more than 30 entries.
             for (int i = 0; i < 30; i++)
             {
-                GTA.UIText newGTA;
+                GTA.UIText slot;
                 if (pageTwo == false)
                 {
                     // First-page rows start 10 pixels higher, with a larger text scale than page
                     // two.
-                    newGTA = new GTA.UIText("", new Point(_container.Size.Width / 2, 15 * i - 10), 0.3f, Color.Transparent, Font.ChaletLondon, true);
+                    slot = new GTA.UIText("", new Point(_container.Size.Width / 2, 15 * i - 10), 0.3f, Color.Transparent, Font.ChaletLondon, true);
                 }
-                else { newGTA = new GTA.UIText("", new Point(_container.Size.Width / 2, 15 * i), 0.26f, Color.Transparent, Font.ChaletLondon, true); }
-                _texts.Add(newGTA);
-                _container.Items.Add(newGTA);
+                else { slot = new GTA.UIText("", new Point(_container.Size.Width / 2, 15 * i), 0.26f, Color.Transparent, Font.ChaletLondon, true); }
+                _texts.Add(slot);
+                _container.Items.Add(slot);
             }
             if (pageTwo == false)
             {
