@@ -28,9 +28,9 @@ namespace Zalnovel
             int lootCount = r.Next(0, 6);
             for (int i = 0; i < lootCount; i++)
             {
-                int randomIndex = carriables[r.Next(0, carriables.Length)];
-                if (AttemptAdd(loot, randomIndex))
-                    loot.Add(new SingleLoot(randomIndex));
+                int hash = carriables[r.Next(0, carriables.Length)];
+                if (AttemptAdd(loot, hash))
+                    loot.Add(new SingleLoot(hash));
             }
             return loot;
         }
