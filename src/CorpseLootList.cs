@@ -89,8 +89,8 @@ namespace Zalnovel
         /// </summary>
         public SingleLoot(int quantity, int seed)
         {
-            Random rot = new Random(seed + DateTime.Now.Millisecond);
-            int hash = PropData.GetDictionary(PropType.Pickup).Keys.ElementAt(rot.Next(0, PropData.GetDictionary(PropType.Pickup).Count));
+            Random random = new Random(seed + DateTime.Now.Millisecond);
+            int hash = PropData.GetDictionary(PropType.Pickup).Keys.ElementAt(random.Next(0, PropData.GetDictionary(PropType.Pickup).Count));
             ItemStruct item = PropDatabase.GetItem(hash);
             Name = PropData.PickupHashToName(hash);
             Hash = hash;
