@@ -74,13 +74,13 @@ namespace Zalnovel
             List<StatsPageItem> items = new List<StatsPageItem>();
             foreach (SingleLoot sl in loot)
             {
-                FosaClickArgs a = new FosaClickArgs(sl.Hash, 1);
+                FosaClickArgs args = new FosaClickArgs(sl.Hash, 1);
                 int quantity = sl.Quantity;
                 // A quantity of 0 is shown as 1, so entries made with a zero quantity still read
                 // as one item.
                 if (quantity == 0)
                     quantity++;
-                items.Add(new StatsPageItem(quantity.ToString() + " |    " + sl.Name, sl.Description, sl.ImagePath, a));
+                items.Add(new StatsPageItem(quantity.ToString() + " |    " + sl.Name, sl.Description, sl.ImagePath, args));
             }
             return items;
         }
