@@ -24,7 +24,6 @@ namespace Zalnovel
             // Seeded with the entity handle, so the same handle always gives the same count and
             // the same items.
             Random r = new Random(ent.Handle);
-            Random r2 = new Random(ent.Handle + DateTime.Now.Millisecond);
             int lootCount = r.Next(0, 6);
             for (int i = 0; i < lootCount; i++)
             {
