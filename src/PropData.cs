@@ -11,7 +11,7 @@ namespace Zalnovel
     public class PropData
     {
         private const bool DEVELOPER_MODE = false;
-        public static string current;
+        public static string lastUnknownHash;
 
         /// <summary>
         /// Pickups whose hash is in this list are meant to be excluded; both hashes are named as
@@ -600,15 +600,15 @@ namespace Zalnovel
            if(GetDictionary(Core.Raycaster.PropType).TryGetValue(hash, out returned)) {
                 return returned;
             } else
-            if (current != hash.ToString())
+            if (lastUnknownHash != hash.ToString())
             {
                 // Remembers the last unresolved hash as a string, and updates it only when the
                 // hash changes.
-                current = hash.ToString();
+                lastUnknownHash = hash.ToString();
                 // int.ToString never yields an empty string, so this branch does not run.
-                if (current == "")
+                if (lastUnknownHash == "")
                 {
-                    current = "empty";
+                    lastUnknownHash = "empty";
                 }
                
             }
