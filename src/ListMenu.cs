@@ -104,7 +104,7 @@ namespace Zalnovel
                     // The vertical index is carried over from the last category and clamped to the
                     // new list, so the landing row is the same row when it exists and the last row
                     // otherwise; an empty list has no row to land on.
-                    if (_infoButtons.Count > 0) _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
+                    if (_infoButtons.Count > 0) _infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
                 }
                 else
                 {
@@ -183,7 +183,7 @@ namespace Zalnovel
                 RefreshStrings(tempButton.e.originCategory.ToString());
                 // Same landing as when a category is reached by keys: rebuild the rows, retitle
                 // the page, then pass the click on to the clamped row, if there is one.
-                if (_infoButtons.Count > 0) _infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, tempButton);
+                if (_infoButtons.Count > 0) _infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, tempButton);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Zalnovel
             }
         }
 
-        public int GetValidNewCategoryButtons(List<FosaGuiButton> buttons, int currentIndex)
+        public int GetValidIndex(List<FosaGuiButton> buttons, int currentIndex)
         {
             // An index past the end is clamped to the last button. An empty list gives -1, which
             // callers must not use to index.

@@ -143,9 +143,9 @@ namespace Zalnovel
                     // does not set it.
                     this.pageName = "";
                     UpdatePageString(button.e.originCategory.ToString());
-                    // Skipped if the rebuilt list is empty, since GetValidNewCategoryButtons then
+                    // Skipped if the rebuilt list is empty, since GetValidIndex then
                     // returns -1.
-                    if (_infoButtons.Count > 0) this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
+                    if (_infoButtons.Count > 0) this._infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, button);
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace Zalnovel
                 {
                     GeneratePipInfoButtonList(e);
                     this.UpdatePageString(clicked.e.originCategory.ToString());
-                    if (_infoButtons.Count > 0) this._infoButtons[GetValidNewCategoryButtons(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, clicked);
+                    if (_infoButtons.Count > 0) this._infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, clicked);
                 }
 
             }
@@ -341,7 +341,7 @@ namespace Zalnovel
         /// <param name="buttons"></param>
         /// <param name="currentIndex"></param>
         /// <returns></returns>
-        public int GetValidNewCategoryButtons(List<FosaGuiButton> buttons, int currentIndex)
+        public int GetValidIndex(List<FosaGuiButton> buttons, int currentIndex)
         {
             // Clamps an index to the last valid slot. An empty list gives -1, so callers check
             // the count before indexing.
