@@ -117,17 +117,17 @@ namespace Zalnovel
         {
             if (sender is FosaPipButton)
             {
-                FosaPipButton tempButton = sender as FosaPipButton;
-                if (activeButton != tempButton)
+                FosaPipButton selectedButton = sender as FosaPipButton;
+                if (activeButton != selectedButton)
                 {
-                    if (tempButton.JustHovered)
+                    if (selectedButton.JustHovered)
                     {
                         Audio.PlayGUISound(GUISound.HACKING_MOVE_CURSOR);
                     }
 
                     if (e.buttonType == ButtonType.QuestChoice)
                     {
-                        DisplayPipButtonInfo(tempButton);
+                        DisplayPipButtonInfo(selectedButton);
                     }
                 }
             }
@@ -136,7 +136,7 @@ namespace Zalnovel
         protected virtual void ReceivePipClick(object sender, FosaClickArgs e)
         {
             if (sender is FosaPipButton == false) { return; }
-            FosaPipButton tempButton = sender as FosaPipButton;
+            FosaPipButton clicked = sender as FosaPipButton;
 
             // Clicks that come in before the menu is flagged ready are dropped, so nothing is
             // taken or switched while the lists are still being filled.
@@ -157,9 +157,9 @@ namespace Zalnovel
             }
 
             // if button has appropriate item hash, add to inventory
-            if (tempButton.e.itemhash != 0)
+            if (clicked.e.itemhash != 0)
             {
-                Core.Pipboy.AddItem(tempButton.e.itemhash);
+                Core.Pipboy.AddItem(clicked.e.itemhash);
 
                 // After a take, a row index at or past the end of the list is moved up through
                 // InputDivvy, which wraps and lands on a valid row and updates the details.
@@ -180,10 +180,10 @@ namespace Zalnovel
             else if (e.buttonType == ButtonType.CategoryButton)
             {
                 GenerateListOfVerticalButtons(e);
-                RefreshStrings(tempButton.e.originCategory.ToString());
+                RefreshStrings(clicked.e.originCategory.ToString());
                 // Same landing as when a category is reached by keys: rebuild the rows, retitle
                 // the page, then pass the click on to the clamped row, if there is one.
-                if (_infoButtons.Count > 0) _infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, tempButton);
+                if (_infoButtons.Count > 0) _infoButtons[GetValidIndex(_infoButtons, upDownAxisButtons)].ClickFromOtherSource(this, clicked);
             }
         }
 
