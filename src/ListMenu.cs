@@ -1,8 +1,4 @@
-using System.Windows.Forms;
 using FalloutSanAndreas;
-using GTA;
-using GTA.Math;
-using GTA.Native;
 
 namespace Zalnovel
 {
