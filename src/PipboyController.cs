@@ -412,7 +412,7 @@ namespace Zalnovel
 
             var x = new OutputArgument();
             var y = new OutputArgument();
-            Function.Call((Hash)0xF1307EF624A80D87, x, y);
+            Function.Call(Hash.GET_ACTIVE_SCREEN_RESOLUTION, x, y);
             int resX = x.GetResult<int>();
             int resY = y.GetResult<int>();
 
@@ -562,23 +562,23 @@ namespace Zalnovel
                 {
                     // The native is called with control group 2 and a control id. Each of these
                     // checks sends one move to the current page.
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 0x0F))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 0x0F))
                     {
                         CurrentGUIPage.InputDivvy(MenuDirection.Left);
 
                     }
 
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 0x4A))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 0x4A))
                     {
                         CurrentGUIPage.InputDivvy(MenuDirection.Right);
                     }
 
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 0x1B))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 0x1B))
                     {
                         CurrentGUIPage.InputDivvy(MenuDirection.Up);
                     }
 
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 0x13))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 0x13))
                     {
                         CurrentGUIPage.InputDivvy(MenuDirection.Down);
                     }
@@ -590,7 +590,7 @@ namespace Zalnovel
 
 
                     // RB
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 29))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 29))
                     {
                         if (CurrentGUIPage == _pipboyDataGUI)
                         {
@@ -607,7 +607,7 @@ namespace Zalnovel
                     }
 
                     // LB
-                    if (Function.Call<bool>((Hash)0x50F940259D3841E6, 2, 28))
+                    if (Function.Call<bool>(Hash.IS_CONTROL_JUST_RELEASED, 2, 28))
                     {
                         if (CurrentGUIPage == _pipboyDataGUI)
                         {
@@ -690,7 +690,7 @@ namespace Zalnovel
 
                     if (e.KeyCode == SettingsManager.InventoryScrollUp)
                     {
-                        CurrentGUIPage.InputDivvy(MenuDirection.Up); ;
+                        CurrentGUIPage.InputDivvy(MenuDirection.Up);
 
                     }
                     else

@@ -11,9 +11,7 @@ using GTA.StandIn;
 namespace GTA.Native
 {
     /// <summary>
-    /// Native names. Three hashes the mod also calls by raw number are the same natives here:
-    /// 0x50F940259D3841E6 (a control check on its pad menu paths), 0xF1307EF624A80D87 (the screen
-    /// resolution) and 0x15D3A79D4E44B913 (walking to a point, with the same arguments).
+    /// Native names.
     /// </summary>
     public enum Hash : ulong
     {
